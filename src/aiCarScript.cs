@@ -1,0 +1,167 @@
+using UnityEngine;
+
+public class aiCarScript : MonoBehaviour {
+
+	public GameObject carModel;
+	public float carScale1;
+	Vector3 car1Rotation;
+
+	GameObject carObj;
+	Vector3 carPos;
+	float carAngle;
+
+	private GameObject playerCarObjRef;
+	private Vector3 playerCarPos;
+
+	private GameObject obstacleCarModObjRef;
+
+	private bool carUpdateStatus;
+
+	private float xCarSpeed = 26f;
+	private float diffCarSpeedIncrease = 1f;
+
+	private float touchSpeedInc = 1f;
+
+	private float move_x_factor;
+
+	private int carLaneNumber = -2;
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+
+	/// <summary>
+	/// Spawns the visible car model and caches the player and obstacle module; both tagged objects
+	/// must exist, or the later lookups fail.
+	/// </summary>
+	public void init(Vector3 _pos) {
+		carObj = (GameObject) Instantiate(carModel);
+
+		car1Rotation.x = 0;
+		car1Rotation.y = 0;
+		car1Rotation.z = 0;
+
+		carPos = _pos;
+		carObj.transform.position = carPos;
+		carObj.transform.rotation = Quaternion.Euler(car1Rotation.x,car1Rotation.y,car1Rotation.z);
+		carObj.transform.localScale = new Vector3(carScale1,carScale1,carScale1);
+		playerCarObjRef = GameObject.FindGameObjectWithTag("Player");
+		playerCarPos = playerCarObjRef.GetComponent<playerCarScript>().getPlayerCarPos();
+
+		obstacleCarModObjRef = GameObject.FindGameObjectWithTag("obstaclecarMod");
+	}
+
+	public void setActiveStatus(bool _status){
+		carUpdateStatus = _status;
+	}
+
+	private int checkWhichLaneIsTheCar() {
+
+		int retVal = -2;
+
+		// Lane bands overlap at x = 0.5, where the first test wins and gives -1; anything outside
+		// -2.5..2.5 returns 0.
+		if(carObj.transform.position.x >= -2.5f && carObj.transform.position.x <= 0.5f) {
+			retVal = -1;
+		} else if (carObj.transform.position.x <= 2.5f && carObj.transform.position.x >= 0.5f) {
+			retVal = 1;
+		} else {
+			retVal = 0;
+		}
+		return retVal;
+	}
+
+	// Update is called once per frame
+	void Update () {
+
+		if(carObj != null) {
+
+			float chkCarDistFromCurrPos = 10f;
+
+			// Probe points sit 10 units ahead of the car in each lane at x = -2, 0 and 2.
+			Vector3 chkCenterLane1Pos = new Vector3(0f,0f,carObj.transform.position.z + chkCarDistFromCurrPos);
+			Vector3 chkLeftLane1Pos = new Vector3(-2f,0f,carObj.transform.position.z + chkCarDistFromCurrPos);
+			Vector3 chkRightLane1Pos = new Vector3(2f,0f,carObj.transform.position.z + chkCarDistFromCurrPos);
+
+			playerCarPos = playerCarObjRef.GetComponent<playerCarScript>().getPlayerCarPos();
+
+			bool isCenterLaneHasCarAhead = obstacleCarModObjRef.GetComponent<obstacleCarsModScript>().checkIfCarIsPresentAtPos(chkCenterLane1Pos);
+			bool isLeftLaneHasCarAhead = obstacleCarModObjRef.GetComponent<obstacleCarsModScript>().checkIfCarIsPresentAtPos(chkLeftLane1Pos);
+			bool isRightLaneHasCarAhead = obstacleCarModObjRef.GetComponent<obstacleCarsModScript>().checkIfCarIsPresentAtPos(chkRightLane1Pos);
+
+
+			// Change lanes 
+			
+			float fsteerX1 = 15f;
+			carLaneNumber = checkWhichLaneIsTheCar();
+			
+			if(isLeftLaneHasCarAhead) {
+				Debug.Log("do something! car is ahead!! - LEFT");
+				move_x_factor += (Time.deltaTime * fsteerX1);
+			}
+			
+			if(isRightLaneHasCarAhead) {
+				Debug.Log("do something! car is ahead!! - RIGHT");
+				move_x_factor -= (Time.deltaTime * fsteerX1);
+			}
+			
+			if(isCenterLaneHasCarAhead) {
+				
+				Debug.Log("do something! car is ahead!! - CENTER");
+				
+				if(isLeftLaneHasCarAhead) {
+					move_x_factor += (Time.deltaTime * fsteerX1);
+				} else if (isRightLaneHasCarAhead) {
+					move_x_factor -= (Time.deltaTime * fsteerX1);
+				} else {
+					// Both side lanes are clear here, so the car steers toward the nearer side:
+					// left of or on center goes right, otherwise left.
+					if(carObj.transform.position.x <= 0f)
+					{
+						move_x_factor += (Time.deltaTime * fsteerX1);
+					}
+					else 
+					{
+						move_x_factor -= (Time.deltaTime * fsteerX1);
+					}
+				}
+				
+				
+			}
+			
+			// Steering only builds while the center lane is blocked; otherwise the factor resets
+			// so the car stops drifting sideways.
+			if(!isCenterLaneHasCarAhead) {
+				
+				move_x_factor = 0;
+				
+			}
+		
+			int xDirVal1 = 1; 
+			float totSpeed = playerCarObjRef.GetComponent<playerCarScript>().getPlayerCarTotalSpeed();
+
+			// Fed to Translate each frame, so the sideways step is deltaTime times the accumulated
+			// factor: at 60 fps with factor 0.25, x moves about 0.004.
+			carPos.x = ((xDirVal1) * (Time.deltaTime) * move_x_factor);
+			// z is set to the player's total speed, not scaled by deltaTime, so the step forward
+			// each frame equals that value.
+			carPos.z = totSpeed;
+
+			// to make sure car does not go out of the lanes and more towards another lane.
+
+			if(carObj.transform.position.x <= -2f || carObj.transform.position.x >= 2f)
+			{
+				if(!isCenterLaneHasCarAhead){
+					carPos.x = 0;
+				}
+			}
+			
+			carObj.transform.Translate(carPos);
+
+			transform.rotation = Quaternion.Euler(new Vector3(car1Rotation.x,car1Rotation.y + carAngle, car1Rotation.z));
+			carObj.transform.rotation = Quaternion.Euler(new Vector3(car1Rotation.x,car1Rotation.y + carAngle, car1Rotation.z));
+
+		}
+	}
+}
