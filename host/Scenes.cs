@@ -1,16 +1,32 @@
 // The scene builders: what Unity's scene files would hold. Each creates the objects that scene's
 // scripts look up, with their tags, components and the inspector values that the code dereferences
-// (blank placeholder art named after the field it fills), and nothing more.
+// (blank placeholder art named after the field it fills, prefabs as plain objects carrying their
+// component), and nothing more.
+using System;
+using System.Reflection;
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
-	public const string First = "RenmerioSample";
+	public const string First = "loadingScene";
 
 	public static void Register ()
 	{
+		EngineHost.RegisterScene ("loadingScene", LoadingScene);
+		EngineHost.RegisterScene ("homeScene", delegate { Add<homeSceneScript> ("homeScene"); });
+		EngineHost.RegisterScene ("challengeScene", delegate { Add<challengeScript> ("challengeScene"); });
+		EngineHost.RegisterScene ("challengeLogScene", delegate { Add<challengeLogScript> ("challengeLogScene"); });
+		EngineHost.RegisterScene ("profileScene", delegate { Add<profileScript> ("profileScene"); });
+		EngineHost.RegisterScene ("leaderBoardScene", delegate { Add<leaderBoardScript> ("leaderBoardScene"); });
+		EngineHost.RegisterScene ("mainMenuScene", delegate { Add<mainMenuScript> ("mainMenuScene"); });
+		EngineHost.RegisterScene ("upgradesScene", UpgradesScene);
+		EngineHost.RegisterScene ("gameOverScene", GameOverScene);
 		EngineHost.RegisterScene ("RenmerioSample", RenmerioSampleScene);
+		RegisterRace ();
 	}
+
+	/// <summary>The race scene, registered by RaceScene.cs.</summary>
+	static partial void RegisterRace ();
 
 	/// <summary>A blank placeholder texture named after the field it fills.</summary>
 	public static Texture2D Art (string name)
@@ -20,16 +36,78 @@ public static class Scenes
 		return t;
 	}
 
-	public static Font Font (string name)
+	/// <summary>
+	/// What Unity's serialisation gives a component: every GUIStyle field a style, and every art,
+	/// font and sound field a blank placeholder named after it.
+	/// </summary>
+	public static T Inspect<T> (T component) where T : Component
 	{
-		Font f = new Font ();
-		f.name = name;
-		return f;
+		foreach (FieldInfo f in component.GetType ().GetFields (BindingFlags.Public | BindingFlags.Instance)) {
+			if (f.GetValue (component) != null) continue;
+			object value = null;
+			if (f.FieldType == typeof(GUIStyle)) value = new GUIStyle ();
+			else if (f.FieldType == typeof(Texture) || f.FieldType == typeof(Texture2D)) value = Art (f.Name);
+			else if (f.FieldType == typeof(Font)) value = new Font () { name = f.Name };
+			else if (f.FieldType == typeof(AudioClip)) value = new AudioClip () { name = f.Name };
+			if (value != null) f.SetValue (component, value);
+		}
+		return component;
+	}
+
+	/// <summary>An object carrying the component, inspected; tag "Untagged" unless given.</summary>
+	public static T Add<T> (string name, string tag = null) where T : Component
+	{
+		GameObject go = new GameObject (name);
+		if (tag != null) go.tag = tag;
+		return Inspect (go.AddComponent<T> ());
+	}
+
+	static T AddWithAudio<T> (string name, string tag) where T : Component
+	{
+		GameObject go = new GameObject (name);
+		go.tag = tag;
+		go.AddComponent<AudioSource> ();
+		return Inspect (go.AddComponent<T> ());
+	}
+
+	static TextAsset Data (string name)
+	{
+		return (TextAsset)Resources.Load (name, typeof(TextAsset));
+	}
+
+	/// <summary>The persistent objects: loading object, sound, music, multiplier bar, menu camera and level background.</summary>
+	static void LoadingScene ()
+	{
+		loadingScript loading = Add<loadingScript> ("loadingObj", "loadingObj");
+		AddWithAudio<gameSoundFXScript> ("gamesoundfx", "gamesoundfx");
+		AddWithAudio<gameMusicScript> ("gamemusic", "gamemusic");
+		AddWithAudio<multiplierScript> ("multiplierObj", "multiplierObj");
+		GameObject cam = new GameObject ("menuCamera");
+		loading.menuCamera = cam.AddComponent<Camera> ();
+		cam.AddComponent<moveforward> ();
+		cam.AddComponent<AudioListener> ();
+		loading.levelBG = new GameObject ("levelBG");
+	}
+
+	static void UpgradesScene ()
+	{
+		upgradesSceneObject garage = Add<upgradesSceneObject> ("upgradesScene");
+		garage.playerCar1 = new GameObject ("playerCar1");
+		garage.playerCar2 = new GameObject ("playerCar2");
+		garage.playerCar3 = new GameObject ("playerCar3");
+		garage.playerCar4 = new GameObject ("playerCar4");
+		garage.playerCar5 = new GameObject ("playerCar5");
+		garage.playerCar6 = new GameObject ("playerCar6");
+	}
+
+	static void GameOverScene ()
+	{
+		gameOverSceneScript gameOver = Add<gameOverSceneScript> ("gameOverScene");
+		gameOver.dataFile = Data ("achievements");
 	}
 
 	static void RenmerioSampleScene ()
 	{
-		RenmerioSample sample = new GameObject ("RenmerioSample").AddComponent<RenmerioSample> ();
-		sample.font = Font ("font");
+		Add<RenmerioSample> ("RenmerioSample");
 	}
 }

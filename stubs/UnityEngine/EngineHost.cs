@@ -32,6 +32,8 @@ namespace UnityEngine
 		/// <summary>The game's Resources folder (Resources.Load reads it).</summary>
 		public static string resourcesFolder = "Resources";
 		public static bool echoLog;
+		/// <summary>The device's position (latitude, longitude); null when location is off.</summary>
+		public static Vector2? location;
 
 		// ---- scenes ----
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action> ();

@@ -13,6 +13,25 @@ namespace UnityEngine
 	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
 	public enum KeyCode { None, Escape, A, D, W, S, LeftArrow, RightArrow, UpArrow, DownArrow, Space, Return }
 
+	public enum LocationServiceStatus { Stopped, Initializing, Running, Failed }
+	public struct LocationInfo { public float latitude, longitude; }
+
+	/// <summary>The device's location service: the position is a setting of the host (EngineHost.location); none means location is off.</summary>
+	public class LocationService
+	{
+		public bool isEnabledByUser { get { return EngineHost.location != null; } }
+		public LocationServiceStatus status { get; private set; }
+		public LocationInfo lastData {
+			get {
+				LocationInfo info = new LocationInfo ();
+				if (status == LocationServiceStatus.Running) { info.latitude = EngineHost.location.Value.x; info.longitude = EngineHost.location.Value.y; }
+				return info;
+			}
+		}
+		public void Start () { status = isEnabledByUser ? LocationServiceStatus.Running : LocationServiceStatus.Failed; }
+		public void Stop () { status = LocationServiceStatus.Stopped; }
+	}
+
 	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
 	public static class Time
@@ -44,6 +63,7 @@ namespace UnityEngine
 		static Vector2? queuedMove;
 
 		public static Vector3 acceleration = new Vector3 (0, 0, -1);
+		public static readonly LocationService location = new LocationService ();
 
 		internal static void Press (Vector2 p) { queuedPress = true; queuedPoint = p; }
 		internal static void MoveTo (Vector2 p) { queuedMove = p; }
@@ -245,6 +265,7 @@ namespace UnityEngine
 				return t;
 			}
 		}
+		public static string EscapeURL (string s) { return Uri.EscapeDataString (s ?? ""); }
 		public void Dispose () { }
 	}
 

@@ -19,6 +19,7 @@ public class Play : IDisposable
 		EngineHost.dataFolder = data;
 		EngineHost.platform = platform;
 		EngineHost.rethrow = true;
+		EngineHost.resourcesFolder = Path.Combine (AppContext.BaseDirectory, "Resources");
 		Scenes.Register ();
 		player.Start (scene);
 	}
