@@ -10,7 +10,7 @@ public class Commands
 {
 	public const string Help =
 		"frames N         run N frames (60 a second)\n" +
-		"tap NAME|X Y     tap the control whose text or texture name is NAME (or the point X Y): press, then release a frame later\n" +
+		"tap NAME|X Y     tap the control whose text or texture name is NAME (or the point X Y): press, release a frame later, one frame more\n" +
 		"press X Y        put a finger down and hold it (hold to boost)\n" +
 		"drag X Y         move the held finger to X Y\n" +
 		"release          lift the finger\n" +
@@ -85,15 +85,16 @@ public class Commands
 		}
 	}
 
+	/// <summary>Press, release a frame later, and one more frame to show what the tap did.</summary>
 	public void Tap (float x, float y)
 	{
 		EngineHost.Press (x, y);
 		Frames (1);
 		EngineHost.Release ();
-		Frames (1);
+		Frames (2);
 	}
 
-	/// <summary>Taps the last drawn control (the topmost) whose text or texture name is the name; buttons first.</summary>
+	/// <summary>Taps the first drawn control whose text or texture name is the name (the one a tap there reaches); buttons first.</summary>
 	public bool Tap (string name)
 	{
 		Drawn d = Find (name);
@@ -106,7 +107,7 @@ public class Commands
 	{
 		List<Drawn> shown = EngineHost.LastFrame ();
 		Func<Drawn, bool> named = d => d.text == name || d.texture == name;
-		return shown.LastOrDefault (d => (d.kind == "button" || d.kind == "textfield") && named (d)) ?? shown.LastOrDefault (named);
+		return shown.FirstOrDefault (d => (d.kind == "button" || d.kind == "textfield") && named (d)) ?? shown.FirstOrDefault (named);
 	}
 
 	public void PrintScreen ()

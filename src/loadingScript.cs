@@ -172,6 +172,14 @@ public class loadingScript : MonoBehaviour {
 	}
 
 	void Update () {
+		// A share asked for before the login runs once the player is logged in.
+		if (fbShared && isLoggedInFB) {
+			fbShared = false;
+			Dictionary<string, object> post = new Dictionary<string, object> ();
+			post.Add ("name", "Nitro Rush");
+			post.Add ("caption", "That's how you do it!");
+			FacebookCombo.showFacebookShareDialog (post);
+		}
 		if (loadingBG) {
 			loadingCounter++;
 			if (loadingCounter >= maxLoadingCounter) {
@@ -589,13 +597,6 @@ public class loadingScript : MonoBehaviour {
 			profile_pic = picture;
 		});
 		updateProfile ();
-		if (fbShared) {
-			fbShared = false;
-			Dictionary<string, object> post = new Dictionary<string, object> ();
-			post.Add ("name", "Nitro Rush");
-			post.Add ("caption", "That's how you do it!");
-			FacebookCombo.showFacebookShareDialog (post);
-		}
 	}
 
 	void onFacebookLogout () {

@@ -1,0 +1,68 @@
+using UnityEngine;
+using Xunit;
+
+public class ScreenTests
+{
+	[Fact]
+	public void ProfileShowsTheStatsAndShareLogsInFirst ()
+	{
+		using (Play game = new Play ().Home ()) {
+			int me = PlayerPrefs.GetInt ("Id");
+			string rival = game.Get ("/register?ult=51.6&ulo=-0.1");
+			game.Get ("/score?uid=" + me + "&score=300");
+			game.Get ("/score?uid=" + rival + "&score=100&op_id=" + me + "&loot=25&op_score=300");
+			GameObject.FindGameObjectWithTag ("loadingObj").GetComponent<loadingScript> ().getProfileInfo ();
+			game.Tap ("aboutIcon");
+			game.Until (() => game.Shows ("Played: 1"));
+			Assert.True (game.Shows ("Top Score\t: 300"));
+			Assert.True (game.Shows ("Win %: 100%"));
+			game.Tap ("Share");
+			Assert.True (loadingScript.isLoggedInFB);
+			Assert.Equal (1, PlayerPrefs.GetInt ("POSTONWALL"));
+			game.Tap ("backIcon");
+			game.Until (() => game.Scene == "homeScene");
+		}
+	}
+
+	[Fact]
+	public void LeaderboardListsTheRowsAndTheRank ()
+	{
+		using (Play game = new Play ()) {
+			string best = game.Get ("/register?ult=51.6&ulo=-0.1");
+			game.Get ("/score?uid=" + best + "&score=900");
+			game.Home ();
+			game.Do ("load leaderBoardScene");
+			game.Until (() => game.Shows ("You are Ranked : # 2"));
+			Assert.True (game.Shows ("   Racer" + best));
+			Assert.True (game.Shows ("  900"));
+			game.Tap ("googlePlayTex");
+			Assert.Equal ("leaderboards", PlayGameServices.lastShown);
+			game.Tap ("backIcon");
+			game.Until (() => game.Scene == "homeScene");
+		}
+	}
+
+	[Fact]
+	public void MainMenuArcadeOpensTheGarage ()
+	{
+		using (Play game = new Play ().Home ()) {
+			game.Do ("load mainMenuScene");
+			game.Until (() => game.Shows ("ARCADE"));
+			game.Tap ("ARCADE");
+			game.Until (() => game.Scene == "upgradesScene");
+		}
+	}
+
+	[Fact]
+	public void GameOverHomeClearsTheRunAndShowsTheAd ()
+	{
+		using (Play game = new Play ().Home ()) {
+			PlayerPrefs.SetInt ("Score", 500);
+			game.Do ("load gameOverScene");
+			game.Tap ("Home");
+			game.Until (() => game.Scene == "homeScene");
+			Assert.Equal (0, PlayerPrefs.GetInt ("Score"));
+			Assert.Equal (1, Vungle.adsPlayed);
+		}
+	}
+}
