@@ -19,7 +19,7 @@ public static partial class Scenes
 		EngineHost.RegisterScene ("profileScene", delegate { Add<profileScript> ("profileScene"); });
 		EngineHost.RegisterScene ("leaderBoardScene", delegate { Add<leaderBoardScript> ("leaderBoardScene"); });
 		EngineHost.RegisterScene ("mainMenuScene", delegate { Add<mainMenuScript> ("mainMenuScene"); });
-		EngineHost.RegisterScene ("upgradesScene", UpgradesScene);
+		EngineHost.RegisterScene ("upgradesScene", delegate { Add<upgradesSceneObject> ("upgradesScene"); });
 		EngineHost.RegisterScene ("gameOverScene", GameOverScene);
 		EngineHost.RegisterScene ("RenmerioSample", RenmerioSampleScene);
 		RegisterRace ();
@@ -36,9 +36,26 @@ public static partial class Scenes
 		return t;
 	}
 
+	/// <summary>A prefab that is only art: an asset object with a renderer, named after its field.</summary>
+	public static GameObject ArtPrefab (string name)
+	{
+		GameObject go = new GameObject (name);
+		go.AddComponent<MeshRenderer> ();
+		return EngineHost.MakePrefab (go);
+	}
+
+	/// <summary>A prefab carrying a script, inspected like a scene component.</summary>
+	public static T Prefab<T> (string name) where T : Component
+	{
+		T c = Add<T> (name);
+		EngineHost.MakePrefab (c.gameObject);
+		return c;
+	}
+
 	/// <summary>
-	/// What Unity's serialisation gives a component: every GUIStyle field a style, and every art,
-	/// font and sound field a blank placeholder named after it.
+	/// What Unity's serialisation gives a component: every GUIStyle field a style; every art, font,
+	/// sound and art-prefab field a blank placeholder named after it; every particle system, light
+	/// and GUI text field an object of its own carrying one.
 	/// </summary>
 	public static T Inspect<T> (T component) where T : Component
 	{
@@ -49,6 +66,9 @@ public static partial class Scenes
 			else if (f.FieldType == typeof(Texture) || f.FieldType == typeof(Texture2D)) value = Art (f.Name);
 			else if (f.FieldType == typeof(Font)) value = new Font () { name = f.Name };
 			else if (f.FieldType == typeof(AudioClip)) value = new AudioClip () { name = f.Name };
+			else if (f.FieldType == typeof(GameObject)) value = ArtPrefab (f.Name);
+			else if (f.FieldType == typeof(ParticleSystem) || f.FieldType == typeof(Light) || f.FieldType == typeof(GUIText))
+				value = new GameObject (f.Name).AddComponent (f.FieldType);
 			if (value != null) f.SetValue (component, value);
 		}
 		return component;
@@ -62,7 +82,7 @@ public static partial class Scenes
 		return Inspect (go.AddComponent<T> ());
 	}
 
-	static T AddWithAudio<T> (string name, string tag) where T : Component
+	public static T AddWithAudio<T> (string name, string tag) where T : Component
 	{
 		GameObject go = new GameObject (name);
 		go.tag = tag;
@@ -70,7 +90,7 @@ public static partial class Scenes
 		return Inspect (go.AddComponent<T> ());
 	}
 
-	static TextAsset Data (string name)
+	public static TextAsset Data (string name)
 	{
 		return (TextAsset)Resources.Load (name, typeof(TextAsset));
 	}
@@ -87,17 +107,6 @@ public static partial class Scenes
 		cam.AddComponent<moveforward> ();
 		cam.AddComponent<AudioListener> ();
 		loading.levelBG = new GameObject ("levelBG");
-	}
-
-	static void UpgradesScene ()
-	{
-		upgradesSceneObject garage = Add<upgradesSceneObject> ("upgradesScene");
-		garage.playerCar1 = new GameObject ("playerCar1");
-		garage.playerCar2 = new GameObject ("playerCar2");
-		garage.playerCar3 = new GameObject ("playerCar3");
-		garage.playerCar4 = new GameObject ("playerCar4");
-		garage.playerCar5 = new GameObject ("playerCar5");
-		garage.playerCar6 = new GameObject ("playerCar6");
 	}
 
 	static void GameOverScene ()

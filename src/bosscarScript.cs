@@ -678,7 +678,7 @@ public class bosscarScript : MonoBehaviour {
 		if(collision && !collisionStatus){
 			// apply blast effect
 			if(gameFXRef != null){
-				gameFXRef.GetComponent<gameFXScript> ().triggerBlastFX(bossCarObj.transform.position);
+				blastIndex = gameFXRef.GetComponent<gameFXScript> ().triggerBlastFX(bossCarObj.transform.position);
 
 			}
 			

@@ -44,6 +44,7 @@ public class comboScript : MonoBehaviour {
 
 	private void playFeedbackAudio()
 	{
+		audio.PlayOneShot(feedbackaudio);
 	}
 
 	/// <summary>

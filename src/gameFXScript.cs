@@ -115,6 +115,15 @@ public class gameFXScript : MonoBehaviour {
 	
 	public void triggerFireFX(Vector3 _pos)
 	{
+		// Ignored while a fire burst is running; updateFireFX ends it after fireFXTime.
+		if(!fireFXStatus)
+		{
+			fireFXStatus = true;
+			fireFX.transform.position = _pos;
+			fireFX.enableEmission = true;
+			fireFX.Emit( 1);
+			fireFX.Play();
+		}
 	}
 	
 	/// <summary>
@@ -337,6 +346,20 @@ public class gameFXScript : MonoBehaviour {
 	
 	public void triggerYellowFX(Vector3 _pos)
 	{
+		// Ignored while a yellow burst is running; updateYellowFX ends it after yellowFXTime.
+		if(!yellowFXStatus)
+		{
+			yellowparticlePos = _pos;
+			yellowFXStatus = true;
+			yellowFX.transform.position = _pos;
+			yellowFX.enableEmission = true;
+			yellowFX.Emit( 1);
+			yellowFX.Play();
+			if(!playerObjRef.GetComponent<playerCarScript>().getFrenzyModeStatus())
+			{
+				yellowLightFX.transform.position = yellowFX.transform.position;
+			}
+		}
 	}
 	
 	public void triggerDustFX(Vector3 _pos)
@@ -377,6 +400,16 @@ public class gameFXScript : MonoBehaviour {
 	
 	public void triggerFrenzyFX(Vector3 _pos)
 	{
+		// Ignored while a frenzy burst is running; resetFrenzyParticle ends it.
+		if(!frenzyFXStatus)
+		{
+			frenzyparticlePos = _pos;
+			frenzyFXStatus = true;
+			frenzyFX.transform.position = _pos;
+			frenzyFX.enableEmission = true;
+			frenzyFX.Emit( 1);
+			frenzyFX.Play();
+		}
 	}
 	
 	/// <summary>

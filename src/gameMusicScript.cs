@@ -44,22 +44,46 @@ public class gameMusicScript : MonoBehaviour {
 		menuMusicObj = new GameObject();
 	}
 	
-	public void playFrenzyBuildUpMusic(){
+	public void playFrenzyBuildUpMusic()
+	{
+		audio.clip = frenzyBuildUpaudio;
+		audio.Play();
 	}
 	
-	public void stopFrenzyBuildUpMusicMusic(){
+	public void stopFrenzyBuildUpMusicMusic()
+	{
+		if(audio.isPlaying)
+		{
+			audio.Stop();
+		}
 	}
 	
-	public void playBossMusic(ulong _delay){
+	public void playBossMusic(ulong _delay)
+	{
+		audio.clip = bossAudio;
+		audio.Play(_delay);
 	}
 	
-	public void stopBossMusic(){
+	public void stopBossMusic()
+	{
+		if(audio.isPlaying)
+		{
+			audio.Stop();
+		}
 	}
 	
-	public void playFrenzyMusic(){
+	public void playFrenzyMusic()
+	{
+		audio.clip = frenzyaudio;
+		audio.Play();
 	}
 	
-	public void stopFrenzyMusic(){
+	public void stopFrenzyMusic()
+	{
+		if(audio.isPlaying)
+		{
+			audio.Stop();
+		}
 	}
 	
 	

@@ -103,6 +103,8 @@ public class gameSoundFXScript : MonoBehaviour {
 	}
 	public void playTransitionSound()
 	{
+		audio.clip = transitionaudio;
+		audio.PlayOneShot (transitionaudio);
 	}
 	// Update is called once per frame
 	void Update () {

@@ -173,6 +173,10 @@ public class obstacleCarsModScript : MonoBehaviour {
 			Vector3 playerPos = playerRef.GetComponent<playerCarScript> ().getPlayerCarPos ();
 			bossRef.GetComponent<bosscarScript> ().setupBossCar (new Vector3 (0, 0, playerPos.z + SPAWN_AHEAD), bossNum);
 			bossNum = (bossNum + 1) % 6;
+			GameObject music = GameObject.FindGameObjectWithTag ("gamemusic");
+			if (music != null) {
+				music.GetComponent<gameMusicScript> ().playBossMusic (0);
+			}
 		}
 	}
 

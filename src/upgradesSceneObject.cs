@@ -1375,6 +1375,10 @@ void Update () {
 					
 					if(raceStatus){
 						raceStatus=false;
+						// The race reads the selected car's levels (0-5) from Upgrade1..Upgrade3.
+						PlayerPrefs.SetInt("Upgrade1",magnet_prop[selectedCar]);
+						PlayerPrefs.SetInt("Upgrade2",frenzytime_prop[selectedCar]);
+						PlayerPrefs.SetInt("Upgrade3",shield_prop[selectedCar]);
 						 loadingScript.loadingText = "Planting Trees...";
 					 loadingScript.setBG(true,"ingameScene",200,false);
 						Debug.Log("ingamescene trigger: race button");

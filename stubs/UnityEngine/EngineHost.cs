@@ -85,6 +85,8 @@ namespace UnityEngine
 		internal static void RequestLoad (string name) { pendingScene = name; }
 
 		internal static long Register (GameObject go) { objects.Add (go); return created++; }
+		/// <summary>Takes the object out of the scene: an asset (prefab) that only Instantiate copies into a scene.</summary>
+		public static GameObject MakePrefab (GameObject go) { objects.Remove (go); go.keepOnLoad = true; return go; }
 		internal static IEnumerable<GameObject> Objects () { return objects.ToArray (); }
 		public static GameObject[] AllObjects () { return objects.ToArray (); }
 
