@@ -53,7 +53,8 @@ public static partial class Scenes
 	}
 
 	/// <summary>
-	/// What Unity's serialisation gives a component: every GUIStyle field a style; every art, font,
+	/// What Unity's serialisation gives a component: every GUIStyle field a style (its background a
+	/// placeholder named after it, so `tap pauseButtonStyle` works); every art, font,
 	/// sound and art-prefab field a blank placeholder named after it; every particle system, light
 	/// and GUI text field an object of its own carrying one.
 	/// </summary>
@@ -62,7 +63,11 @@ public static partial class Scenes
 		foreach (FieldInfo f in component.GetType ().GetFields (BindingFlags.Public | BindingFlags.Instance)) {
 			if (f.GetValue (component) != null) continue;
 			object value = null;
-			if (f.FieldType == typeof(GUIStyle)) value = new GUIStyle ();
+			if (f.FieldType == typeof(GUIStyle)) {
+				GUIStyle style = new GUIStyle ();
+				style.normal.background = Art (f.Name);
+				value = style;
+			}
 			else if (f.FieldType == typeof(Texture) || f.FieldType == typeof(Texture2D)) value = Art (f.Name);
 			else if (f.FieldType == typeof(Font)) value = new Font () { name = f.Name };
 			else if (f.FieldType == typeof(AudioClip)) value = new AudioClip () { name = f.Name };

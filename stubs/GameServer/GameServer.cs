@@ -144,14 +144,17 @@ namespace GameServerStandIn
 					if (players.TryGetValue (I (q, "op_id"), out op) && op != me) {
 						// a tie counts as the challenger's win, as the client's xp rule does
 						bool challengerWon = score >= I (q, "op_score");
+						// the loot at stake (a revenge carries it negative) goes from the loser to the winner
+						int stake = Math.Abs (loot);
 						me.played++;
 						op.played++;
 						if (challengerWon) me.won++; else op.won++;
-						op.xp = Math.Max (0, op.xp + (challengerWon ? -loot : loot));
+						me.xp = Math.Max (0, me.xp + (challengerWon ? stake : -stake));
+						op.xp = Math.Max (0, op.xp + (challengerWon ? -stake : stake));
 						// the challenged player's log: positive xp is a win for them
 						op.results.Insert (0, new Dictionary<string, string> {
 							{ "opponent_id", me.id.ToString () }, { "opponent_name", me.name },
-							{ "opponent_score", score.ToString () }, { "xp", (challengerWon ? -loot : loot).ToString () } });
+							{ "opponent_score", score.ToString () }, { "xp", (challengerWon ? -stake : stake).ToString () } });
 					}
 					return me.score.ToString ();
 				}

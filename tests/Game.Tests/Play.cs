@@ -31,6 +31,7 @@ public class Play : IDisposable
 		EngineHost.platform = RuntimePlatform.Android;
 		EngineHost.location = new Vector2 (51.5f, -0.12f);
 		EngineHost.rethrow = true;
+		UnityEngine.Random.seed = 7;
 		EngineHost.resourcesFolder = Path.Combine (AppContext.BaseDirectory, "Resources");
 		if (online) {
 			server = new GameServer (0);
@@ -81,6 +82,26 @@ public class Play : IDisposable
 		for (int i = 0; i < max && !condition (); i++) player.Frames (1);
 		Assert.True (condition (), "not reached in " + max + " frames");
 	}
+
+	/// <summary>From the garage's Race button into the race scene.</summary>
+	public void Race ()
+	{
+		Do ("load upgradesScene", "frames 2", "tap Race  1");
+		Until (() => Scene == "ingameScene");
+	}
+
+	/// <summary>Races until the condition holds, tapping first-run tutorials away as a player does.</summary>
+	public void Racing (Func<bool> condition, int max = 20000)
+	{
+		for (int i = 0; i < max; i++) {
+			if (EngineHost.LastFrame ().Any (d => d.texture != null && d.texture.StartsWith ("tutorial"))) Do ("tap 540 960");
+			if (condition ()) break;
+			player.Frames (1);
+		}
+		Assert.True (condition (), "not reached in " + max + " frames");
+	}
+
+	public static playerCarScript Car { get { return GameObject.FindGameObjectWithTag ("Player").GetComponent<playerCarScript> (); } }
 
 	/// <summary>A request from another device.</summary>
 	public string Get (string path) { return http.GetStringAsync (server.url + path).Result; }

@@ -1,0 +1,192 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class RaceTests
+{
+	static GameObject Tagged (string tag) { return GameObject.FindGameObjectWithTag (tag); }
+	static obstacleCarsModScript Traffic { get { return Tagged ("obstaclecarMod").GetComponent<obstacleCarsModScript> (); } }
+
+	static Play Started (bool online = true, RuntimePlatform platform = RuntimePlatform.Android, params string[] atHome)
+	{
+		Play game = new Play (online);
+		EngineHost.platform = platform;
+		game.Home ();
+		game.Do (atHome);
+		game.Race ();
+		game.Racing (() => Play.Car.getStartGameStatus ());
+		return game;
+	}
+
+	static void ToGameOverPanel (Play game)
+	{
+		game.Racing (() => Play.Car.getGameOverStatus ());
+		game.Racing (() => game.Shows ("NEXT"));
+	}
+
+	[Fact]
+	public void TheRaceChargesFuelAndKeysSteerAndHoldingBoostsOnTheDesktop ()
+	{
+		using (Play game = Started (platform: RuntimePlatform.WindowsEditor)) {
+			Assert.Equal (4, PlayerPrefs.GetInt ("Fuel"));
+			float x = Play.Car.getPlayerCarPos ().x;
+			game.Do ("key down D", "frames 20", "key up D");
+			Assert.True (Play.Car.getPlayerCarPos ().x > x + 0.5f);
+			float speed = Play.Car.getPlayerCarTotalSpeed ();
+			game.Do ("press 540 1200", "frames 40");
+			Assert.True (Play.Car.getPlayerCarTotalSpeed () > speed);
+			game.Do ("release");
+		}
+	}
+
+	[Fact]
+	public void TiltSteersOnTheDevice ()
+	{
+		using (Play game = Started ()) {
+			float x = Play.Car.getPlayerCarPos ().x;
+			game.Do ("tilt -0.5 0 -1", "frames 20");
+			Assert.True (Play.Car.getPlayerCarPos ().x < x - 0.5f);
+		}
+	}
+
+	[Fact]
+	public void CrashesEndInTheGameOverPanelAndNextPostsTheScore ()
+	{
+		using (Play game = Started ()) {
+			game.Racing (() => Traffic.checkIfCarIsPresentAtPos (new Vector3 (0, 0, Play.Car.getPlayerCarPos ().z + 30)));
+			ToGameOverPanel (game);
+			int score = PlayerPrefs.GetInt ("Score");
+			Assert.True (score > 0);
+			game.Tap ("NEXT");
+			game.Until (() => game.Scene == "gameOverScene");
+			Assert.Contains ("\"top_score\":\"" + score + "\"", game.Get ("/profile?uid=" + PlayerPrefs.GetInt ("Id")));
+		}
+	}
+
+	[Fact]
+	public void OfflineNextGoesHome ()
+	{
+		using (Play game = Started (online: false)) {
+			ToGameOverPanel (game);
+			game.Tap ("NEXT");
+			game.Until (() => game.Scene == "homeScene");
+		}
+	}
+
+	[Fact]
+	public void RepairForGoldPutsTheCarBackInTheRace ()
+	{
+		using (Play game = Started ()) {
+			game.Racing (() => game.Shows ("Repair for 100"));
+			PlayerPrefs.SetInt ("TotalGold", 500);
+			game.Tap ("Repair for 100");
+			Assert.Equal (400, loadingScript.getTotalGoldCoins ());
+			game.Racing (() => !Play.Car.getGameOverStatus ());
+		}
+	}
+
+	[Fact]
+	public void WithoutGoldTheRepairSaysNotEnoughFundsAndTheInAppRespawnIsUnpaid ()
+	{
+		using (Play game = Started ()) {
+			game.Racing (() => game.Shows ("Repair for 100"));
+			PlayerPrefs.SetInt ("TotalGold", 0);
+			game.Tap ("Repair for 100");
+			Assert.True (game.Shows ("Not enough funds to purchase this item."));
+			game.Tap ("OK");
+			game.Tap ("Respawn now");
+			Assert.True (Play.Car.getGameOverStatus ());
+			Assert.Equal ("respawn", InAppBilling.lastProduct);
+			game.Tap ("Watch ad to respawn");
+			game.Racing (() => !Play.Car.getGameOverStatus ());
+		}
+	}
+
+	[Fact]
+	public void WinningAChallengeRaceTakesTheOpponentsLoot ()
+	{
+		using (Play game = new Play ()) {
+			string rival = game.Get ("/register?ult=51.6&ulo=-0.1");
+			game.Get ("/updateProfile?uid=" + rival + "&level=1&xp=60");
+			game.Home ();
+			PlayerPrefs.SetInt ("Op_id", int.Parse (rival));
+			PlayerPrefs.SetInt ("Loot", 40);
+			PlayerPrefs.SetInt ("Op_Score", 1);
+			game.Race ();
+			ToGameOverPanel (game);
+			game.Tap ("NEXT");
+			game.Until (() => game.Scene == "gameOverScene");
+			game.Until (() => loadingScript.profile_challenges_won == 1);
+			Assert.Equal (40, loadingScript.profile_user_xp);
+			Assert.Contains ("\"xp\":\"20\"", game.Get ("/profile?uid=" + rival));
+			Assert.Equal (-1, PlayerPrefs.GetInt ("Op_id"));
+		}
+	}
+
+	[Fact]
+	public void CollectingCoinsUnlocksTheFirstGoalDuringTheRace ()
+	{
+		using (Play game = Started (atHome: "tap achIcon")) {
+			game.Racing (() => game.Shows ("Achievement Unlocked!"));
+			Assert.True (game.Shows ("Collect 10 gold coins in a race"));
+			Assert.Equal (1, PlayerPrefs.GetInt ("achv0"));
+			Assert.NotEmpty (PlayGameServices.unlocked);
+		}
+	}
+
+	[Fact]
+	public void ABossRoundIsFoughtToItsFirstHit ()
+	{
+		using (Play game = Started ()) {
+			game.Racing (() => Play.Car.getPlayerCarPos ().z > 400);
+			// three 30-second speed steps, as the race makes them
+			for (int i = 0; i < 3; i++) Traffic.increaseCarPatternTime ();
+			bosscarScript boss = Tagged ("bossObj").GetComponent<bosscarScript> ();
+			Assert.True (Traffic.getBossCarInProgress ());
+			Assert.Equal ("bossAudio", Tagged ("gamemusic").GetComponent<AudioSource> ().clip.name);
+			game.Racing (() => {
+				EngineHost.Tilt (Mathf.Clamp (boss.transform.position.x - Play.Car.getPlayerCarPos ().x, -0.5f, 0.5f), 0, -1);
+				return boss.getBossHealth () < 100;
+			});
+			game.Do ("frames 60");
+			Assert.True (Traffic.getBossCarInProgress ());
+		}
+	}
+
+	[Fact]
+	public void PauseResumeAndHomeWithTheConfirm ()
+	{
+		using (Play game = Started ()) {
+			ingameHud hud = Tagged ("ingamehud").GetComponent<ingameHud> ();
+			game.Tap ("pauseButtonStyle");
+			Assert.True (hud.getPauseGameStatus ());
+			float z = Play.Car.getPlayerCarPos ().z;
+			game.Do ("frames 30");
+			Assert.Equal (z, Play.Car.getPlayerCarPos ().z);
+			game.Tap ("playButtonStyle");
+			Assert.False (hud.getPauseGameStatus ());
+			game.Tap ("pauseButtonStyle");
+			game.Tap ("Home");
+			Assert.True (game.Shows ("Quit the race?"));
+			game.Tap ("No");
+			Assert.True (hud.getPauseGameStatus ());
+			game.Tap ("Home");
+			game.Tap ("Yes");
+			game.Until (() => game.Scene == "homeScene");
+		}
+	}
+
+	[Fact]
+	public void ACarTheBossDropsIsFoundInItsLaneAndChangesLane ()
+	{
+		using (Play game = Started ()) {
+			float z = Play.Car.getPlayerCarPos ().z + 60;
+			Traffic.setCarAtPos (new Vector3 (2f, 0f, z), 0, 0f, 0.5f, 0.5f, 200f);
+			Assert.True (Traffic.checkIfCarIsPresentAtPos (new Vector3 (2f, 7f, z + 3)));
+			Assert.False (Traffic.checkIfCarIsPresentAtPos (new Vector3 (-2f, 0f, z)));
+			// within 25 units of the player it moves to lane 0 (x = 0)
+			game.Racing (() => Traffic.checkIfCarIsPresentAtPos (new Vector3 (0f, 0f, Play.Car.getPlayerCarPos ().z + 5)) || Play.Car.getGameOverStatus (), 1200);
+			Assert.False (Play.Car.getGameOverStatus ());
+		}
+	}
+}
