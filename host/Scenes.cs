@@ -14,7 +14,8 @@ public static partial class Scenes
 	{
 		EngineHost.RegisterScene ("loadingScene", LoadingScene);
 		EngineHost.RegisterScene ("homeScene", delegate { Add<homeSceneScript> ("homeScene"); });
-		EngineHost.RegisterScene ("challengeScene", delegate { Add<challengeScript> ("challengeScene"); });
+		// the card slides 20 pixels a frame (challengeScript's speed)
+		EngineHost.RegisterScene ("challengeScene", delegate { Add<challengeScript> ("challengeScene").speed = 20; });
 		EngineHost.RegisterScene ("challengeLogScene", delegate { Add<challengeLogScript> ("challengeLogScene"); });
 		EngineHost.RegisterScene ("profileScene", delegate { Add<profileScript> ("profileScene"); });
 		EngineHost.RegisterScene ("leaderBoardScene", delegate { Add<leaderBoardScript> ("leaderBoardScene"); });

@@ -21,6 +21,10 @@ public class ChallengeTests
 			Assert.Equal ("Racer" + near, PlayerPrefs.GetString ("PlayerName1"));
 			Assert.Equal ("Racer" + far, PlayerPrefs.GetString ("PlayerName2"));
 			Assert.True (game.Shows ("Racer" + near));
+			game.Tap ("arrow_flip");
+			game.Until (() => game.Shows ("Racer" + far) && game.Shows ("arrow"));
+			game.Tap ("arrow");
+			game.Until (() => game.Shows ("Racer" + near) && game.Shows ("Race!"));
 			game.Tap ("Race!");
 			game.Until (() => game.Scene == "upgradesScene");
 			Assert.Equal (int.Parse (near), PlayerPrefs.GetInt ("Op_id"));

@@ -54,11 +54,13 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void GameOverHomeClearsTheRunAndShowsTheAd ()
+	public void GameOverShareLogsInAndHomeClearsTheRunAndShowsTheAd ()
 	{
 		using (Play game = new Play ().Home ()) {
 			PlayerPrefs.SetInt ("Score", 500);
 			game.Do ("load gameOverScene");
+			game.Tap ("Share");
+			Assert.Equal (1, PlayerPrefs.GetInt ("POSTONWALL"));
 			game.Tap ("Home");
 			game.Until (() => game.Scene == "homeScene");
 			Assert.Equal (0, PlayerPrefs.GetInt ("Score"));
