@@ -54,6 +54,7 @@ public static class RenmerioBridge
 			RenmerioEventListener.Raise (RenmerioEventListener.onCloseOffersListener);
 		});
 	}
+	/// <summary>The SDK holds one offer (and one popup) for an app it serves.</summary>
 	public static void GetOffersCount (string appId, string clientId, Action<string> onError, Action<int> onCount)
 	{
 		string e = Refusal (appId);
@@ -72,9 +73,7 @@ public static class RenmerioBridge
 	}
 	public static void GetPopupCount (string appId, string clientId, Action<string> onError, Action<int> onCount)
 	{
-		string e = Refusal (appId);
-		if (e != null) { Fail (e, onError); return; }
-		RenmerioEventListener.Post (delegate { onCount (1); });
+		GetOffersCount (appId, clientId, onError, onCount);
 	}
 	public static void ShowNonIncentivisedPopup (string appId) { ShowPopup (appId, "", null, null, null, AD_TYPE.AD_TYPE_INTERSTITIAL); }
 	public static void GetSponsoredBy (string appId, string clientId, string a, string b, string c, Action<string> onError, Action<RenmerioSponsoredBy> onReady, STAGE_TEXT stage)
