@@ -441,7 +441,7 @@ public class loadingScript : MonoBehaviour {
 		Debug.Log ("Offline: the game server cannot be reached");
 	}
 
-	static string location_query () {
+	static string locationQuery () {
 		return "ult=" + PlayerPrefs.GetFloat ("ult") + "&ulo=" + PlayerPrefs.GetFloat ("ulo");
 	}
 
@@ -450,7 +450,7 @@ public class loadingScript : MonoBehaviour {
 		// A server that no longer knows the saved Id answers the profile with -1: register again.
 		for (int attempt = 0; attempt < 2 && profile_error != 2 && !isOffline; attempt++) {
 			if (PlayerPrefs.GetInt ("Id") == 0) {
-				WWW register = new WWW (serverURL + "/register?" + location_query ());
+				WWW register = new WWW (serverURL + "/register?" + locationQuery ());
 				yield return register;
 				int id;
 				if (register.error != null || !int.TryParse (register.text.Trim (), out id)) {
@@ -575,7 +575,7 @@ public class loadingScript : MonoBehaviour {
 	public static void setupMap (string scene) {
 		WebViewObject.Instance.SetInvisible ();
 		if (scene != "challengeScene") {
-			WebViewObject.Instance.LoadURL (serverURL + "/NearbyMap?uid=" + PlayerPrefs.GetInt ("Id") + "&" + location_query () +
+			WebViewObject.Instance.LoadURL (serverURL + "/NearbyMap?uid=" + PlayerPrefs.GetInt ("Id") + "&" + locationQuery () +
 				"&wth=" + Screen.width + "&hgt=" + Screen.height / 2 + "&dst=" + Screen.dpi + "&pub=0");
 		}
 	}
