@@ -229,14 +229,14 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool awoken, started;
-		internal readonly List<Coroutine> routines = new List<Coroutine> ();
+		internal List<Coroutine> routines = new List<Coroutine> ();
 
 		internal override Component CloneComponent ()
 		{
 			MonoBehaviour m = (MonoBehaviour)base.CloneComponent ();
 			m.awoken = false;
 			m.started = false;
-			typeof(MonoBehaviour).GetField ("routines", BindingFlags.Instance | BindingFlags.NonPublic).SetValue (m, new List<Coroutine> ());
+			m.routines = new List<Coroutine> ();
 			return m;
 		}
 

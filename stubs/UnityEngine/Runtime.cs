@@ -54,8 +54,8 @@ namespace UnityEngine
 	/// <summary>Fed by the host: one pointer (mouse and touch at once), keys, and the tilt.</summary>
 	public static class Input
 	{
-		static bool down, held, up, wasHeld, moved;
-		static Vector2 point, lastPoint, delta;
+		static bool down, held, up, moved;
+		static Vector2 point, delta;
 		static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode> (), keysUp = new HashSet<KeyCode> (), keysHeld = new HashSet<KeyCode> ();
 		static readonly List<KeyCode> queuedDown = new List<KeyCode> (), queuedUp = new List<KeyCode> ();
 		static bool queuedPress, queuedRelease;
@@ -87,7 +87,7 @@ namespace UnityEngine
 			if (queuedPress && !held) {
 				queuedPress = false;
 				down = held = true;
-				point = lastPoint = queuedPoint;
+				point = queuedPoint;
 				GUI.pressPoint = point;
 			} else if (queuedMove != null && held) {
 				delta = queuedMove.Value - point;
