@@ -241,7 +241,9 @@ public class loadingScript : MonoBehaviour {
 		}
 		if (title) {
 			GUI.DrawTexture (new Rect (0, 0, Screen.width, Screen.height), titleTexture);
-			if (GUI.Button (new Rect (0, Screen.height * 0.8f, Screen.width, blockHeight), "Tap to continue", centeredStyle)) {
+			GUI.Label (new Rect (0, Screen.height * 0.8f, Screen.width, blockHeight), "Tap to continue", centeredStyle);
+			// the whole title takes the tap; homeSceneScript then skips a GUI pass so it presses nothing there
+			if (GUI.Button (new Rect (0, 0, Screen.width, Screen.height), string.Empty, GUIStyle.none)) {
 				title = false;
 				taptocontinueStatus = true;
 			}

@@ -198,8 +198,8 @@ namespace UnityEngine
 		public static void ApplicationPause (bool paused)
 		{
 			foreach (MonoBehaviour m in Live ()) {
-				MethodInfo mi = m.GetType ().GetMethod ("OnApplicationPause", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new Type[] { typeof(bool) }, null);
-				if (mi != null) mi.Invoke (m, new object[] { paused });
+				MethodInfo mi = m.GetType ().GetMethod ("OnApplicationPause", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+				if (mi != null) mi.Invoke (m, mi.GetParameters ().Length == 1 ? new object[] { paused } : null);
 			}
 		}
 
@@ -247,6 +247,7 @@ namespace UnityEngine
 		internal bool done;
 		object waitOn;
 		float waitUntil;
+		int yieldFrame = -1;
 
 		internal Coroutine (IEnumerator routine, MonoBehaviour owner)
 		{
@@ -258,6 +259,8 @@ namespace UnityEngine
 
 		bool Waiting ()
 		{
+			// what a coroutine yields answers in a later frame, never the one it was yielded in
+			if (EngineHost.frame == yieldFrame) return true;
 			if (waitOn is WaitForSeconds) return Time.time < waitUntil;
 			if (waitOn is WWW) return !((WWW)waitOn).Wait ();
 			if (waitOn is Coroutine) return !((Coroutine)waitOn).done;
@@ -281,6 +284,7 @@ namespace UnityEngine
 				object y = top.Current;
 				if (y is IEnumerator) { stack.Push ((IEnumerator)y); continue; }
 				waitOn = y;
+				yieldFrame = EngineHost.frame;
 				if (y is WaitForSeconds) waitUntil = Time.time + ((WaitForSeconds)y).seconds;
 				return;
 			}

@@ -68,7 +68,9 @@ namespace UnityEngine
 
 		internal static void BeginFrame ()
 		{
+			if (Input.GetMouseButtonDown (0) || Input.touchCount == 0) hot = -1;
 			clickUsed = false;
+			control = 0;
 			offsets.Clear ();
 			matrix = Matrix4x4.identity;
 		}
@@ -81,10 +83,14 @@ namespace UnityEngine
 			Vector3 b = matrix.MultiplyPoint3x4 (new Vector3 (r.x + o.x + r.width, r.y + o.y + r.height, 0));
 			return new Rect (a.x, a.y, b.x - a.x, b.y - a.y);
 		}
+		// controls are told apart by their order in the frame; the hot one took the press: the
+		// first drawn under it in the frame it began
+		static int control, hot = -1;
 		static bool Clicked (Rect screen)
 		{
-			if (clickUsed || !Input.released) return false;
-			if (!screen.Contains (pressPoint) || !screen.Contains (Input.guiPoint)) return false;
+			control++;
+			if (Input.GetMouseButtonDown (0) && hot < 0 && screen.Contains (pressPoint)) hot = control;
+			if (clickUsed || !Input.released || hot != control || !screen.Contains (Input.guiPoint)) return false;
 			clickUsed = true;
 			return true;
 		}

@@ -116,8 +116,7 @@ public class RaceTests
 			ToGameOverPanel (game);
 			game.Tap ("NEXT");
 			game.Until (() => game.Scene == "gameOverScene");
-			game.Until (() => loadingScript.profile_challenges_won == 1);
-			Assert.Equal (40, loadingScript.profile_user_xp);
+			game.Until (() => loadingScript.profile_challenges_won == 1 && loadingScript.profile_user_xp == 40);
 			Assert.Contains ("\"xp\":\"20\"", game.Get ("/profile?uid=" + rival));
 			Assert.Equal (-1, PlayerPrefs.GetInt ("Op_id"));
 		}
