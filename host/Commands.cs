@@ -123,9 +123,10 @@ public class Commands
 
 	public void PrintLog ()
 	{
+		// logShown counts every line ever written, trimmed ones too
 		List<string> log = EngineHost.log;
-		if (logShown > log.Count) logShown = 0;
-		for (int i = logShown; i < log.Count; i++) output.WriteLine ("  log: " + log [i]);
-		logShown = log.Count;
+		if (logShown > EngineHost.logDropped + log.Count) logShown = 0;
+		for (int i = Math.Max (0, logShown - EngineHost.logDropped); i < log.Count; i++) output.WriteLine ("  log: " + log [i]);
+		logShown = EngineHost.logDropped + log.Count;
 	}
 }

@@ -170,7 +170,8 @@ namespace GameServerStandIn
 			case "/findFriends": {
 					if (me != null && q ["ult"] != null) { me.latt = D (q, "ult"); me.lonn = D (q, "ulo"); }
 					var list = Others (I (q, "uid"), D (q, "ult"), D (q, "ulo"), path == "/findFriends");
-					return list.Count == 0 ? "-1" : JsonSerializer.Serialize (list);
+					// the friends call takes -1 as "none"; the nearby call reads -1 as a failure
+					return list.Count == 0 && path == "/findFriends" ? "-1" : JsonSerializer.Serialize (list);
 				}
 			case "/NearbyMap": {
 					type = "text/html";

@@ -46,6 +46,8 @@ namespace UnityEngine
 		public static string lastOpenedURL;
 		public static int frame;
 		public static readonly List<string> log = new List<string> ();
+		/// <summary>Lines trimmed from the front of the log so far.</summary>
+		public static int logDropped;
 
 		public static void RegisterScene (string name, Action builder) { scenes [name] = builder; }
 		public static bool HasScene (string name) { return scenes.ContainsKey (name); }
@@ -61,6 +63,7 @@ namespace UnityEngine
 			frame = 0;
 			Time.time = 0;
 			log.Clear ();
+			logDropped = 0;
 			drawn.Clear ();
 			current.Clear ();
 			ClearInput ();

@@ -276,7 +276,7 @@ namespace UnityEngine
 			string s = message == null ? "Null" : message.ToString ();
 			EngineHost.log.Add (s);
 			// a long race logs every frame: keep the last lines only
-			if (EngineHost.log.Count > 20000) EngineHost.log.RemoveRange (0, 10000);
+			if (EngineHost.log.Count > 20000) { EngineHost.log.RemoveRange (0, 10000); EngineHost.logDropped += 10000; }
 			if (EngineHost.echoLog) Console.WriteLine ("log: " + s);
 		}
 		public static void LogWarning (object message) { Log (message); }
