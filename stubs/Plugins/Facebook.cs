@@ -1,6 +1,6 @@
 // Stand-in for the Facebook plug-in (FacebookCombo, Facebook, FacebookSessionDefaultAudience) and the
 // namespaces FacebookSimpleJSON and P31.RestKit that a script imports. There is no Facebook here:
-// login succeeds at once for a local user whose name and friend count are settings, sharing
+// login succeeds at once for a local user with no friends, sharing
 // succeeds once logged in, and a profile picture is a blank texture. Listeners hear each result.
 using System;
 using System.Collections.Generic;
@@ -17,15 +17,11 @@ public enum FacebookSessionDefaultAudience
 
 public static class FacebookCombo
 {
-	/// <summary>The local user that a login signs in (settings of the host).</summary>
-	public static string localUserName = "Local Player";
-	public static string localUserId = "100001";
-	public static int localFriendCount = 0;
+	/// <summary>The local user that a login signs in.</summary>
+	const string localUserName = "Local Player";
+	const string localUserId = "100001";
 
 	public static bool isLoggedIn { get; private set; }
-	public static readonly List<string> permissions = new List<string> ();
-	public static Dictionary<string, object> lastShared;
-	public static string lastDialog;
 
 	public static event Action<string, string, int> onLogin;
 	public static event Action onLogout;
@@ -33,21 +29,16 @@ public static class FacebookCombo
 
 	public static void loginWithReadPermissions (string[] perms)
 	{
-		permissions.AddRange (perms);
 		isLoggedIn = true;
 		Debug.Log ("Facebook login: " + localUserName);
-		if (onLogin != null) onLogin (localUserName, localUserId, localFriendCount);
+		if (onLogin != null) onLogin (localUserName, localUserId, 0);
 	}
 
-	public static void reauthorizeWithPublishPermissions (string[] perms, FacebookSessionDefaultAudience audience)
-	{
-		if (isLoggedIn) permissions.AddRange (perms);
-	}
+	public static void reauthorizeWithPublishPermissions (string[] perms, FacebookSessionDefaultAudience audience) { }
 
 	public static void logout ()
 	{
 		isLoggedIn = false;
-		permissions.Clear ();
 		if (onLogout != null) onLogout ();
 	}
 
@@ -55,14 +46,12 @@ public static class FacebookCombo
 	public static void showFacebookShareDialog (Dictionary<string, object> post)
 	{
 		if (!isLoggedIn) { Debug.Log ("Facebook share refused: not logged in"); return; }
-		lastShared = post;
 		Debug.Log ("Facebook shared: " + (post.ContainsKey ("name") ? post ["name"] : ""));
 		if (onShared != null) onShared (post);
 	}
 
 	public static void showDialog (string dialog, Dictionary<string, string> parameters)
 	{
-		lastDialog = dialog;
 		Debug.Log ("Facebook dialog: " + dialog);
 	}
 }

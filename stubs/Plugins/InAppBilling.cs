@@ -7,12 +7,10 @@ public static class InAppBilling
 {
 	/// <summary>For tests only: purchases answer paid while it is set.</summary>
 	public static bool testPurchasesPaid;
-	public static string lastProduct;
 
 	/// <summary>Answers at once: paid or not.</summary>
 	public static void purchaseProduct (string productId, Action<string, bool> done)
 	{
-		lastProduct = productId;
 		bool paid = testPurchasesPaid;
 		Debug.Log ("In-app billing: " + productId + (paid ? " paid" : " not paid"));
 		if (done != null) done (productId, paid);

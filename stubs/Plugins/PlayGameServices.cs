@@ -1,29 +1,19 @@
 // Stand-in for the Google Play Games plug-in. There is no Play Games service here: authenticate
-// signs in a local user at once, scores and unlocked achievements are kept in memory, and the
-// leaderboard and achievement screens are only noted.
+// signs in a local user at once, scores go nowhere, each achievement is unlocked once, and the
+// leaderboard and achievement screens are only noted in the log.
 using System.Collections.Generic;
 using UnityEngine;
 
 public static class PlayGameServices
 {
 	static bool signedIn;
-	public static readonly Dictionary<string, long> scores = new Dictionary<string, long> ();
-	public static readonly List<string> unlocked = new List<string> ();
-	public static string lastShown;
+	static readonly List<string> unlocked = new List<string> ();
 
 	public static bool isSignedIn () { return signedIn; }
 	public static void authenticate () { signedIn = true; Debug.Log ("Play Games: signed in"); }
-	public static void signOut () { signedIn = false; }
-	public static void showLeaderboards () { lastShown = "leaderboards"; Debug.Log ("Play Games: leaderboards"); }
-	public static void showAchievements () { lastShown = "achievements"; Debug.Log ("Play Games: achievements"); }
-
-	/// <summary>Keeps the best score for each leaderboard.</summary>
-	public static void submitScore (string leaderboardId, long score, string tag)
-	{
-		if (!signedIn) return;
-		long best;
-		if (!scores.TryGetValue (leaderboardId, out best) || score > best) scores [leaderboardId] = score;
-	}
+	public static void showLeaderboards () { Debug.Log ("Play Games: leaderboards"); }
+	public static void showAchievements () { Debug.Log ("Play Games: achievements"); }
+	public static void submitScore (string leaderboardId, long score, string tag) { }
 
 	public static void unlockAchievement (string achievementId, bool showsCompletionNotification)
 	{

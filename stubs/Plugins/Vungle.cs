@@ -5,14 +5,12 @@ using UnityEngine;
 
 public static class Vungle
 {
-	public static int adsPlayed;
 	public static event Action<bool> onAdFinishedEvent;
 
 	public static bool isAdvertAvailable () { return true; }
 
 	public static void playAd ()
 	{
-		adsPlayed++;
 		Debug.Log ("Vungle: ad played");
 		if (onAdFinishedEvent != null) onAdFinishedEvent (true);
 	}

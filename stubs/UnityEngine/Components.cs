@@ -11,13 +11,11 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1, pitch = 1;
-		public bool loop, mute, playOnAwake = true;
+		public bool loop;
 		public bool isPlaying { get; private set; }
-		/// <summary>The last clip started, whether by Play or PlayOneShot.</summary>
-		public AudioClip lastPlayed;
-		public void Play () { isPlaying = true; lastPlayed = clip; }
+		public void Play () { isPlaying = true; }
 		public void Play (ulong delay) { Play (); }
-		public void PlayOneShot (AudioClip c) { lastPlayed = c; }
+		public void PlayOneShot (AudioClip c) { }
 		public void PlayOneShot (AudioClip c, float volumeScale) { PlayOneShot (c); }
 		public void Stop () { isPlaying = false; }
 		public void Pause () { isPlaying = false; }
@@ -28,7 +26,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60;
-		public Color backgroundColor;
 		public static Camera main { get { GameObject go = GameObject.FindGameObjectWithTag ("MainCamera"); return go == null ? null : go.GetComponent<Camera> (); } }
 		public static Camera current { get { return main; } }
 
@@ -53,15 +50,12 @@ namespace UnityEngine
 	{
 		public bool enableEmission = true;
 		public bool isPlaying { get; private set; }
-		/// <summary>Particles asked for with Emit since the last Clear.</summary>
-		public int emitted;
 		public void Play () { isPlaying = true; }
 		public void Play (bool withChildren) { Play (); }
 		public void Stop () { isPlaying = false; isPaused = false; }
 		public void Pause () { isPlaying = false; isPaused = true; }
 		public bool isPaused { get; private set; }
-		public void Emit (int count) { emitted += count; }
-		public void Clear () { emitted = 0; }
+		public void Emit (int count) { }
 	}
 
 	public class Shader : Object
@@ -73,7 +67,6 @@ namespace UnityEngine
 	{
 		public Color color = Color.white;
 		public Shader shader;
-		public Texture mainTexture;
 	}
 
 	public class Renderer : Component
@@ -116,7 +109,6 @@ namespace UnityEngine
 		public void Call (string method, params object[] args) { Debug.Log ("AndroidJavaObject " + className + "." + method); }
 		public T CallStatic<T> (string method, params object[] args) { return Default<T> (method); }
 		public void CallStatic (string method, params object[] args) { Debug.Log ("AndroidJavaClass " + className + "." + method); }
-		public T GetStatic<T> (string field) { return Default<T> (field); }
 		T Default<T> (string member)
 		{
 			Debug.Log ("Android " + className + "." + member);

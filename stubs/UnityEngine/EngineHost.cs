@@ -43,14 +43,12 @@ namespace UnityEngine
 		static bool building;
 		public static string currentScene;
 		public static bool quitRequested;
-		public static string lastOpenedURL;
 		public static int frame;
 		public static readonly List<string> log = new List<string> ();
 		/// <summary>Lines trimmed from the front of the log so far.</summary>
 		public static int logDropped;
 
 		public static void RegisterScene (string name, Action builder) { scenes [name] = builder; }
-		public static bool HasScene (string name) { return scenes.ContainsKey (name); }
 
 		/// <summary>Empties the world: objects, time, input, PlayerPrefs cache (the file stays).</summary>
 		public static void Reset ()
@@ -246,7 +244,6 @@ namespace UnityEngine
 	{
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator> ();
 		readonly MonoBehaviour owner;
-		internal string methodName;
 		internal bool done;
 		object waitOn;
 		float waitUntil;
@@ -256,8 +253,6 @@ namespace UnityEngine
 		{
 			stack.Push (routine);
 			this.owner = owner;
-			string n = routine.GetType ().Name;
-			methodName = n.StartsWith ("<") ? n.Substring (1, n.IndexOf ('>') - 1) : n;
 		}
 
 		bool Waiting ()

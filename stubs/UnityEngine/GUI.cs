@@ -9,7 +9,6 @@ namespace UnityEngine
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
 	public enum TextAlignment { Left, Center, Right }
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 
 	public class Texture : Object
 	{
@@ -19,8 +18,6 @@ namespace UnityEngine
 	public class Texture2D : Texture
 	{
 		public Texture2D (int width, int height) { this.width = width; this.height = height; name = ""; }
-		public bool LoadImage (byte[] data) { return data != null && data.Length > 0; }
-		public void Apply () { }
 	}
 
 	public class Font : Object { }
@@ -36,14 +33,13 @@ namespace UnityEngine
 		public GUIStyleState normal = new GUIStyleState (), hover = new GUIStyleState (), active = new GUIStyleState ();
 		public Font font;
 		public int fontSize;
-		public FontStyle fontStyle;
 		public TextAnchor alignment;
 		public bool wordWrap;
 		public GUIStyle () { }
 		public GUIStyle (GUIStyle other)
 		{
 			normal = other.normal; hover = other.hover; active = other.active; font = other.font;
-			fontSize = other.fontSize; fontStyle = other.fontStyle; alignment = other.alignment; wordWrap = other.wordWrap;
+			fontSize = other.fontSize; alignment = other.alignment; wordWrap = other.wordWrap;
 		}
 		public static GUIStyle none { get { return new GUIStyle (); } }
 	}
@@ -58,7 +54,6 @@ namespace UnityEngine
 	{
 		public static Color color = Color.white;
 		public static GUISkin skin = new GUISkin ();
-		public static int depth;
 		public static Matrix4x4 matrix = Matrix4x4.identity;
 		internal static Vector2 pressPoint;
 		internal static string typed;
@@ -147,9 +142,8 @@ namespace UnityEngine
 
 	public static class GUIUtility
 	{
-		/// <summary>The recorded rects are not rotated: only the angle asked for is kept.</summary>
-		public static float lastRotation;
-		public static void RotateAroundPivot (float angle, Vector2 pivot) { lastRotation = angle; }
+		/// <summary>The recorded rects are not rotated.</summary>
+		public static void RotateAroundPivot (float angle, Vector2 pivot) { }
 	}
 
 	/// <summary>A text drawn on screen by a component rather than OnGUI (the race HUD).</summary>
@@ -168,7 +162,6 @@ namespace UnityEngine
 	public class GUITexture : Behaviour
 	{
 		public Texture texture;
-		public Rect pixelInset;
 		public Color color = Color.white;
 	}
 }

@@ -66,7 +66,6 @@ namespace UnityEngine
 			get { return i == 0 ? x : i == 1 ? y : z; }
 			set { if (i == 0) x = value; else if (i == 1) y = value; else z = value; }
 		}
-		public void Set (float nx, float ny, float nz) { x = nx; y = ny; z = nz; }
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator - (Vector3 a) { return new Vector3 (-a.x, -a.y, -a.z); }
@@ -126,21 +125,6 @@ namespace UnityEngine
 			}
 			return q;
 		}
-		public static float Dot (Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
-		public static Quaternion Slerp (Quaternion a, Quaternion b, float t)
-		{
-			t = Mathf.Clamp01 (t);
-			float d = Dot (a, b);
-			if (d < 0) { b = new Quaternion (-b.x, -b.y, -b.z, -b.w); d = -d; }
-			float wa, wb;
-			if (d > 0.9995f) { wa = 1 - t; wb = t; } else {
-				double th = Math.Acos (d), s = Math.Sin (th);
-				wa = (float)(Math.Sin ((1 - t) * th) / s); wb = (float)(Math.Sin (t * th) / s);
-			}
-			Quaternion q = new Quaternion (a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
-			float m = (float)Math.Sqrt (Dot (q, q));
-			return new Quaternion (q.x / m, q.y / m, q.z / m, q.w / m);
-		}
 		public static Quaternion operator * (Quaternion a, Quaternion b)
 		{
 			return new Quaternion (
@@ -184,11 +168,6 @@ namespace UnityEngine
 		public static Color cyan { get { return new Color (0, 1, 1); } }
 		public static Color grey { get { return new Color (0.5f, 0.5f, 0.5f); } }
 		public static Color clear { get { return new Color (0, 0, 0, 0); } }
-		public static Color Lerp (Color a, Color b, float t)
-		{
-			t = Mathf.Clamp01 (t);
-			return new Color (a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-		}
 		public static bool operator == (Color a, Color b) { return a.r == b.r && a.g == b.g && a.b == b.b && a.a == b.a; }
 		public static bool operator != (Color a, Color b) { return !(a == b); }
 		public override bool Equals (object o) { return o is Color && this == (Color)o; }
@@ -216,10 +195,6 @@ namespace UnityEngine
 		public float m00, m11, m22, m03, m13, m23;
 		public static Matrix4x4 identity { get { return Scale (Vector3.one); } }
 		public static Matrix4x4 Scale (Vector3 s) { Matrix4x4 m = new Matrix4x4 (); m.m00 = s.x; m.m11 = s.y; m.m22 = s.z; return m; }
-		public static Matrix4x4 TRS (Vector3 pos, Quaternion q, Vector3 s)
-		{
-			Matrix4x4 m = Scale (s); m.m03 = pos.x; m.m13 = pos.y; m.m23 = pos.z; return m;
-		}
 		public Vector3 MultiplyPoint3x4 (Vector3 p) { return new Vector3 (m00 * p.x + m03, m11 * p.y + m13, m22 * p.z + m23); }
 	}
 
@@ -228,7 +203,6 @@ namespace UnityEngine
 		public const float PI = (float)Math.PI;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
-		public const float Infinity = float.PositiveInfinity;
 		public static float Abs (float v) { return Math.Abs (v); }
 		public static int Abs (int v) { return Math.Abs (v); }
 		public static float Sin (float v) { return (float)Math.Sin (v); }
@@ -237,7 +211,6 @@ namespace UnityEngine
 		public static float Acos (float v) { return (float)Math.Acos (v); }
 		public static float Atan2 (float y, float x) { return (float)Math.Atan2 (y, x); }
 		public static float Sqrt (float v) { return (float)Math.Sqrt (v); }
-		public static float Pow (float f, float p) { return (float)Math.Pow (f, p); }
 		public static float Min (float a, float b) { return a < b ? a : b; }
 		public static int Min (int a, int b) { return a < b ? a : b; }
 		public static float Max (float a, float b) { return a > b ? a : b; }
@@ -248,11 +221,6 @@ namespace UnityEngine
 		public static float Lerp (float a, float b, float t) { return a + (b - a) * Clamp01 (t); }
 		public static int RoundToInt (float v) { return (int)Math.Round (v, MidpointRounding.ToEven); }
 		public static float Round (float v) { return (float)Math.Round (v, MidpointRounding.ToEven); }
-		public static int FloorToInt (float v) { return (int)Math.Floor (v); }
-		public static int CeilToInt (float v) { return (int)Math.Ceiling (v); }
-		public static float Floor (float v) { return (float)Math.Floor (v); }
-		public static float Ceil (float v) { return (float)Math.Ceiling (v); }
-		public static float Sign (float v) { return v >= 0 ? 1f : -1f; }
 	}
 
 	/// <summary>Seedable: the host or a test calls Random.seed to make a run repeatable.</summary>

@@ -55,15 +55,6 @@ namespace UnityEngine
 			GameObject go = obj is GameObject ? (GameObject)obj : obj is Component ? ((Component)obj).gameObject : null;
 			if (go != null) go.keepOnLoad = true;
 		}
-		public static T FindObjectOfType<T> () where T : Component
-		{
-			foreach (GameObject go in EngineHost.Objects ()) {
-				if (!go.activeInHierarchy) continue;
-				T c = go.GetComponent<T> ();
-				if (c != null) return c;
-			}
-			return null;
-		}
 	}
 
 	public sealed class GameObject : Object
@@ -73,7 +64,6 @@ namespace UnityEngine
 		internal readonly long order;
 		bool activeSelfValue = true;
 		public string tag = "Untagged";
-		public int layer;
 
 		public GameObject () : this ("New Game Object") { }
 		public GameObject (string name)
@@ -89,7 +79,6 @@ namespace UnityEngine
 
 		public Transform transform { get { return (Transform)components [0]; } }
 		public GameObject gameObject { get { return this; } }
-		public bool activeSelf { get { return activeSelfValue; } }
 		public bool activeInHierarchy { get { return activeSelfValue && !destroyed; } }
 		public bool active { get { return activeSelfValue; } set { SetActive (value); } }
 		public void SetActive (bool value)
@@ -138,7 +127,6 @@ namespace UnityEngine
 		{
 			GameObject copy = new GameObject (name);
 			copy.tag = tag;
-			copy.layer = layer;
 			copy.activeSelfValue = activeSelfValue;
 			copy.components.Clear ();
 			foreach (Component c in components) {
@@ -165,24 +153,11 @@ namespace UnityEngine
 				if (go.activeInHierarchy && go.tag == tag) return go;
 			return null;
 		}
-		public static GameObject FindWithTag (string tag) { return FindGameObjectWithTag (tag); }
-		public static GameObject[] FindGameObjectsWithTag (string tag)
-		{
-			List<GameObject> list = new List<GameObject> ();
-			foreach (GameObject go in EngineHost.Objects ())
-				if (go.activeInHierarchy && go.tag == tag) list.Add (go);
-			return list.ToArray ();
-		}
-		public void SendMessage (string method) { foreach (Component c in components.ToArray ()) EngineHost.Call (c, method); }
-		public bool CompareTag (string t) { return tag == t; }
 
 		public AudioSource audio { get { return GetComponent<AudioSource> (); } }
 		public Renderer renderer { get { return GetComponent<Renderer> (); } }
 		public Camera camera { get { return GetComponent<Camera> (); } }
 		public Light light { get { return GetComponent<Light> (); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem> (); } }
-		public GUIText guiText { get { return GetComponent<GUIText> (); } }
-		public GUITexture guiTexture { get { return GetComponent<GUITexture> (); } }
 	}
 
 	public class Component : Object
@@ -199,15 +174,10 @@ namespace UnityEngine
 		public Component GetComponent (Type type) { return owner.GetComponent (type); }
 		public Component GetComponent (string type) { return owner.GetComponent (type); }
 		public T[] GetComponents<T> () where T : class { return owner.GetComponents<T> (); }
-		public void SendMessage (string method) { owner.SendMessage (method); }
-		public bool CompareTag (string t) { return owner.tag == t; }
 		public AudioSource audio { get { return owner.audio; } }
 		public Renderer renderer { get { return owner.renderer; } }
 		public Camera camera { get { return owner.camera; } }
 		public Light light { get { return owner.light; } }
-		public ParticleSystem particleSystem { get { return owner.particleSystem; } }
-		public GUIText guiText { get { return owner.guiText; } }
-		public GUITexture guiTexture { get { return owner.guiTexture; } }
 	}
 
 	public class Behaviour : Component
@@ -252,18 +222,6 @@ namespace UnityEngine
 			MethodInfo mi = GetType ().GetMethod (method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			return StartCoroutine ((IEnumerator)mi.Invoke (this, null));
 		}
-		public void StopCoroutine (string method)
-		{
-			foreach (Coroutine c in routines) if (c.methodName == method) c.done = true;
-		}
-		public void StopAllCoroutines () { foreach (Coroutine c in routines) c.done = true; }
-		public void Invoke (string method, float delay) { StartCoroutine (InvokeLater (method, delay)); }
-		IEnumerator InvokeLater (string method, float delay)
-		{
-			yield return new WaitForSeconds (delay);
-			EngineHost.Call (this, method);
-		}
-		public static void print (object message) { Debug.Log (message); }
 	}
 
 	public class Transform : Component
@@ -271,12 +229,8 @@ namespace UnityEngine
 		public Vector3 position;
 		public Quaternion rotation = Quaternion.identity;
 		public Vector3 localScale = Vector3.one;
-		public Transform parent;
 
-		public Vector3 localPosition { get { return position; } set { position = value; } }
-		public Quaternion localRotation { get { return rotation; } set { rotation = value; } }
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler (value); } }
-		public Vector3 localEulerAngles { get { return eulerAngles; } set { eulerAngles = value; } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }

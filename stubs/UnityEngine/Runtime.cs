@@ -39,13 +39,10 @@ namespace UnityEngine
 		/// <summary>Fixed at 1/60 s so that runs are repeatable.</summary>
 		public static float deltaTime { get { return 1f / 60f; } }
 		public static float time { get; internal set; }
-		public static float timeScale = 1;
-		public static int frameCount { get { return EngineHost.frame; } }
 	}
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position, deltaPosition;
 		public TouchPhase phase;
 		public int tapCount;
@@ -56,7 +53,7 @@ namespace UnityEngine
 	{
 		static bool down, held, up, moved;
 		static Vector2 point, delta;
-		static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode> (), keysUp = new HashSet<KeyCode> (), keysHeld = new HashSet<KeyCode> ();
+		static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode> (), keysUp = new HashSet<KeyCode> ();
 		static readonly List<KeyCode> queuedDown = new List<KeyCode> (), queuedUp = new List<KeyCode> ();
 		static bool queuedPress, queuedRelease;
 		static Vector2 queuedPoint;
@@ -73,7 +70,7 @@ namespace UnityEngine
 		internal static void Clear ()
 		{
 			down = held = up = moved = false;
-			keysDown.Clear (); keysUp.Clear (); keysHeld.Clear (); queuedDown.Clear (); queuedUp.Clear ();
+			keysDown.Clear (); keysUp.Clear (); queuedDown.Clear (); queuedUp.Clear ();
 			queuedPress = queuedRelease = false;
 			queuedMove = null;
 			acceleration = new Vector3 (0, 0, -1);
@@ -99,10 +96,10 @@ namespace UnityEngine
 				held = false;
 				up = true;
 			}
-			foreach (KeyCode k in queuedDown) { keysDown.Add (k); keysHeld.Add (k); }
+			foreach (KeyCode k in queuedDown) keysDown.Add (k);
 			queuedDown.Clear ();
 			if (keysDown.Count == 0) {
-				foreach (KeyCode k in queuedUp) { keysUp.Add (k); keysHeld.Remove (k); }
+				foreach (KeyCode k in queuedUp) keysUp.Add (k);
 				queuedUp.Clear ();
 			}
 		}
@@ -116,10 +113,8 @@ namespace UnityEngine
 
 		public static bool GetMouseButtonDown (int b) { return b == 0 && down; }
 		public static bool GetMouseButtonUp (int b) { return b == 0 && up; }
-		public static bool GetMouseButton (int b) { return b == 0 && (held || up); }
 		public static bool GetKeyDown (KeyCode k) { return keysDown.Contains (k); }
 		public static bool GetKeyUp (KeyCode k) { return keysUp.Contains (k); }
-		public static bool GetKey (KeyCode k) { return keysHeld.Contains (k); }
 		/// <summary>Bottom-left origin, as the device gives it.</summary>
 		public static Vector3 mousePosition { get { return new Vector3 (point.x, Screen.height - point.y, 0); } }
 		public static int touchCount { get { return held || up ? 1 : 0; } }
@@ -134,8 +129,7 @@ namespace UnityEngine
 				return new Touch[] { t };
 			}
 		}
-		public static Touch GetTouch (int i) { return touches [i]; }
-		public static void ResetInputAxes () { keysHeld.Clear (); }
+		public static void ResetInputAxes () { }	// no axes here to reset
 	}
 
 	public static class Screen
@@ -152,11 +146,10 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get { return EngineHost.platform; } }
 		public static string dataPath { get { return Path.GetFullPath (EngineHost.resourcesFolder); } }
 		public static string persistentDataPath { get { Directory.CreateDirectory (EngineHost.dataFolder); return EngineHost.dataFolder; } }
-		public static string loadedLevelName { get { return EngineHost.currentScene; } }
 		/// <summary>Switches scenes at the end of the frame.</summary>
 		public static void LoadLevel (string name) { EngineHost.RequestLoad (name); }
 		public static void Quit () { EngineHost.quitRequested = true; Debug.Log ("Application.Quit"); }
-		public static void OpenURL (string url) { EngineHost.lastOpenedURL = url; Debug.Log ("Application.OpenURL " + url); }
+		public static void OpenURL (string url) { Debug.Log ("Application.OpenURL " + url); }
 	}
 
 	/// <summary>Kept in a plain "key\ttype\tvalue" file in EngineHost.dataFolder, written at the end of each frame that changed it.</summary>
@@ -203,9 +196,6 @@ namespace UnityEngine
 		public static float GetFloat (string key, float def) { object v; return Values ().TryGetValue (key, out v) && v is float ? (float)v : def; }
 		public static string GetString (string key) { return GetString (key, ""); }
 		public static string GetString (string key, string def) { object v; return Values ().TryGetValue (key, out v) && v is string ? (string)v : def; }
-		public static bool HasKey (string key) { return Values ().ContainsKey (key); }
-		public static void DeleteKey (string key) { dirty |= Values ().Remove (key); }
-		public static void DeleteAll () { Values ().Clear (); dirty = true; }
 	}
 
 	/// <summary>Loads from the game's Resources folder: .txt as TextAsset, .png/.jpg as Texture2D, .ttf as Font.</summary>
@@ -254,7 +244,6 @@ namespace UnityEngine
 		}
 		/// <summary>Waits for the answer; the frame loop calls it for a coroutine that yields this request.</summary>
 		internal bool Wait () { try { task.Wait (); } catch (Exception) { } return true; }
-		public bool isDone { get { return task.IsCompleted; } }
 		public string error { get { Wait (); return failure; } }
 		public byte[] bytes { get { Wait (); return task.Result; } }
 		public string text { get { return System.Text.Encoding.UTF8.GetString (bytes); } }
@@ -279,7 +268,6 @@ namespace UnityEngine
 			if (EngineHost.log.Count > 20000) { EngineHost.log.RemoveRange (0, 10000); EngineHost.logDropped += 10000; }
 			if (EngineHost.echoLog) Console.WriteLine ("log: " + s);
 		}
-		public static void LogWarning (object message) { Log (message); }
 		public static void LogError (object message) { Log ("ERROR: " + message); }
 	}
 }

@@ -96,7 +96,7 @@ public class RaceTests
 			game.Tap ("OK");
 			game.Tap ("Respawn now");
 			Assert.True (Play.Car.getGameOverStatus ());
-			Assert.Equal ("respawn", InAppBilling.lastProduct);
+			Assert.Contains ("In-app billing: respawn not paid", EngineHost.log);
 			game.Tap ("Watch ad to respawn");
 			game.Racing (() => !Play.Car.getGameOverStatus ());
 		}
@@ -129,7 +129,7 @@ public class RaceTests
 			game.Racing (() => game.Shows ("Achievement Unlocked!"));
 			Assert.True (game.Shows ("Collect 10 gold coins in a race"));
 			Assert.Equal (1, PlayerPrefs.GetInt ("achv0"));
-			Assert.NotEmpty (PlayGameServices.unlocked);
+			Assert.Contains (EngineHost.log, l => l.StartsWith ("Play Games: achievement unlocked"));
 		}
 	}
 

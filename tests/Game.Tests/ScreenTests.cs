@@ -36,7 +36,7 @@ public class ScreenTests
 			Assert.True (game.Shows ("   Racer" + best));
 			Assert.True (game.Shows ("  900"));
 			game.Tap ("googlePlayTex");
-			Assert.Equal ("leaderboards", PlayGameServices.lastShown);
+			Assert.Contains ("Play Games: leaderboards", EngineHost.log);
 			game.Tap ("backIcon");
 			game.Until (() => game.Scene == "homeScene");
 		}
@@ -64,7 +64,7 @@ public class ScreenTests
 			game.Tap ("Home");
 			game.Until (() => game.Scene == "homeScene");
 			Assert.Equal (0, PlayerPrefs.GetInt ("Score"));
-			Assert.Equal (1, Vungle.adsPlayed);
+			Assert.Single (EngineHost.log, "Vungle: ad played");
 		}
 	}
 }
