@@ -166,8 +166,6 @@ namespace UnityEngine
 		public static Color blue { get { return new Color (0, 0, 1); } }
 		public static Color yellow { get { return new Color (1, 0.92f, 0.016f); } }
 		public static Color cyan { get { return new Color (0, 1, 1); } }
-		public static Color grey { get { return new Color (0.5f, 0.5f, 0.5f); } }
-		public static Color clear { get { return new Color (0, 0, 0, 0); } }
 		public static bool operator == (Color a, Color b) { return a.r == b.r && a.g == b.g && a.b == b.b && a.a == b.a; }
 		public static bool operator != (Color a, Color b) { return !(a == b); }
 		public override bool Equals (object o) { return o is Color && this == (Color)o; }
@@ -183,7 +181,6 @@ namespace UnityEngine
 		public float yMin { get { return Math.Min (y, y + height); } }
 		public float xMax { get { return Math.Max (x, x + width); } }
 		public float yMax { get { return Math.Max (y, y + height); } }
-		public Vector2 center { get { return new Vector2 (x + width / 2, y + height / 2); } }
 		public bool Contains (Vector2 p) { return p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax; }
 		public bool Contains (Vector3 p) { return Contains (new Vector2 (p.x, p.y)); }
 		public override string ToString () { return "(" + (int)x + "," + (int)y + "," + (int)width + "x" + (int)height + ")"; }
