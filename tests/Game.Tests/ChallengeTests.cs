@@ -33,6 +33,16 @@ public class ChallengeTests
 	}
 
 	[Fact]
+	public void AloneOnTheServerTheCardSaysNoPlayersFoundWithoutRetrying ()
+	{
+		using (Play game = new Play ().Home ()) {
+			game.Tap ("PLAY");
+			game.Until (() => game.Shows ("No Players Found. Try Again Later."));
+			Assert.Single (EngineHost.log, l => l.Contains ("getPlayers--------> SUCCESS"));
+		}
+	}
+
+	[Fact]
 	public void ThreeNetworkFailuresGoOfflineToTheGarage ()
 	{
 		using (Play game = new Play ()) {

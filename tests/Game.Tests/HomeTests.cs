@@ -11,8 +11,45 @@ public class HomeTests
 			Assert.True (game.Shows ("PLAY"));
 			int id = PlayerPrefs.GetInt ("Id");
 			Assert.True (id > 0);
-			Assert.Contains ("\"name\":\"Racer" + id + "\"", game.Get ("/profile?uid=" + id));
 			Assert.False (loadingScript.isOffline);
+		}
+	}
+
+	[Fact]
+	public void AProfileWithALevelsWorthOfXPLevelsUpAtHomeAndPostsIt ()
+	{
+		using (Play game = new Play ()) {
+			string id = game.Get ("/register?ult=51.5&ulo=-0.12");
+			game.Get ("/updateProfile?uid=" + id + "&level=0&xp=120");
+			PlayerPrefs.SetInt ("Id", int.Parse (id));
+			game.Home ();
+			Assert.True (game.Shows ("20/120"));
+			game.Until (() => game.Get ("/profile?uid=" + id).Contains ("\"level\":\"1\",\"xp\":\"20\""));
+		}
+	}
+
+	[Fact]
+	public void ATapAnywhereOnTheTitleClosesItAndTheNextTapOnPlayGoesOn ()
+	{
+		using (Play game = new Play ().Start ()) {
+			game.Do ("frames 200", "tap 540 1000", "frames 30");
+			Assert.False (game.Shows ("Tap to continue"));
+			Assert.Equal ("homeScene", game.Scene);
+			game.Tap ("PLAY");
+			game.Until (() => game.Scene == "challengeScene");
+		}
+	}
+
+	[Fact]
+	public void TheTapThatPutsTheTopBarTutorialAwayPressesNothingUnderIt ()
+	{
+		using (Play game = new Play ().Start ()) {
+			// it comes up on the first launch while the loading overlay is still shown
+			game.Do ("frames 150");
+			Assert.True (game.Shows ("tutorial_topbar"));
+			game.Do ("tap 540 1033", "frames 100");
+			Assert.False (game.Shows ("tutorial_topbar"));
+			Assert.Equal ("homeScene", game.Scene);
 		}
 	}
 

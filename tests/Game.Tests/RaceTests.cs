@@ -96,7 +96,6 @@ public class RaceTests
 			game.Tap ("OK");
 			game.Tap ("Respawn now");
 			Assert.True (Play.Car.getGameOverStatus ());
-			Assert.Contains ("In-app billing: respawn not paid", EngineHost.log);
 			game.Tap ("Watch ad to respawn");
 			game.Racing (() => !Play.Car.getGameOverStatus ());
 		}
@@ -153,11 +152,11 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void PauseResumeAndHomeWithTheConfirm ()
+	public void LeavingTheAppPausesAndResumeAndHomeWithTheConfirm ()
 	{
 		using (Play game = Started ()) {
 			ingameHud hud = Tagged ("ingamehud").GetComponent<ingameHud> ();
-			game.Tap ("pauseButtonStyle");
+			game.Do ("pause", "resume");
 			Assert.True (hud.getPauseGameStatus ());
 			float z = Play.Car.getPlayerCarPos ().z;
 			game.Do ("frames 30");

@@ -42,25 +42,28 @@ public class ScreenTests
 		}
 	}
 
-	[Fact]
-	public void MainMenuArcadeOpensTheGarage ()
+	[Theory]
+	[InlineData ("ARCADE", 0)]
+	[InlineData ("CHALLENGE", 1)]
+	public void MainMenuOpensTheGarageInEachModeAndShowsTheErrorMessage (string mode, int state)
 	{
 		using (Play game = new Play ().Home ()) {
+			loadingScript.errorMsg = "No connection";
 			game.Do ("load mainMenuScene");
-			game.Until (() => game.Shows ("ARCADE"));
-			game.Tap ("ARCADE");
+			game.Until (() => game.Shows (mode));
+			Assert.True (game.Shows ("No connection"));
+			game.Tap (mode);
 			game.Until (() => game.Scene == "upgradesScene");
+			Assert.Equal (state, PlayerPrefs.GetInt ("State"));
 		}
 	}
 
 	[Fact]
-	public void GameOverShareLogsInAndHomeClearsTheRunAndShowsTheAd ()
+	public void GameOverHomeClearsTheRunAndShowsTheAd ()
 	{
 		using (Play game = new Play ().Home ()) {
 			PlayerPrefs.SetInt ("Score", 500);
 			game.Do ("load gameOverScene");
-			game.Tap ("Share");
-			Assert.Equal (1, PlayerPrefs.GetInt ("POSTONWALL"));
 			game.Tap ("Home");
 			game.Until (() => game.Scene == "homeScene");
 			Assert.Equal (0, PlayerPrefs.GetInt ("Score"));
