@@ -1001,8 +1001,8 @@ public class achvScript : MonoBehaviour
                         if (!showLevelUpStatus)
                         {
                             showLevelUpStatus = true;
-                            //Distribute Reward XP
-                            currRewardXP = achvRewardXP[3 * levelNum] + achvRewardXP[3 * levelNum + 1] + achvRewardXP[3 * levelNum + 2];
+                            //Distribute Reward XP of the level just finished
+                            currRewardXP = achvRewardXP[3 * (currLevelNum - 1)] + achvRewardXP[3 * (currLevelNum - 1) + 1] + achvRewardXP[3 * (currLevelNum - 1) + 2];
                             Debug.Log("Reward XP: " + currRewardXP + "  -->  userxp was " + loadingScript.profile_user_xp);
                             loadingScript.profile_user_xp += currRewardXP;
                             Debug.Log("-----> post Reward, userxp now is " + loadingScript.profile_user_xp);
@@ -1196,6 +1196,7 @@ public class achvScript : MonoBehaviour
                             if (_mode == 0)
                             {
                                 loadingScript.deductFromTotalGoldCoins(_price);
+                                GameObject.FindGameObjectWithTag("ingamehud").GetComponent<ingameHud>().refreshGoldCoinStatus();
                             }
                             else
                             {
@@ -1278,6 +1279,7 @@ public class achvScript : MonoBehaviour
                             if (_mode == 0)
                             {
                                 loadingScript.deductFromTotalGoldCoins(_price);
+                                GameObject.FindGameObjectWithTag("ingamehud").GetComponent<ingameHud>().refreshGoldCoinStatus();
                             }
                             else
                             {
@@ -1355,6 +1357,7 @@ public class achvScript : MonoBehaviour
                             if (_mode == 0)
                             {
                                 loadingScript.deductFromTotalGoldCoins(_price);
+                                GameObject.FindGameObjectWithTag("ingamehud").GetComponent<ingameHud>().refreshGoldCoinStatus();
                             }
                             else
                             {
@@ -1437,6 +1440,7 @@ public class achvScript : MonoBehaviour
                             if (_mode == 0)
                             {
                                 loadingScript.deductFromTotalGoldCoins(_price);
+                                GameObject.FindGameObjectWithTag("ingamehud").GetComponent<ingameHud>().refreshGoldCoinStatus();
                             }
                             else
                             {
@@ -1513,6 +1517,7 @@ public class achvScript : MonoBehaviour
                             if (_mode == 0)
                             {
                                 loadingScript.deductFromTotalGoldCoins(_price);
+                                GameObject.FindGameObjectWithTag("ingamehud").GetComponent<ingameHud>().refreshGoldCoinStatus();
                             }
                             else
                             {
@@ -1592,6 +1597,7 @@ public class achvScript : MonoBehaviour
                             if (_mode == 0)
                             {
                                 loadingScript.deductFromTotalGoldCoins(_price);
+                                GameObject.FindGameObjectWithTag("ingamehud").GetComponent<ingameHud>().refreshGoldCoinStatus();
                             }
                             else
                             {
@@ -1995,12 +2001,12 @@ public class achvScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Called from checkAchv every 3 s. When a new run starts, the level-complete and reward flags
-    /// are cleared so the next game over can award again.
+    /// Called from checkAchv every 3 s. While a run is on, the level-complete and reward flags
+    /// are cleared so the next game over can award again; the game-over panel keeps them.
     /// </summary>
     private void updateAchievementCheck()
     {
-        if (playerObjRef.GetComponent<playerCarScript>().getStartGameStatus())
+        if (playerObjRef.GetComponent<playerCarScript>().getStartGameStatus() && !playerObjRef.GetComponent<playerCarScript>().getGameOverStatus())
         {
             resetAtStart();
         }

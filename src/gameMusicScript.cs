@@ -52,10 +52,7 @@ public class gameMusicScript : MonoBehaviour {
 	
 	public void stopFrenzyBuildUpMusicMusic()
 	{
-		if(audio.isPlaying)
-		{
-			audio.Stop();
-		}
+		playRaceTrackAgain();
 	}
 	
 	public void playBossMusic(ulong _delay)
@@ -80,10 +77,15 @@ public class gameMusicScript : MonoBehaviour {
 	
 	public void stopFrenzyMusic()
 	{
-		if(audio.isPlaying)
-		{
-			audio.Stop();
-		}
+		playRaceTrackAgain();
+	}
+	
+	// The race's own track, as playInGameMusic chose it, takes over again.
+	void playRaceTrackAgain()
+	{
+		AudioClip[] tracks = { ingameaudio1, ingameaudio2, ingameaudio3 };
+		audio.clip = tracks[loadingScript.ingameMusicId];
+		audio.Play();
 	}
 	
 	

@@ -141,6 +141,8 @@ public class loadingScript : MonoBehaviour {
 		} else {
 			showLocationNotification = true;
 		}
+		// The leaderboard rows are held for this run only: none until the profile brings them.
+		PlayerPrefs.SetInt ("leaderBoardData", 0);
 		// First launch: the menu stays silent until PLAY.
 		playMusicAfterPause = 1;
 		StartCoroutine (connect ());
@@ -421,7 +423,7 @@ public class loadingScript : MonoBehaviour {
 			});
 		}
 		if (profile_letWatchAd == 1 && checkVungleAdAvailable () &&
-			GUI.Button (new Rect (Screen.width * 0.2f, Screen.height * 0.75f, Screen.width * 0.6f, Screen.height * 0.06f), "Watch ad to respawn", style)) {
+			GUI.Button (new Rect (Screen.width * 0.2f, Screen.height * 0.9f, Screen.width * 0.6f, Screen.height * 0.06f), "Watch ad to respawn", style)) {
 			respawnInAppInProgress = true;
 			respawnWatchAdClicked = true;
 			onShowVungleAd ();

@@ -1594,9 +1594,10 @@ public class playerCarScript : MonoBehaviour
 		if(getGameOverStatus())return;
 		
 		// Each hit removes an equal share of full health. With healthReduceVal 3, each hit takes
-		// 100/3 ≈ 33.3, so the third hit reaches 0 and ends the run. With 5, it takes five hits.
+		// 100/3 ≈ 33.3, so the third hit reaches 0 (up to float rounding) and ends the run. With
+		// 5, it takes five hits.
 		healthBarVal -= (100f/healthReduceVal);
-		if(healthBarVal <= 0)
+		if(healthBarVal <= 0.001f)
 		{
 			healthBarVal = 0;
 			setGameOverStatus(true);

@@ -254,8 +254,8 @@ public class upgradesSceneObject : MonoBehaviour {
 
 	/// <summary>
 	/// Fills the power-up duration tables in seconds. Each table has 36 entries, in six rows of six
-	/// (levels 0 to 5), one row per car. Stored upgrade indexes are level + car*5, so they start at
-	/// a different point than these rows of six.
+	/// (levels 0 to 5), one row per car, so a car's duration is read at level + car*6; the stored
+	/// upgrade indexes, level + car*5, index the cost tables only.
 	/// </summary>
 	void setupUpgradeTimeValues() { 
 		magnet_prop_time = new int[36];
@@ -552,9 +552,9 @@ void Start () {
 		
 		// The race scene reads these durations from loadingScript. They are set here so that they
 		// match the starting car even if no purchase is made on this screen.
-		loadingScript.powerup_magnetTime=getMagnetPropTime(magnetIndex);
-		loadingScript.powerup_frenzyTime=getFrenzyPropTime(frenzyIndex);
-		loadingScript.powerup_shieldTime=getShieldPropTime(shieldIndex);		
+		loadingScript.powerup_magnetTime=getMagnetPropTime(magnet_prop[selectedCar]+selectedCar*6);
+		loadingScript.powerup_frenzyTime=getFrenzyPropTime(frenzytime_prop[selectedCar]+selectedCar*6);
+		loadingScript.powerup_shieldTime=getShieldPropTime(shield_prop[selectedCar]+selectedCar*6);		
 		
 		Debug.Log("UPGRADES : selectedCar  "+selectedCar);
 		Debug.Log("UPGRADES : prop indexes  "+magnet_prop[selectedCar] +", "+frenzytime_prop[selectedCar]+", "+shield_prop[selectedCar]);
@@ -868,7 +868,7 @@ void Update () {
 						
 						// The race duration is updated right away so the purchase takes effect
 						// without reopening the screen.
-						loadingScript.powerup_magnetTime=getMagnetPropTime(magnetIndex);
+						loadingScript.powerup_magnetTime=getMagnetPropTime(magnet_prop[selectedCar]+selectedCar*6);
 						
 						Debug.Log ("UPGRADES : magnet_prop index  "+magnetIndex+" magnetTime "+loadingScript.powerup_magnetTime+" -->index "+PlayerPrefs.GetInt("Car"+selectedCar+"Upgrade1"));
 					}else{
@@ -926,7 +926,7 @@ void Update () {
 						frenzyIndex =   frenzytime_prop[selectedCar] + (selectedCar*5);
 						PlayerPrefs.SetInt("Car"+selectedCar+"Upgrade2",frenzyIndex);
 						
-						loadingScript.powerup_frenzyTime=getFrenzyPropTime(frenzyIndex);
+						loadingScript.powerup_frenzyTime=getFrenzyPropTime(frenzytime_prop[selectedCar]+selectedCar*6);
 						
 						Debug.Log ("UPGRADES : frenzytime_prop index  "+frenzyIndex+" frenzyTime "+loadingScript.powerup_frenzyTime+" -->index "+PlayerPrefs.GetInt("Car"+selectedCar+"Upgrade2"));
 						
@@ -982,7 +982,7 @@ void Update () {
 						
 						shieldIndex = shield_prop[selectedCar] + (selectedCar*5);
 						PlayerPrefs.SetInt("Car"+selectedCar+"Upgrade3",shieldIndex);
-						loadingScript.powerup_shieldTime = getShieldPropTime(shieldIndex);
+						loadingScript.powerup_shieldTime = getShieldPropTime(shield_prop[selectedCar]+selectedCar*6);
 						
 						Debug.Log ("UPGRADES : shieldtime_prop index  "+shieldIndex+" shieldTime "+loadingScript.powerup_shieldTime+" -->index "+PlayerPrefs.GetInt("Car"+selectedCar+"Upgrade3"));
 					}else{
@@ -1347,16 +1347,16 @@ void Update () {
 							carEquipedStatus=true;
 						}
 					
-					// Reloads the durations from the saved indexes so the race uses this car's
+					// Reloads the durations from this car's levels so the race uses its
 					// upgrades, even if the player swiped since the last purchase.
 					if(carEquipedStatus){//ok to play
 						magnetIndex= PlayerPrefs.GetInt("Car"+selectedCar+"Upgrade1");
 						frenzyIndex= PlayerPrefs.GetInt("Car"+selectedCar+"Upgrade2");
 						shieldIndex= PlayerPrefs.GetInt("Car"+selectedCar+"Upgrade3");
 						
-						loadingScript.powerup_magnetTime=getMagnetPropTime(magnetIndex);
-						loadingScript.powerup_frenzyTime=getFrenzyPropTime(frenzyIndex);
-						loadingScript.powerup_shieldTime=getShieldPropTime(shieldIndex);		
+						loadingScript.powerup_magnetTime=getMagnetPropTime(magnet_prop[selectedCar]+selectedCar*6);
+						loadingScript.powerup_frenzyTime=getFrenzyPropTime(frenzytime_prop[selectedCar]+selectedCar*6);
+						loadingScript.powerup_shieldTime=getShieldPropTime(shield_prop[selectedCar]+selectedCar*6);		
 						
 						Debug.Log("UPGRADES : selectedCar  "+selectedCar);
 						Debug.Log("UPGRADES : magnet_prop index  "+magnetIndex+" magnetTime "+loadingScript.powerup_magnetTime);
@@ -1457,35 +1457,35 @@ void Update () {
 		if(magnet_prop[selectedCar]!=5){
 			float _diff = (getMagnetPropTime(magnet_prop[selectedCar]+1+selectedCar*6) - getMagnetPropTime(magnet_prop[selectedCar]+(selectedCar*6)));
 			descStyle.normal.textColor = Color.white;
-			GUI.Label(new Rect((Screen.width*0.12f), Screen.height*0.52f,Screen.width*0.9f, Screen.height*0.1f), "Duration "+getMagnetPropTime(magnet_prop[selectedCar])+" sec ",descStyle);
+			GUI.Label(new Rect((Screen.width*0.12f), Screen.height*0.52f,Screen.width*0.9f, Screen.height*0.1f), "Duration "+getMagnetPropTime(magnet_prop[selectedCar]+selectedCar*6)+" sec ",descStyle);
 			descStyle.normal.textColor = Color.green;
 			GUI.Label(new Rect((Screen.width*0.48f), Screen.height*0.52f,Screen.width*0.9f, Screen.height*0.1f), "(+"+ _diff +"sec)",descStyle);
 			descStyle.normal.textColor = Color.white;
 		}else{
-			GUI.Label(new Rect((Screen.width*0.12f), Screen.height*0.52f,Screen.width*0.9f, Screen.height*0.1f), "Duration "+getMagnetPropTime(magnet_prop[selectedCar])+" sec (MAX)",descStyle);
+			GUI.Label(new Rect((Screen.width*0.12f), Screen.height*0.52f,Screen.width*0.9f, Screen.height*0.1f), "Duration "+getMagnetPropTime(magnet_prop[selectedCar]+selectedCar*6)+" sec (MAX)",descStyle);
 		}
 
 		if(frenzytime_prop[selectedCar]!=5){
-			float _diff = (getMagnetPropTime(frenzytime_prop[selectedCar]+1+selectedCar*6) - getMagnetPropTime(frenzytime_prop[selectedCar]+(selectedCar*6)));
+			float _diff = (getFrenzyPropTime(frenzytime_prop[selectedCar]+1+selectedCar*6) - getFrenzyPropTime(frenzytime_prop[selectedCar]+(selectedCar*6)));
 			descStyle.normal.textColor = Color.white;
-			GUI.Label(new Rect((Screen.width*0.12f), Screen.height*0.665f,Screen.width*0.9f, Screen.height*0.1f), "Duration  "+getFrenzyPropTime(frenzytime_prop[selectedCar])+" sec ",descStyle);
+			GUI.Label(new Rect((Screen.width*0.12f), Screen.height*0.665f,Screen.width*0.9f, Screen.height*0.1f), "Duration  "+getFrenzyPropTime(frenzytime_prop[selectedCar]+selectedCar*6)+" sec ",descStyle);
 			descStyle.normal.textColor = Color.green;
 			GUI.Label(new Rect((Screen.width*0.48f), Screen.height*0.665f,Screen.width*0.9f, Screen.height*0.1f), "(+"+ _diff +"sec)",descStyle);
 			descStyle.normal.textColor = Color.white;
 		}else{
-			GUI.Label(new Rect((Screen.width*0.12f), Screen.height*0.665f,Screen.width*0.9f, Screen.height*0.1f), "Duration  "+getFrenzyPropTime(frenzytime_prop[selectedCar])+" sec (MAX)",descStyle);
+			GUI.Label(new Rect((Screen.width*0.12f), Screen.height*0.665f,Screen.width*0.9f, Screen.height*0.1f), "Duration  "+getFrenzyPropTime(frenzytime_prop[selectedCar]+selectedCar*6)+" sec (MAX)",descStyle);
 		}
 		
 
 		if(shield_prop[selectedCar]!=5){
-			float _diff = (getMagnetPropTime(shield_prop[selectedCar]+1+selectedCar*6) - getMagnetPropTime(shield_prop[selectedCar]+(selectedCar*6)));
+			float _diff = (getShieldPropTime(shield_prop[selectedCar]+1+selectedCar*6) - getShieldPropTime(shield_prop[selectedCar]+(selectedCar*6)));
 			descStyle.normal.textColor = Color.white;
-			GUI.Label(new Rect((Screen.width*0.12f), Screen.height*0.81f,Screen.width*0.9f, Screen.height*0.1f), "Duration  "+getShieldPropTime(shield_prop[selectedCar])+" sec ",descStyle);
+			GUI.Label(new Rect((Screen.width*0.12f), Screen.height*0.81f,Screen.width*0.9f, Screen.height*0.1f), "Duration  "+getShieldPropTime(shield_prop[selectedCar]+selectedCar*6)+" sec ",descStyle);
 			descStyle.normal.textColor = Color.green;
 			GUI.Label(new Rect((Screen.width*0.48f), Screen.height*0.81f,Screen.width*0.9f, Screen.height*0.1f), "(+"+ _diff +"sec)",descStyle);
 			descStyle.normal.textColor = Color.white;
 		}else{
-			GUI.Label(new Rect((Screen.width*0.12f), Screen.height*0.81f,Screen.width*0.9f, Screen.height*0.1f), "Duration  "+getShieldPropTime(shield_prop[selectedCar])+" sec (MAX) ",descStyle);
+			GUI.Label(new Rect((Screen.width*0.12f), Screen.height*0.81f,Screen.width*0.9f, Screen.height*0.1f), "Duration  "+getShieldPropTime(shield_prop[selectedCar]+selectedCar*6)+" sec (MAX) ",descStyle);
 		}
 	}
 	/// <summary>

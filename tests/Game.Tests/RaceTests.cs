@@ -96,8 +96,45 @@ public class RaceTests
 			game.Tap ("OK");
 			game.Tap ("Respawn now");
 			Assert.True (Play.Car.getGameOverStatus ());
+			// the panel has slid in: its goal buttons are in place
+			game.Do ("frames 120");
 			game.Tap ("Watch ad to respawn");
 			game.Racing (() => !Play.Car.getGameOverStatus ());
+			Assert.Equal (1, PlayerPrefs.GetInt ("Retries"));
+		}
+	}
+
+	[Fact]
+	public void SkippingTheLastGoalsForGoldCompletesTheLevelOnceWithItsRewardAndTheGoldStaysSpent ()
+	{
+		using (Play game = new Play (online: false).Home ()) {
+			PlayerPrefs.SetInt ("TotalGold", 1100);
+			game.Race ();
+			ToGameOverPanel (game);
+			for (int i = 0; i < 3 && !game.Shows ("Mission Completed!"); i++) game.Tap ("500");
+			game.Until (() => game.Shows ("Mission Completed!"), 600);
+			game.Until (() => EngineHost.log.Contains ("Reward XP: 25  -->  userxp was 0"), 600);
+			game.Do ("frames 600");
+			Assert.Equal (2, PlayerPrefs.GetInt ("PlayerLevelNum"));
+			Assert.Equal (1, loadingScript.getTotalGems ());
+			Assert.Single (EngineHost.log, l => l.StartsWith ("Reward XP"));
+			int gold = loadingScript.getTotalGoldCoins ();
+			game.Racing (() => game.Shows ("NEXT"));
+			game.Tap ("NEXT");
+			game.Until (() => game.Scene == "homeScene");
+			Assert.Equal (gold, loadingScript.getTotalGoldCoins ());
+		}
+	}
+
+	[Fact]
+	public void TheThirdHitEndsTheRun ()
+	{
+		using (Play game = Started ()) {
+			Play.Car.triggerHealthBarDecrease ();
+			Play.Car.triggerHealthBarDecrease ();
+			Assert.False (Play.Car.getGameOverStatus ());
+			Play.Car.triggerHealthBarDecrease ();
+			Assert.True (Play.Car.getGameOverStatus ());
 		}
 	}
 
