@@ -16,14 +16,21 @@ public class GarageTests
 	[Fact]
 	public void BuyingACarAndAPowerUpLevelTakesTheCoins ()
 	{
-		using (Play game = Garage (10150)) {
+		using (Play game = Garage (10550)) {
 			game.Tap ("150");
 			Assert.Equal (1, PlayerPrefs.GetInt ("Car0Upgrade1"));
-			Assert.Equal (10000, loadingScript.getTotalGoldCoins ());
+			Assert.Equal (10400, loadingScript.getTotalGoldCoins ());
 			NextCar (game);
 			game.Tap ("10000");
 			Assert.Equal (1, PlayerPrefs.GetInt ("CarPurchased1"));
+			// each car's durations come from its own row: car 1's magnet starts at 12 s
+			Assert.True (game.Shows ("Duration 12 sec "));
+			game.Tap ("400");
 			Assert.Equal (0, loadingScript.getTotalGoldCoins ());
+			Assert.True (game.Shows ("Duration 14 sec "));
+			game.Tap ("Race  1");
+			game.Until (() => game.Scene == "ingameScene");
+			Assert.Contains ("UPGRADES: Ingame magnet powerup time: 14 seconds", EngineHost.log);
 		}
 	}
 

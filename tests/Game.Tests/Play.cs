@@ -24,6 +24,13 @@ public class Play : IDisposable
 	/// <summary>Online games get a server; an offline one points at a port where nothing listens.</summary>
 	public Play (bool online = true)
 	{
+		if (online) server = new GameServer (0);
+		Launch (online);
+	}
+
+	/// <summary>A new process of the app on the same PlayerPrefs, online (the same server) or offline.</summary>
+	public Play Launch (bool online)
+	{
 		foreach (Type t in typeof(loadingScript).Assembly.GetTypes ().Concat (typeof(FacebookCombo).Assembly.GetTypes ()))
 			ResetStatics (t);
 		EngineHost.Reset ();
@@ -34,7 +41,6 @@ public class Play : IDisposable
 		UnityEngine.Random.seed = 7;
 		EngineHost.resourcesFolder = Path.Combine (AppContext.BaseDirectory, "Resources");
 		if (online) {
-			server = new GameServer (0);
 			loadingScript.serverURL = server.url;
 		} else {
 			TcpListener probe = new TcpListener (IPAddress.Loopback, 0);
@@ -43,6 +49,7 @@ public class Play : IDisposable
 			probe.Stop ();
 		}
 		Scenes.Register ();
+		return this;
 	}
 
 	// a new process starts with every static field at its initial value

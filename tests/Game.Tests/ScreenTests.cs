@@ -42,6 +42,18 @@ public class ScreenTests
 		}
 	}
 
+	[Fact]
+	public void AfterAnOnlineStartAnOfflineLaunchSaysTheLeaderboardCannotBeFetched ()
+	{
+		using (Play game = new Play ().Home ()) {
+			game.Launch (online: false).Home ();
+			game.Do ("load leaderBoardScene", "frames 2");
+			Assert.True (game.Shows ("Unable to fetch Leaderboard Data"));
+			game.Do ("key Escape");
+			game.Until (() => game.Scene == "homeScene");
+		}
+	}
+
 	[Theory]
 	[InlineData ("ARCADE", 0)]
 	[InlineData ("CHALLENGE", 1)]

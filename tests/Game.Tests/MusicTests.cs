@@ -1,0 +1,27 @@
+using UnityEngine;
+using Xunit;
+
+public class MusicTests
+{
+	// Left alone, the car drives up the yellow lane into frenzy; steered off it, the build-up fails.
+	[Theory]
+	[InlineData (0f)]
+	[InlineData (-0.5f)]
+	public void TheRaceTrackPlaysAgainOnceTheFrenzyBuildUpIsOver (float tilt)
+	{
+		using (Play game = new Play ().Home ()) {
+			game.Race ();
+			game.Racing (() => Play.Car.getStartGameStatus ());
+			// the inspector's god mode: no hit ends the run while the build-up runs its course
+			Play.Car.godMode = true;
+			AudioSource music = GameObject.FindGameObjectWithTag ("gamemusic").GetComponent<AudioSource> ();
+			string race = music.clip.name;
+			game.Racing (() => Play.Car.buildUpFrenzyStatus);
+			Assert.Equal ("frenzyBuildUpaudio", music.clip.name);
+			EngineHost.Tilt (tilt, 0, -1);
+			game.Racing (() => Play.Car.normalPhaseStatus);
+			Assert.Equal (race, music.clip.name);
+			Assert.True (music.isPlaying);
+		}
+	}
+}
