@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's audio, camera, light, particle, renderer and device classes,
-// written from what the game's scripts call. They draw and play nothing: each remembers what it was
-// asked (clip playing, emission on, colour) so that the host and tests can read it.
+// written from what the game's scripts call. They draw and play nothing: each keeps the state the
+// scripts set and read back (clip, playing, emission, colour).
 using System;
 
 namespace UnityEngine
