@@ -1875,7 +1875,7 @@ public class achvScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Raises the saved level by one, passes it to the player car and grants 1 gem. The gem matches
+    /// Raises the saved level by one, up to 12, passes it to the player car and grants 1 gem. The gem matches
     /// the "+1" drawn on the level-up banner.
     /// </summary>
     private void updateLevelUpStats()
@@ -1883,11 +1883,11 @@ public class achvScript : MonoBehaviour
         //after score update, increment level            
         int _tempLevel = PlayerPrefs.GetInt("PlayerLevelNum");
         _tempLevel++;
+        levelNum = _tempLevel;
         if (levelNum >= 12)
         {
             levelNum = 12;
         }
-        levelNum = _tempLevel;
         PlayerPrefs.SetInt("PlayerLevelNum", levelNum);        
         playerObjRef.GetComponent<playerCarScript>().setPlayerLevelNum(levelNum);
 

@@ -167,8 +167,7 @@ public class bosscarScript : MonoBehaviour {
 	/// </summary>
 	private void drawHealthBar (Vector3 _pos){
 		
-		// healthVal runs from 100 down; it can drop below zero before the next hit clamps it,
-		// which would give a negative fill width.
+		// healthVal runs from 100 down to 0.
 		float percent = healthVal / 100;
 		
 		float barWidth = Screen.width * 0.1f;
@@ -673,8 +672,8 @@ public class bosscarScript : MonoBehaviour {
 
 		
 		// collisionStatus prevents a second hit until the boss is more than 50 units away again.
-		// The first hit at or below zero health starts the defeat sound and music stop; a hit that
-		// drops health to zero or below starts the blow-up.
+		// The hit that drops health to zero or below sets it to zero, plays the defeat sound, ends
+		// the boss music and starts the blow-up.
 		if(collision && !collisionStatus){
 			// apply blast effect
 			if(gameFXRef != null){
@@ -688,6 +687,8 @@ public class bosscarScript : MonoBehaviour {
 			tempCarHitSound.audio.pitch = Random.Range(0.3f, 0.8f);
 			tempCarHitSound.audio.Play();
 			
+			// reduce health
+			healthVal -= healthReduceVal;
 			if(healthVal <= 0){
 				healthVal =0f;
 				gameFXRef = GameObject.FindGameObjectWithTag("gameparticlefx") as GameObject;
@@ -700,9 +701,6 @@ public class bosscarScript : MonoBehaviour {
 				}
 				playAukaad(0);
 
-			}else{
-				// reduce health
-				healthVal -= healthReduceVal;
 			}
 			
 			if(healthVal <= 0f){

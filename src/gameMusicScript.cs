@@ -63,9 +63,9 @@ public class gameMusicScript : MonoBehaviour {
 	
 	public void stopBossMusic()
 	{
-		if(audio.isPlaying)
+		if(audio.isPlaying && audio.clip == bossAudio)
 		{
-			audio.Stop();
+			playRaceTrackAgain();
 		}
 	}
 	

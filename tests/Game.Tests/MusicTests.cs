@@ -24,4 +24,27 @@ public class MusicTests
 			Assert.True (music.isPlaying);
 		}
 	}
+
+	[Fact]
+	public void TheRaceTrackPlaysAgainOnceTheBossIsBeaten ()
+	{
+		using (Play game = new Play ().Home ()) {
+			game.Race ();
+			game.Racing (() => Play.Car.getPlayerCarPos ().z > 400);
+			Play.Car.godMode = true;
+			AudioSource music = GameObject.FindGameObjectWithTag ("gamemusic").GetComponent<AudioSource> ();
+			string race = music.clip.name;
+			obstacleCarsModScript traffic = GameObject.FindGameObjectWithTag ("obstaclecarMod").GetComponent<obstacleCarsModScript> ();
+			// three 30-second speed steps, as the race makes them
+			for (int i = 0; i < 3; i++) traffic.increaseCarPatternTime ();
+			Assert.Equal ("bossAudio", music.clip.name);
+			bosscarScript boss = GameObject.FindGameObjectWithTag ("bossObj").GetComponent<bosscarScript> ();
+			game.Racing (() => {
+				EngineHost.Tilt (Mathf.Clamp (boss.transform.position.x - Play.Car.getPlayerCarPos ().x, -0.5f, 0.5f), 0, -1);
+				return boss.getBossHealth () <= 0;
+			});
+			Assert.Equal (race, music.clip.name);
+			Assert.True (music.isPlaying);
+		}
+	}
 }

@@ -127,6 +127,26 @@ public class RaceTests
 	}
 
 	[Fact]
+	public void CompletingTheLastLevelKeepsItAsTheLevel ()
+	{
+		using (Play game = new Play (online: false).Home ()) {
+			// a returning player's save on the last level, with two of its three goals done
+			PlayerPrefs.SetInt ("achvFirstTime", 1);
+			PlayerPrefs.SetInt ("PlayerLevelNum", 12);
+			PlayerPrefs.SetInt ("achv33", 1);
+			PlayerPrefs.SetInt ("achv34", 1);
+			PlayerPrefs.SetInt ("TotalGold", 5000);
+			game.Race ();
+			ToGameOverPanel (game);
+			game.Tap ("500");
+			game.Until (() => game.Shows ("Mission Completed!"), 600);
+			Assert.Equal (12, PlayerPrefs.GetInt ("PlayerLevelNum"));
+			game.Do ("frames 600");
+			Assert.Equal (12, PlayerPrefs.GetInt ("PlayerLevelNum"));
+		}
+	}
+
+	[Fact]
 	public void TheThirdHitEndsTheRun ()
 	{
 		using (Play game = Started ()) {
