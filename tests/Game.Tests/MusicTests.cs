@@ -30,19 +30,13 @@ public class MusicTests
 	{
 		using (Play game = new Play ().Home ()) {
 			game.Race ();
-			game.Racing (() => Play.Car.getPlayerCarPos ().z > 400);
+			game.Racing (() => Play.Car.getStartGameStatus ());
 			Play.Car.godMode = true;
 			AudioSource music = GameObject.FindGameObjectWithTag ("gamemusic").GetComponent<AudioSource> ();
 			string race = music.clip.name;
-			obstacleCarsModScript traffic = GameObject.FindGameObjectWithTag ("obstaclecarMod").GetComponent<obstacleCarsModScript> ();
-			// three 30-second speed steps, as the race makes them
-			for (int i = 0; i < 3; i++) traffic.increaseCarPatternTime ();
+			bosscarScript boss = game.BossRound ();
 			Assert.Equal ("bossAudio", music.clip.name);
-			bosscarScript boss = GameObject.FindGameObjectWithTag ("bossObj").GetComponent<bosscarScript> ();
-			game.Racing (() => {
-				EngineHost.Tilt (Mathf.Clamp (boss.transform.position.x - Play.Car.getPlayerCarPos ().x, -0.5f, 0.5f), 0, -1);
-				return boss.getBossHealth () <= 0;
-			});
+			game.Chase (boss, () => boss.getBossHealth () <= 0);
 			Assert.Equal (race, music.clip.name);
 			Assert.True (music.isPlaying);
 		}

@@ -108,6 +108,24 @@ public class Play : IDisposable
 		Assert.True (condition (), "not reached in " + max + " frames");
 	}
 
+	/// <summary>Races on, then makes the three 30-second speed steps that bring the first boss, as the race makes them.</summary>
+	public bosscarScript BossRound ()
+	{
+		Racing (() => Car.getPlayerCarPos ().z > 400);
+		obstacleCarsModScript traffic = GameObject.FindGameObjectWithTag ("obstaclecarMod").GetComponent<obstacleCarsModScript> ();
+		for (int i = 0; i < 3; i++) traffic.increaseCarPatternTime ();
+		return GameObject.FindGameObjectWithTag ("bossObj").GetComponent<bosscarScript> ();
+	}
+
+	/// <summary>Steers at the boss until the condition holds.</summary>
+	public void Chase (bosscarScript boss, Func<bool> condition)
+	{
+		Racing (() => {
+			EngineHost.Tilt (Mathf.Clamp (boss.transform.position.x - Car.getPlayerCarPos ().x, -0.5f, 0.5f), 0, -1);
+			return condition ();
+		});
+	}
+
 	public static playerCarScript Car { get { return GameObject.FindGameObjectWithTag ("Player").GetComponent<playerCarScript> (); } }
 
 	/// <summary>A request from another device.</summary>

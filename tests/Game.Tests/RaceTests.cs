@@ -193,16 +193,10 @@ public class RaceTests
 	public void ABossRoundIsFoughtToItsFirstHit ()
 	{
 		using (Play game = Started ()) {
-			game.Racing (() => Play.Car.getPlayerCarPos ().z > 400);
-			// three 30-second speed steps, as the race makes them
-			for (int i = 0; i < 3; i++) Traffic.increaseCarPatternTime ();
-			bosscarScript boss = Tagged ("bossObj").GetComponent<bosscarScript> ();
+			bosscarScript boss = game.BossRound ();
 			Assert.True (Traffic.getBossCarInProgress ());
 			Assert.Equal ("bossAudio", Tagged ("gamemusic").GetComponent<AudioSource> ().clip.name);
-			game.Racing (() => {
-				EngineHost.Tilt (Mathf.Clamp (boss.transform.position.x - Play.Car.getPlayerCarPos ().x, -0.5f, 0.5f), 0, -1);
-				return boss.getBossHealth () < 100;
-			});
+			game.Chase (boss, () => boss.getBossHealth () < 100);
 			game.Do ("frames 60");
 			Assert.True (Traffic.getBossCarInProgress ());
 		}
