@@ -3,6 +3,15 @@ using Xunit;
 
 public class MusicTests
 {
+	// The inspector's god mode: no hit ends the run while the music's turn runs its course.
+	static AudioSource RaceInGodMode (Play game)
+	{
+		game.Race ();
+		game.Racing (() => Play.Car.getStartGameStatus ());
+		Play.Car.godMode = true;
+		return GameObject.FindGameObjectWithTag ("gamemusic").GetComponent<AudioSource> ();
+	}
+
 	// Left alone, the car drives up the yellow lane into frenzy; steered off it, the build-up fails.
 	[Theory]
 	[InlineData (0f)]
@@ -10,11 +19,7 @@ public class MusicTests
 	public void TheRaceTrackPlaysAgainOnceTheFrenzyBuildUpIsOver (float tilt)
 	{
 		using (Play game = new Play ().Home ()) {
-			game.Race ();
-			game.Racing (() => Play.Car.getStartGameStatus ());
-			// the inspector's god mode: no hit ends the run while the build-up runs its course
-			Play.Car.godMode = true;
-			AudioSource music = GameObject.FindGameObjectWithTag ("gamemusic").GetComponent<AudioSource> ();
+			AudioSource music = RaceInGodMode (game);
 			string race = music.clip.name;
 			game.Racing (() => Play.Car.buildUpFrenzyStatus);
 			Assert.Equal ("frenzyBuildUpaudio", music.clip.name);
@@ -29,10 +34,7 @@ public class MusicTests
 	public void TheRaceTrackPlaysAgainOnceTheBossIsBeaten ()
 	{
 		using (Play game = new Play ().Home ()) {
-			game.Race ();
-			game.Racing (() => Play.Car.getStartGameStatus ());
-			Play.Car.godMode = true;
-			AudioSource music = GameObject.FindGameObjectWithTag ("gamemusic").GetComponent<AudioSource> ();
+			AudioSource music = RaceInGodMode (game);
 			string race = music.clip.name;
 			bosscarScript boss = game.BossRound ();
 			Assert.Equal ("bossAudio", music.clip.name);
