@@ -130,9 +130,9 @@ public class aiCarScript : MonoBehaviour {
 				
 			}
 			
-			// Steering only builds while the center lane is blocked; otherwise the factor resets
-			// so the car stops drifting sideways.
-			if(!isCenterLaneHasCarAhead) {
+			// Steering builds while any lane ahead is blocked, once the race has activated the car;
+			// otherwise the factor resets so the car keeps its lane.
+			if(!carUpdateStatus || (!isCenterLaneHasCarAhead && !isLeftLaneHasCarAhead && !isRightLaneHasCarAhead)) {
 				
 				move_x_factor = 0;
 				
@@ -150,11 +150,9 @@ public class aiCarScript : MonoBehaviour {
 
 			// to make sure car does not go out of the lanes and more towards another lane.
 
-			if(carObj.transform.position.x <= -2f || carObj.transform.position.x >= 2f)
+			if((carObj.transform.position.x <= -2f && carPos.x < 0) || (carObj.transform.position.x >= 2f && carPos.x > 0))
 			{
-				if(!isCenterLaneHasCarAhead){
-					carPos.x = 0;
-				}
+				carPos.x = 0;
 			}
 			
 			carObj.transform.Translate(carPos);

@@ -535,14 +535,14 @@ public class obstacleCarObjects : MonoBehaviour
 			if (getBackRot) {
 				if (carAngle > 0) {
 					
-					if (carAngle <= 0) {
+					if (carAngle <= timeSpeed * (tmptime / 10) * 1.0f) {
 						getBackRot = false;
 						carAngle = 0f;
 					} else {
 						carAngle -= timeSpeed * (tmptime / 10) * 1.0f;
 					}
 				} else if (carAngle < 0) {
-					if (carAngle >= 0) {
+					if (carAngle >= -timeSpeed * (tmptime / 10) * 1.0f) {
 						carAngle = 0;
 						getBackRot = false;
 					} else {
@@ -602,6 +602,7 @@ public class obstacleCarObjects : MonoBehaviour
 	
 	private void setupRedLightMovement ()
 	{
+		redLightMove = 0;
 		
 		// redLightMove picks the blinker side: 2 shifts it +0.5 in x, toward the right, and 1
 		// shifts it -0.5. It follows the direction of the lane change.
@@ -633,6 +634,7 @@ public class obstacleCarObjects : MonoBehaviour
 		if (((switchLaneNumber < -1 || switchLaneNumber > 1) && !alwaysOn ) || collisionStatus) {
 			redLightPos.z = -1000;
 			redBackLitObj.transform.position = redLightPos;
+			redBackLit2Obj.transform.position = redLightPos;
 			return;
 		}
 		
@@ -642,6 +644,7 @@ public class obstacleCarObjects : MonoBehaviour
 			showRedBackLight = false;
 			redLightPos.z = -1000;
 			redBackLitObj.transform.position = redLightPos;
+			redBackLit2Obj.transform.position = redLightPos;
 			return;
 		}
 		
@@ -785,6 +788,7 @@ public class obstacleCarObjects : MonoBehaviour
 		}
 		stationaryStatus = _stationary;
 		nearMissStatus = false;
+		tmpNearmissStatus = false;
 		blinkerStatus = false;
 		blinkerDelta = 0;
 		blinkerSwitchStatus = false;
@@ -818,7 +822,7 @@ public class obstacleCarObjects : MonoBehaviour
 		obStacleCar1.transform.position = transform.position;
 		obStacleCar1.transform.rotation = originalRotation;
 		
-		damageObj.transform.position = new Vector3 (0, 0, 0);
+		damageObj.transform.position = new Vector3 (-100, 0, 0);
 		damageObj.transform.rotation = originalRotation;
 		
 		burnthecars = false;

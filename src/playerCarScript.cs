@@ -691,15 +691,15 @@ public class playerCarScript : MonoBehaviour
 		                                        carObj.transform.position.y, 
 		                                        carObj.transform.position.z);
 		
-		if(playerCarIndex==1)
+		if(playerCarIndex==0)
 		{
 			carObj.transform.rotation = Quaternion.Euler(car1Rotation);
 		}
-		if(playerCarIndex==2)
+		if(playerCarIndex==1)
 		{
 			carObj.transform.rotation = Quaternion.Euler(car2Rotation);
 		}
-		if(playerCarIndex==3)
+		if(playerCarIndex==2)
 		{
 			carObj.transform.rotation = Quaternion.Euler(car3Rotation);
 		}
@@ -2886,9 +2886,8 @@ public class playerCarScript : MonoBehaviour
 			
 			ingameHudObj.GetComponent<ingameHud>().setValForFrenzyBar(0);
 			
-			// Random.Range with int bounds excludes the maximum, so this picks lane 0 or 1. Lane 2
-			// is never picked here.
-			yellowActiveLane = UnityEngine.Random.Range(0, 2);
+			// Random.Range with int bounds excludes the maximum, so this picks lane 0, 1 or 2.
+			yellowActiveLane = UnityEngine.Random.Range(0, 3);
 
 			if(tracklayoutRef==null)
 			{

@@ -43,6 +43,7 @@ public class tracklayoutScript : MonoBehaviour
 	GameObject[] env4Obj2;
 	GameObject playerCarObjRef;
 	Vector3 playerCarPosRef;
+	float lastPlayerCarPosZ;
 	GameObject[] levelQueue;
 	
 	int[] envRenderOrder;
@@ -287,8 +288,8 @@ public class tracklayoutScript : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Instantiates new track pieces on each call and overwrites the array entries, leaving the
-	/// earlier pieces in the scene.
+	/// Replaces the track pieces with new ones laid out as Start lays them, destroying the earlier
+	/// pieces.
 	/// </summary>
 	public void resetTrackLayout()
 	{
@@ -299,6 +300,9 @@ public class tracklayoutScript : MonoBehaviour
 		
 		for(int i=0;i <= 4; i++)
 		{
+			_lpoffset = 0.00f;
+			Destroy(trackMeshObj[i]);
+			
 			tempvec.x = 0.00f;
 			tempvec.y = 0.00f;
 			tempvec.z = 0.00f;
@@ -312,33 +316,39 @@ public class tracklayoutScript : MonoBehaviour
 			if(i == 1)
 			{	
 				trackMeshObj[i] = (GameObject) Instantiate(newTrack2);
+				tempvec.y = -0.20f;
 				_lpoffset = 0.00f;
 			}
 			
 			if(i == 2)
 			{	
 				trackMeshObj[i] = (GameObject) Instantiate(newTrack3);
-				_lpoffset = 63.60f;
+				tempvec.y = -0.21f;
+				_lpoffset = 63.40f;
 			}
 			
 			if(i == 3)
 			{	
 				trackMeshObj[i] = (GameObject) Instantiate(newTrack4);
+				tempvec.y = -0.06f;
 				_lpoffset = 125.00f;
 			}
 			
 			if(i == 4)
 			{	
-				tempvec.x = 18.21f;
+				tempvec.x = 0.00f;
 				trackMeshObj[i] = (GameObject) Instantiate(newTrack5);
-				tempvec.y = 5.33f;
-				_lpoffset = 4038.72f;
+				tempvec.y = 5.00f;
+				_lpoffset = 954.00f;
 			}
 			
 			tempvec.z = (levelStartZOffset + ((float)i*trackLength)) + _lpoffset;
 			trackMeshObj[i].transform.position = tempvec;
 							
-			trackMeshObj[i].transform.rotation = Quaternion.Euler(new Vector3(0.00f, 90.00f, 0.00f));
+			if(i == 0 || i == 3)
+				trackMeshObj[i].transform.rotation = Quaternion.Euler(new Vector3(0.00f, 90.00f, 0.00f));
+			else
+				trackMeshObj[i].transform.rotation = Quaternion.Euler(new Vector3(0.00f, 270.00f, 0.00f));
 		}
 		
 		if(DONOTSHOW_ENV == false)
@@ -618,13 +628,11 @@ public class tracklayoutScript : MonoBehaviour
 		float _dist = Vector3.Distance(rampObj[i].transform.position, playerCarPosRef);
 		float _threshold = 1.10f;
 		
-		rampHitEdgeStatus = -1;
-		
 		if(playerCarPosRef.x >= rampObj[i].transform.position.x-_threshold && playerCarPosRef.x <= rampObj[i].transform.position.x+_threshold)
 		{
-			// The ramp hit only counts inside a 1 unit band from 10 to 9 units before the ramp's
-			// z, so a fast car can step across it between frames.
-			if(playerCarPosRef.z >= rampObj[i].transform.position.z - 10.00f && playerCarPosRef.z <= rampObj[i].transform.position.z - 9.00f)
+			// The ramp hit counts when the car's step since the last frame touches the 1 unit band
+			// from 10 to 9 units before the ramp's z, so a fast car can't step across it.
+			if(playerCarPosRef.z >= rampObj[i].transform.position.z - 10.00f && lastPlayerCarPosZ <= rampObj[i].transform.position.z - 9.00f)
 			{
 				float _posval =  rampObj[i].transform.position.x - playerCarPosRef.x;
 				// Edge 0 means the car is at least 0.25 left of the ramp centre, 1 at least 0.25
@@ -656,10 +664,9 @@ public class tracklayoutScript : MonoBehaviour
 		_threshold = 0.80f;
 		
 		
-		// sideramphittimer is shared by all ramps and counts frame time only while sideRampWallHit
-		// is set; damage needs the timer at exactly zero, so it is back to zero only once the
-		// timer passes 5 s and resets.
-		if(sideRampWallHit == true)
+		// sideramphittimer is shared by all ramps: a damaging side hit starts it, and it counts
+		// frame time until it passes 5 s and resets; damage needs the timer at exactly zero.
+		if(sideramphittimer > 0.00f)
 		{
 			if(sideramphittimer >= 5.00f)
 			{
@@ -671,8 +678,6 @@ public class tracklayoutScript : MonoBehaviour
 				sideramphittimer += Time.deltaTime;
 		}
 		
-		// Reset for every checked ramp, so only the last active ramp's result survives the frame.
-		sideRampHitStatus = 0;
 		if(playerCarPosRef.x >= rampObj[i].transform.position.x-_threshold && playerCarPosRef.x <= rampObj[i].transform.position.x+_threshold)
 		{
 			if(playerCarPosRef.z > rampObj[i].transform.position.z-5.00f && playerCarPosRef.z <= rampObj[i].transform.position.z+5.00f )
@@ -814,8 +819,11 @@ public class tracklayoutScript : MonoBehaviour
 	
 	void updateRamp()
 	{
-		// Cleared every frame, so getRampHitStatus is true only for the frame of contact.
+		// Cleared every frame, so getRampHitStatus is true only for the frame of contact; the
+		// edge and side results hold whichever active ramp the car touches.
 		rampHitStatus = false;
+		rampHitEdgeStatus = -1;
+		sideRampHitStatus = 0;
 		
 		for(int i = 0; i < 10; i++)
 		{
@@ -831,6 +839,7 @@ public class tracklayoutScript : MonoBehaviour
 	{
 		// The car position is sampled once per frame before all checks, so they all see the same
 		// position.
+		lastPlayerCarPosZ = playerCarPosRef.z;
 		playerCarPosRef = playerCarObjRef.transform.position;
 		
 		updateRamp();

@@ -238,4 +238,73 @@ public class RaceTests
 			Assert.False (Play.Car.getGameOverStatus ());
 		}
 	}
+
+	static void CarAhead (GameObject ai, float x)
+	{
+		Traffic.setCarAtPos (new Vector3 (x, 0f, ai.transform.position.z + 12), -10, 0f, 1f, 1f, 0f);
+	}
+
+	[Fact]
+	public void TheAiCarKeepsItsLaneUntilTheStartThenSwervesFromTrafficWithoutLeavingTheRoad ()
+	{
+		using (Play game = new Play ().Home ()) {
+			game.Race ();
+			GameObject ai = GameObject.Find ("carModel");
+			game.Do ("frames 60");
+			CarAhead (ai, -2f);
+			game.Do ("frames 20");
+			Assert.Equal (-2f, ai.transform.position.x);
+			game.Racing (() => Play.Car.getStartGameStatus ());
+			CarAhead (ai, -2f);
+			game.Racing (() => ai.transform.position.x > -1.5f, 60);
+			// the centre lane blocked too: it goes on to the right lane and stops there
+			for (int i = 0; i < 20; i++) {
+				CarAhead (ai, -2f);
+				CarAhead (ai, 0f);
+				game.Do ("frames 10");
+				Assert.True (ai.transform.position.x < 2.5f);
+			}
+			Assert.True (ai.transform.position.x > 2f);
+		}
+	}
+
+	[Fact]
+	public void RampHitsReportTheirEdgeAndSideWithALaterRampOutAndASideHitHurtsAgainAfterItsPause ()
+	{
+		using (Play game = Started ()) {
+			Play.Car.godMode = true;
+			tracklayoutScript track = Tagged ("tracklayout").GetComponent<tracklayoutScript> ();
+			Vector3 car = Play.Car.getPlayerCarPos ();
+			track.triggerRampAtPos (new Vector3 (car.x + 0.5f, 0, car.z + 30));
+			track.triggerRampAtPos (new Vector3 (0, 0, car.z + 1000));
+			game.Racing (() => track.getRampHitStatus (), 300);
+			Assert.Equal (0, track.getRampHitEdge ());
+			for (int i = 0; i < 2; i++) {
+				game.Do ("frames 400");
+				// the car comes up beside a ramp, past its jump
+				car = Play.Car.getPlayerCarPos ();
+				track.triggerRampAtPos (new Vector3 (car.x + 0.5f, 0, car.z + 7));
+				track.triggerRampAtPos (new Vector3 (0, 0, car.z + 1000));
+				int hits = EngineHost.log.Count (l => l.StartsWith ("Health: side ramp hit"));
+				game.Racing (() => track.getSideRampHitStatus () == 1, 300);
+				Assert.Equal (hits + 1, EngineHost.log.Count (l => l.StartsWith ("Health: side ramp hit")));
+			}
+		}
+	}
+
+	[Fact]
+	public void ACarGrazedAndThenHitScoresNoNearMissWhenItComesBackInTraffic ()
+	{
+		using (Play game = Started ()) {
+			Play.Car.godMode = true;
+			float z = Play.Car.getPlayerCarPos ().z + 20;
+			Traffic.setCarAtPos (new Vector3 (1.2f, 0f, z), -10, 0f, 0f, 0f, 0f);
+			game.Racing (() => Play.Car.getPlayerCarPos ().z > z - 1, 600);
+			// grazed, then hit
+			game.Do ("tilt 0.5 0 -1", "frames 6", "tilt -0.5 0 -1", "frames 6", "tilt 0 0 -1");
+			// the hit car is freed and placed again by a later pattern, in another lane
+			game.Racing (() => Play.Car.getPlayerCarPos ().z > z + 200);
+			Assert.Equal (0, Play.Car.getNearMissCount ());
+		}
+	}
 }
