@@ -20,6 +20,7 @@ public class challengeLogScript : MonoBehaviour
 	Vector2 scrollPosition;
 	
 	int scrollY;
+	int escapeFrame = -1;
 	float divFactor;
 	int startY;
 	int endY;
@@ -181,8 +182,10 @@ public class challengeLogScript : MonoBehaviour
 		}
 		GUI.EndScrollView ();	
 
-		// The Android back key and the on-screen back button do the same thing.
-		if (Input.GetKeyDown (KeyCode.Escape)) {
+		// The Android back key and the on-screen back button do the same thing; the key acts once
+		// a frame, however often OnGUI runs.
+		if (Input.GetKeyDown (KeyCode.Escape) && escapeFrame != Time.frameCount) {
+			escapeFrame = Time.frameCount;
 			GameObject soundFXObj = GameObject.FindGameObjectWithTag ("gamesoundfx");
 			if (soundFXObj != null) {
 				soundFXObj.GetComponent <gameSoundFXScript>().playClickSound();

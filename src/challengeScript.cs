@@ -28,6 +28,7 @@ public class challengeScript : MonoBehaviour
 		/// from PlayerPrefs.
 		/// </summary>
 		int totalNeigbours ;
+		int escapeFrame = -1;
 		/// <summary>
 		/// Zero-based index of the shown neighbour card. PlayerPrefs keys use it plus one, and
 		/// moveTo on the map gets it unchanged.
@@ -144,18 +145,18 @@ public class challengeScript : MonoBehaviour
 						// way as the margins passed to SetVisibleWithMargins in OnGUI. Example:
 						// 1920 high at dpi 480 gives 1920 - 1070 = 850.
 						if (Screen.dpi >= 401) {
-								url = loadingScript.serverURL + "/NearbyMap?uid=" + PlayerPrefs.GetInt ("Id") + "&ult=" + PlayerPrefs.GetFloat ("ult") + "&ulo=" + PlayerPrefs.GetFloat ("ulo") + "&wth=" + (Screen.width - 200) + "&hgt=" + (Screen.height - 1070) + "&dst=" + Screen.dpi;
+								url = loadingScript.serverURL + "/NearbyMap?uid=" + PlayerPrefs.GetInt ("Id") + "&" + loadingScript.locationQuery () + "&wth=" + (Screen.width - 200) + "&hgt=" + (Screen.height - 1070) + "&dst=" + Screen.dpi.ToString (System.Globalization.CultureInfo.InvariantCulture);
 						} else if (Screen.dpi > 300) {
-								url = loadingScript.serverURL + "/NearbyMap?uid=" + PlayerPrefs.GetInt ("Id") + "&ult=" + PlayerPrefs.GetFloat ("ult") + "&ulo=" + PlayerPrefs.GetFloat ("ulo") + "&wth=" + Screen.width + "&hgt=" + (Screen.height - 570) + "&dst=" + Screen.dpi;
+								url = loadingScript.serverURL + "/NearbyMap?uid=" + PlayerPrefs.GetInt ("Id") + "&" + loadingScript.locationQuery () + "&wth=" + Screen.width + "&hgt=" + (Screen.height - 570) + "&dst=" + Screen.dpi.ToString (System.Globalization.CultureInfo.InvariantCulture);
 						} else if (Screen.dpi > 200) {
 								if (Screen.height > 1200) {
-										url = loadingScript.serverURL + "/NearbyMap?uid=" + PlayerPrefs.GetInt ("Id") + "&ult=" + PlayerPrefs.GetFloat ("ult") + "&ulo=" + PlayerPrefs.GetFloat ("ulo") + "&wth=" + Screen.width + "&hgt=" + (Screen.height - 470) + "&dst=" + Screen.dpi;
+										url = loadingScript.serverURL + "/NearbyMap?uid=" + PlayerPrefs.GetInt ("Id") + "&" + loadingScript.locationQuery () + "&wth=" + Screen.width + "&hgt=" + (Screen.height - 470) + "&dst=" + Screen.dpi.ToString (System.Globalization.CultureInfo.InvariantCulture);
 								} else {
-										url = loadingScript.serverURL + "/NearbyMap?uid=" + PlayerPrefs.GetInt ("Id") + "&ult=" + PlayerPrefs.GetFloat ("ult") + "&ulo=" + PlayerPrefs.GetFloat ("ulo") + "&wth=" + Screen.width + "&hgt=" + (Screen.height - 270) + "&dst=" + Screen.dpi;
+										url = loadingScript.serverURL + "/NearbyMap?uid=" + PlayerPrefs.GetInt ("Id") + "&" + loadingScript.locationQuery () + "&wth=" + Screen.width + "&hgt=" + (Screen.height - 270) + "&dst=" + Screen.dpi.ToString (System.Globalization.CultureInfo.InvariantCulture);
 										Debug.Log ("Inside here");
 								}
 						} else {
-								url = loadingScript.serverURL + "/NearbyMap?uid=" + PlayerPrefs.GetInt ("Id") + "&ult=" + PlayerPrefs.GetFloat ("ult") + "&ulo=" + PlayerPrefs.GetFloat ("ulo") + "&wth=" + Screen.width + "&hgt=" + (Screen.height - 470) + "&dst=" + Screen.dpi;
+								url = loadingScript.serverURL + "/NearbyMap?uid=" + PlayerPrefs.GetInt ("Id") + "&" + loadingScript.locationQuery () + "&wth=" + Screen.width + "&hgt=" + (Screen.height - 470) + "&dst=" + Screen.dpi.ToString (System.Globalization.CultureInfo.InvariantCulture);
 						}
 						// pub=0 asks for the nearby (public location) map, and pub=1 asks for the
 						// friends map.
@@ -424,12 +425,16 @@ public class challengeScript : MonoBehaviour
 														gsObj.GetComponent<gameSoundFXScript> ().playClickSound ();
 												}
 												loadingScript.setFlurryEvent ("ChallengeSceneRaceButtonClick");
+												if (loadingScript.getPurchaseScreenStatus ()) {
+														return;
+												}
 												loadingScript.removeMap ();
 												PlayerPrefs.SetInt ("Op_id", PlayerPrefs.GetInt ("FriendPlayerId" + (friendSelected + 1)));
 												PlayerPrefs.SetInt ("Loot", PlayerPrefs.GetInt ("FriendPlayerXP" + (friendSelected + 1)));
 												PlayerPrefs.SetInt ("Op_Score", PlayerPrefs.GetInt ("FriendPlayerScore" + (friendSelected + 1)));
 												Debug.Log ("Id: " + PlayerPrefs.GetInt ("FriendPlayerId" + (friendSelected + 1)) + "<<" + PlayerPrefs.GetInt ("Op_id"));
 												loadingScript.loadingText = "Generating Vehicles...";
+												loadingScript.setCurrencyBarShowStatus (true);
 												loadingScript.setBG (true, "upgradesScene", 200, false);
 										}
 								} else {
@@ -486,6 +491,8 @@ public class challengeScript : MonoBehaviour
 
 														FacebookCombo.loginWithReadPermissions (readPermissions);
 
+														neighbourSelected = 0;
+														friendSelected = 0;
 														loadingScript.location = false;
 														loadingScript.fb = true;
 														resettingEntries = true;
@@ -630,8 +637,9 @@ public class challengeScript : MonoBehaviour
 						}
 						
 						// Escape is the Android back key. It does the same as the on-screen back
-						// button.
-						if (Input.GetKeyDown (KeyCode.Escape)) {
+						// button, once a frame however often OnGUI runs.
+						if (Input.GetKeyDown (KeyCode.Escape) && escapeFrame != Time.frameCount) {
+								escapeFrame = Time.frameCount;
 								GameObject gsObj = GameObject.FindGameObjectWithTag ("gamesoundfx");
 								if (gsObj != null) {
 										gsObj.GetComponent<gameSoundFXScript> ().playClickSound ();
@@ -674,11 +682,11 @@ public class challengeScript : MonoBehaviour
 						System.DateTime newAdTime = System.DateTime.FromBinary (temp);
 						TimeSpan diff = dateTime.Subtract (newAdTime);
 						Debug.Log ("Diff" + diff.TotalHours);
-						// With more than ten neighbours stored and a last fetch over ten minutes
+						// With more than ten neighbours stored and a last fetch under ten minutes
 						// old, the stored list is kept. Only placeholder pictures are rebuilt, and
 						// no request is sent.
 						if (PlayerPrefs.GetInt ("totalNeighbours") > 10) {
-								if (diff.TotalMinutes > 10) {
+								if (diff.TotalMinutes < 10) {
 										loadingScript.neighbourProfiles = new Texture[PlayerPrefs.GetInt ("totalNeighbours")];
 												
 										for (int idx=0; idx<PlayerPrefs.GetInt("totalNeighbours");idx++) {
@@ -698,8 +706,7 @@ public class challengeScript : MonoBehaviour
 				PlayerPrefs.SetInt ("totalNeighbours", 0);
 				string url1 = loadingScript.serverURL + "/findNearby?";
 				url1 = url1 + "uid=" + PlayerPrefs.GetInt ("Id");
-				url1 = url1 + "&ult=" + PlayerPrefs.GetFloat ("ult");
-				url1 = url1 + "&ulo=" + PlayerPrefs.GetFloat ("ulo");
+				url1 = url1 + "&" + loadingScript.locationQuery ();
 				Debug.Log ("@url--> " + url1);
 		
 				// Keeps the spinner in OnGUI going until the reply is handled.
@@ -723,8 +730,8 @@ public class challengeScript : MonoBehaviour
 						string strReturn = _www.text.Trim ();
 						
 						// On Android, the third "-1" reply in a row shows the maintenance dialog
-						// and resets the count. Earlier ones retry at once. Other platforms do
-						// nothing more, and loadingWait stays 1.
+						// and resets the count. Earlier ones retry at once. Other platforms stop
+						// the spinner on the empty list.
 						if (strReturn.StartsWith ("-1")) {
 								 errorCount++;
 								if (Application.platform == RuntimePlatform.Android) {
@@ -744,6 +751,8 @@ public class challengeScript : MonoBehaviour
 										} else {
 												getPlayers();
 										}
+								} else {
+										loadingScript.loadingWait = 0;
 								}
 						} else {
 								loadingScript.loadingWait = 0;
@@ -770,9 +779,9 @@ public class challengeScript : MonoBehaviour
 										// The ASCII round trip turns every non-ASCII character of
 										// the name into '?'.
 										PlayerPrefs.SetString ("PlayerName" + (idx + 1), System.Text.Encoding.ASCII.GetString (System.Text.Encoding.ASCII.GetBytes (N [idx] ["social_name"].Value)));
-										PlayerPrefs.SetFloat ("PlayerLatt" + (idx + 1), float.Parse (N [idx] ["latt"].Value));
-										PlayerPrefs.SetFloat ("PlayerLonn" + (idx + 1), float.Parse (N [idx] ["lonn"].Value));
-										PlayerPrefs.SetFloat ("PlayerDist" + (idx + 1), float.Parse (N [idx] ["distance"].Value));
+										PlayerPrefs.SetFloat ("PlayerLatt" + (idx + 1), float.Parse (N [idx] ["latt"].Value, System.Globalization.CultureInfo.InvariantCulture));
+										PlayerPrefs.SetFloat ("PlayerLonn" + (idx + 1), float.Parse (N [idx] ["lonn"].Value, System.Globalization.CultureInfo.InvariantCulture));
+										PlayerPrefs.SetFloat ("PlayerDist" + (idx + 1), float.Parse (N [idx] ["distance"].Value, System.Globalization.CultureInfo.InvariantCulture));
 										PlayerPrefs.SetInt ("PlayerScore" + (idx + 1), int.Parse (N [idx] ["score"].Value));
 										PlayerPrefs.SetInt ("PlayerLevel" + (idx + 1), int.Parse (N [idx] ["level"].Value));
 										PlayerPrefs.SetInt ("PlayerXP" + (idx + 1), int.Parse (N [idx] ["xp"].Value));
@@ -783,10 +792,12 @@ public class challengeScript : MonoBehaviour
 												loadingScript.bestNeighbour = idx;
 										}
 								}
-								// If nobody scores below the player, the last entry is chosen.
+								// If nobody scores below the player, the last entry is chosen (0 for
+								// an empty list). The card opens on the pick.
 								if (loadingScript.bestNeighbour == -1) {
-										loadingScript.bestNeighbour = N.Count - 1;
+										loadingScript.bestNeighbour = Mathf.Max (0, N.Count - 1);
 								}
+								neighbourSelected = loadingScript.bestNeighbour;
 						}
 						
 						// Keys are 1-based, so the picture index gets one added. This runs after
@@ -825,8 +836,7 @@ public class challengeScript : MonoBehaviour
 				loadingScript.bestFriend = 0;
 				string url1 = loadingScript.serverURL + "/findFriends?";
 				url1 = url1 + "uid=" + PlayerPrefs.GetInt ("Id");
-				url1 = url1 + "&ult=" + PlayerPrefs.GetFloat ("ult");
-				url1 = url1 + "&ulo=" + PlayerPrefs.GetFloat ("ulo");
+				url1 = url1 + "&" + loadingScript.locationQuery ();
 				
 				Debug.Log ("@url--> " + url1);
 				loadingScript.loadingWait = 1;
@@ -862,24 +872,30 @@ public class challengeScript : MonoBehaviour
 										loadingScript.friendsProfile [idx] = Resources.Load ("fbempty", typeof(Texture2D)) as Texture2D;
 										
 								} 
+								loadingScript.bestFriend = -1;
 								for (int idx=0; idx<N.Count; idx++) {
 										PlayerPrefs.SetInt ("FriendPlayerId" + (idx + 1), int.Parse (N [idx] ["id"].Value));
 										PlayerPrefs.SetString ("FriendPlayerName" + (idx + 1), System.Text.Encoding.ASCII.GetString (System.Text.Encoding.ASCII.GetBytes (N [idx] ["social_name"].Value)));
-										PlayerPrefs.SetFloat ("FriendPlayerLatt" + (idx + 1), float.Parse (N [idx] ["latt"].Value));
-										PlayerPrefs.SetFloat ("FriendPlayerLonn" + (idx + 1), float.Parse (N [idx] ["lonn"].Value));
-										PlayerPrefs.SetFloat ("FriendPlayerDist" + (idx + 1), float.Parse (N [idx] ["distance"].Value));
+										PlayerPrefs.SetFloat ("FriendPlayerLatt" + (idx + 1), float.Parse (N [idx] ["latt"].Value, System.Globalization.CultureInfo.InvariantCulture));
+										PlayerPrefs.SetFloat ("FriendPlayerLonn" + (idx + 1), float.Parse (N [idx] ["lonn"].Value, System.Globalization.CultureInfo.InvariantCulture));
+										PlayerPrefs.SetFloat ("FriendPlayerDist" + (idx + 1), float.Parse (N [idx] ["distance"].Value, System.Globalization.CultureInfo.InvariantCulture));
 										PlayerPrefs.SetInt ("FriendPlayerScore" + (idx + 1), int.Parse (N [idx] ["score"].Value));
 										PlayerPrefs.SetInt ("FriendPlayerLevel" + (idx + 1), int.Parse (N [idx] ["level"].Value));
 										PlayerPrefs.SetInt ("FriendPlayerXP" + (idx + 1), int.Parse (N [idx] ["xp"].Value));
 										PlayerPrefs.SetString ("FriendPlayerFBUID" + (idx + 1), N [idx] ["fbuid"].Value);
-										// bestFriend starts at 0, so 0 also means "not chosen". An
-										// early match at index 0 therefore does not stop later
-										// matches from replacing it.
-										if (loadingScript.profile_top_score > PlayerPrefs.GetInt ("FriendPlayerScore" + (idx + 1)) && loadingScript.bestFriend == 0) {
+										// -1 marks "not chosen yet": the first friend scoring
+										// below profile_top_score is picked.
+										if (loadingScript.profile_top_score > PlayerPrefs.GetInt ("FriendPlayerScore" + (idx + 1)) && loadingScript.bestFriend == -1) {
 												Debug.Log ("Top Friend Score :" + loadingScript.profile_top_score + "<<" + PlayerPrefs.GetInt ("FriendPlayerScore" + (idx + 1)) + "<<" + (idx + 1));
 												loadingScript.bestFriend = idx;
 										}
 								}
+
+								// With no such friend the first is chosen. The card opens on the pick.
+								if (loadingScript.bestFriend == -1) {
+										loadingScript.bestFriend = 0;
+								}
+								friendSelected = loadingScript.bestFriend;
 
 								// Picture loading starts with the first friend's picture, and the
 								// counter is reset before it.

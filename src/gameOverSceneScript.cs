@@ -16,6 +16,7 @@ public class gameOverSceneScript : MonoBehaviour {
 	private WWW _www;
 
 	private int currAchvIndex;
+	private int escapeFrame = -1;
 	private Vector2 scrollViewPos;
 	private int achStateShow;
 	public TextAsset dataFile;
@@ -218,10 +219,11 @@ public class gameOverSceneScript : MonoBehaviour {
 			loadingScript.setBG(false,"homeScene",200,true);
 
 		}
-		// Escape is ignored while the purchase screen is open. If the fuel panel is showing,
-		// Escape closes only that panel.
-		if(Input.GetKeyDown(KeyCode.Escape) && (loadingScript.getPurchaseScreenStatus()==false))
+		// Escape is ignored while the purchase screen is open, and acts once a frame however often
+		// OnGUI runs. If the fuel panel is showing, Escape closes only that panel.
+		if(Input.GetKeyDown(KeyCode.Escape) && (loadingScript.getPurchaseScreenStatus()==false) && escapeFrame != Time.frameCount)
 		{
+			escapeFrame = Time.frameCount;
 			if(loadingScript.showFuelPanelStatus)
 			{
 				loadingScript.showFuelPanelStatus = false;
@@ -229,6 +231,9 @@ public class gameOverSceneScript : MonoBehaviour {
 			else
 			{
 				WebViewObject.Instance.SetInvisible();
+				PlayerPrefs.SetInt("Retries",0);
+				PlayerPrefs.SetInt("Score",0);
+				PlayerPrefs.SetInt("GoldCoins",0);
 				loadingScript.setBG(false,"homeScene",200,true);
 			}
 		}

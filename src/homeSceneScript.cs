@@ -303,7 +303,7 @@ public class homeSceneScript : MonoBehaviour {
 		
 		buttonPos_store += ((loadingScript.centeredWidth - loadingScript.blockWidth/4) - buttonPos_store)*0.95f*Time.deltaTime*2;
 		
-		if (GUI.Button (new Rect (loadingScript.centeredWidth - loadingScript.blockHeight * 2.1f, Screen.height - loadingScript.blockHeight * 2.5f, loadingScript.blockWidth/2, loadingScript.blockHeight), logIcon, loadingScript.centeredStyle) ) {
+		if (GUI.Button (new Rect (loadingScript.centeredWidth - loadingScript.blockHeight * 2.1f, Screen.height - loadingScript.blockHeight * 2.5f, loadingScript.blockWidth/2, loadingScript.blockHeight), logIcon, loadingScript.centeredStyle)  && !loadingScript.showExit) {
 			GameObject fxObj = GameObject.FindGameObjectWithTag ("gamesoundfx");
 			if (fxObj != null) {
 				fxObj.GetComponent<gameSoundFXScript>().playClickSound();
@@ -320,7 +320,7 @@ public class homeSceneScript : MonoBehaviour {
 			GUI.DrawTexture(new Rect(loadingScript.centeredWidth - loadingScript.blockHeight * 1.1f, Screen.height - loadingScript.blockHeight * 2.7f, loadingScript.blockWidth/6, loadingScript.blockWidth/6), notif_alert);
 		}
 		
-		if (GUI.Button (new Rect (loadingScript.centeredWidth + loadingScript.blockHeight * 3.3f , Screen.height - loadingScript.blockHeight * 2.5f, loadingScript.blockWidth/2, loadingScript.blockHeight), aboutIcon, loadingScript.centeredStyle)) {
+		if (GUI.Button (new Rect (loadingScript.centeredWidth + loadingScript.blockHeight * 3.3f , Screen.height - loadingScript.blockHeight * 2.5f, loadingScript.blockWidth/2, loadingScript.blockHeight), aboutIcon, loadingScript.centeredStyle) && !loadingScript.showExit) {
 			GameObject fxObj = GameObject.FindGameObjectWithTag("gamesoundfx");
 			if (fxObj != null) {
 				fxObj.GetComponent<gameSoundFXScript> ().playClickSound ();
@@ -339,7 +339,7 @@ public class homeSceneScript : MonoBehaviour {
 			}
 		}
 		
-		if (GUI.Button (new Rect (loadingScript.centeredWidth - loadingScript.blockWidth * 0.30f  , Screen.height - loadingScript.blockHeight * 2.5f, loadingScript.blockWidth/2, loadingScript.blockHeight), loadingScript.fbIcon, loadingScript.centeredStyle)) {
+		if (GUI.Button (new Rect (loadingScript.centeredWidth - loadingScript.blockWidth * 0.30f  , Screen.height - loadingScript.blockHeight * 2.5f, loadingScript.blockWidth/2, loadingScript.blockHeight), loadingScript.fbIcon, loadingScript.centeredStyle) && !loadingScript.showExit) {
 			GameObject fxObj = GameObject.FindGameObjectWithTag("gamesoundfx");
 			if (fxObj != null) {
 				fxObj.GetComponent<gameSoundFXScript>().playClickSound();
@@ -362,7 +362,7 @@ public class homeSceneScript : MonoBehaviour {
 			}
 		}
 		
-		if (GUI.Button (new Rect (loadingScript.centeredWidth + loadingScript.blockHeight * 1.9f, Screen.height - loadingScript.blockHeight * 2.5f, loadingScript.blockWidth/2, loadingScript.blockHeight), leaderBoardTexture, loadingScript.centeredStyle )) {
+		if (GUI.Button (new Rect (loadingScript.centeredWidth + loadingScript.blockHeight * 1.9f, Screen.height - loadingScript.blockHeight * 2.5f, loadingScript.blockWidth/2, loadingScript.blockHeight), leaderBoardTexture, loadingScript.centeredStyle ) && !loadingScript.showExit) {
 			// Both service buttons sign the player in first when they are not signed in; the list
 			// opens on a later tap.
 			if(PlayGameServices.isSignedIn())
@@ -375,7 +375,7 @@ public class homeSceneScript : MonoBehaviour {
 			}
 		}
 		
-		if (GUI.Button (new Rect (loadingScript.centeredWidth + loadingScript.blockHeight * 0.6f, Screen.height - loadingScript.blockHeight * 2.5f, loadingScript.blockWidth/2, loadingScript.blockHeight), achIcon, loadingScript.centeredStyle )) {
+		if (GUI.Button (new Rect (loadingScript.centeredWidth + loadingScript.blockHeight * 0.6f, Screen.height - loadingScript.blockHeight * 2.5f, loadingScript.blockWidth/2, loadingScript.blockHeight), achIcon, loadingScript.centeredStyle ) && !loadingScript.showExit) {
 			if(PlayGameServices.isSignedIn())
 			{
 				PlayGameServices.showAchievements();

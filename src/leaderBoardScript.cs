@@ -9,6 +9,7 @@ public class leaderBoardScript : MonoBehaviour {
 	private GUIStyle style,buttonstyle,rankStyle, greenstyleText, redstyleText;
 	private GameObject loadingObj;
 	private bool checkMap =false;
+	private int escapeFrame = -1;
 	private Vector2 scrollPosition;
 	public Texture2D leaderboardTex,gameCenterTex,googlePlayTex;
 	
@@ -161,9 +162,10 @@ public class leaderBoardScript : MonoBehaviour {
 			}else{
 				GUI.Label(new Rect(Screen.width/2-loadingScript.blockWidth,Screen.height/2,loadingScript.blockWidth*2, loadingScript.blockHeight), "Unable to fetch Leaderboard Data",style);
 			}
-			// Escape is read inside OnGUI, which can run several times per frame, so the sound and
-			// scene change may fire more than once for one key press.
-			if(Input.GetKeyDown (KeyCode.Escape )){
+			// Escape is read inside OnGUI, which can run several times per frame, so it acts only on
+			// the first run of the frame.
+			if(Input.GetKeyDown (KeyCode.Escape ) && escapeFrame != Time.frameCount){
+				escapeFrame = Time.frameCount;
 				GameObject obj = GameObject.FindGameObjectWithTag("gamesoundfx");
 				if(obj!=null){
 					obj.GetComponent<gameSoundFXScript>().playClickSound();

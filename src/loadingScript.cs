@@ -445,8 +445,9 @@ public class loadingScript : MonoBehaviour {
 		Debug.Log ("Offline: the game server cannot be reached");
 	}
 
-	static string locationQuery () {
-		return "ult=" + PlayerPrefs.GetFloat ("ult") + "&ulo=" + PlayerPrefs.GetFloat ("ulo");
+	/// <summary>The device location as the server reads it, with '.' decimals in any locale.</summary>
+	public static string locationQuery () {
+		return "ult=" + PlayerPrefs.GetFloat ("ult").ToString (System.Globalization.CultureInfo.InvariantCulture) + "&ulo=" + PlayerPrefs.GetFloat ("ulo").ToString (System.Globalization.CultureInfo.InvariantCulture);
 	}
 
 	/// <summary>Registers the player once (PlayerPrefs Id), then loads the profile and a recommendation.</summary>

@@ -94,12 +94,12 @@ public class mainMenuScript : MonoBehaviour {
 	public string pathForDocumentsFile( string filename )
 	{
 		if ( Application.platform == RuntimePlatform.IPhonePlayer ) {
-			// On iOS the last five characters of dataPath are cut, then everything after the last
-			// slash, before appending "Documents" and the filename; the filename should start with
-			// a slash.
+			// On iOS the last five characters of dataPath are cut, then the last slash and
+			// everything after it, before appending "/Documents" and the filename; the filename
+			// should start with a slash.
 			string path = Application.dataPath.Substring( 0, Application.dataPath.Length - 5 );
 			path = path.Substring( 0, path.LastIndexOf( '/' ) );
-			path = path + "Documents" + filename ;
+			path = path + "/Documents" + filename ;
 			
 			return path;
 		}

@@ -13,6 +13,7 @@ public class profileScript : MonoBehaviour {
 	GUIStyle buttonstyle;
 	GameObject loadingObj;
 	bool checkMap;
+	int escapeFrame = -1;
 	public Texture2D buttonTexture;
 
 	/// <summary>
@@ -137,7 +138,9 @@ public class profileScript : MonoBehaviour {
 				}
 				Debug.Log ("Share button Clicked");
 			}
-			if(Input.GetKeyDown(KeyCode.Escape)){
+			// Escape acts once a frame, however often OnGUI runs.
+			if(Input.GetKeyDown(KeyCode.Escape) && escapeFrame != Time.frameCount){
+				escapeFrame = Time.frameCount;
 				GameObject sfx_script_esc = GameObject.FindGameObjectWithTag("gamesoundfx");
 				if(sfx_script_esc!=null){
 					sfx_script_esc.GetComponent<gameSoundFXScript>().playClickSound();

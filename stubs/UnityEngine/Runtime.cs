@@ -39,6 +39,7 @@ namespace UnityEngine
 		/// <summary>Fixed at 1/60 s so that runs are repeatable.</summary>
 		public static float deltaTime { get { return 1f / 60f; } }
 		public static float time { get; internal set; }
+		public static int frameCount { get { return EngineHost.frame; } }
 	}
 
 	public struct Touch

@@ -1,3 +1,5 @@
+using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -20,7 +22,10 @@ public class ChallengeTests
 			ToCards (game);
 			Assert.Equal ("Racer" + near, PlayerPrefs.GetString ("PlayerName1"));
 			Assert.Equal ("Racer" + far, PlayerPrefs.GetString ("PlayerName2"));
-			Assert.True (game.Shows ("Racer" + near));
+			// no one scores below the new player's 0: the card opens on the last
+			Assert.True (game.Shows ("Racer" + far));
+			game.Tap ("arrow");
+			game.Until (() => game.Shows ("Racer" + near) && game.Shows ("arrow_flip"));
 			game.Tap ("arrow_flip");
 			game.Until (() => game.Shows ("Racer" + far) && game.Shows ("arrow"));
 			game.Tap ("arrow");
@@ -32,13 +37,78 @@ public class ChallengeTests
 		}
 	}
 
+	static void BackToCards (Play game)
+	{
+		game.Tap ("backIcon");
+		game.Until (() => game.Scene == "homeScene");
+		game.Do ("frames 60");
+		game.Tap ("PLAY");
+		game.Until (() => game.Scene == "challengeScene" && game.Shows ("Race!"));
+	}
+
 	[Fact]
-	public void AloneOnTheServerTheCardSaysNoPlayersFoundWithoutRetrying ()
+	public void AloneOnTheServerTheCardSaysNoPlayersFoundWithoutRetryingAndARivalWhoJoinsIsShownNextTime ()
 	{
 		using (Play game = new Play ().Home ()) {
 			game.Tap ("PLAY");
 			game.Until (() => game.Shows ("No Players Found. Try Again Later."));
 			Assert.Single (EngineHost.log, l => l.Contains ("getPlayers--------> SUCCESS"));
+			string rival = game.Get ("/register?ult=51.6&ulo=-0.1");
+			BackToCards (game);
+			Assert.True (game.Shows ("Racer" + rival));
+		}
+	}
+
+	[Fact]
+	public void TheCardsOpenOnTheFirstPlayerBelowTheTopScoreOfTheLatestList ()
+	{
+		using (Play game = new Play ()) {
+			string near = game.Get ("/register?ult=51.6&ulo=-0.1");
+			string far = game.Get ("/register?ult=52.5&ulo=-1.9");
+			game.Get ("/score?uid=" + near + "&score=700");
+			game.Get ("/score?uid=" + far + "&score=100");
+			game.Home ();
+			game.Get ("/score?uid=" + PlayerPrefs.GetInt ("Id") + "&score=500");
+			GameObject.FindGameObjectWithTag ("loadingObj").GetComponent<loadingScript> ().getProfileInfo ();
+			game.Tap ("PLAY");
+			game.Until (() => game.Shows ("Racer" + far));
+			string nearest = game.Get ("/register?ult=51.5&ulo=-0.12");
+			game.Get ("/score?uid=" + nearest + "&score=100");
+			BackToCards (game);
+			Assert.True (game.Shows ("Racer" + nearest));
+		}
+	}
+
+	[Fact]
+	public void AListOfMoreThanTenIsKeptForTenMinutesThenFetchedAgain ()
+	{
+		using (Play game = new Play ()) {
+			for (int i = 0; i < 11; i++) game.Get ("/register?ult=51.6&ulo=-0.1");
+			ToCards (game);
+			BackToCards (game);
+			Assert.Single (EngineHost.log, l => l.Contains ("getPlayers--------> SUCCESS"));
+			PlayerPrefs.SetString ("lastNeighbourTime", DateTime.Now.AddMinutes (-11).ToBinary ().ToString ());
+			BackToCards (game);
+			Assert.Equal (2, EngineHost.log.FindAll (l => l.Contains ("getPlayers--------> SUCCESS")).Count);
+		}
+	}
+
+	[Fact]
+	public void NearbyPlayersReadTheSameUnderACommaLocale ()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo ("fr-FR");
+		try {
+			using (Play game = new Play ()) {
+				string rival = game.Get ("/register?ult=51.6&ulo=-0.1");
+				ToCards (game);
+				Assert.True (game.Shows ("Racer" + rival));
+				Assert.Equal (51.6f, PlayerPrefs.GetFloat ("PlayerLatt1"));
+				// 51.5, -0.12 is sent as such: the rival is about 11 km away
+				Assert.InRange (PlayerPrefs.GetFloat ("PlayerDist1"), 10f, 12f);
+			}
+		} finally {
+			CultureInfo.CurrentCulture = culture;
 		}
 	}
 

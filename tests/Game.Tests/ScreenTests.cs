@@ -70,16 +70,19 @@ public class ScreenTests
 		}
 	}
 
-	[Fact]
-	public void GameOverHomeClearsTheRunAndShowsTheAd ()
+	[Theory]
+	[InlineData ("tap Home")]
+	[InlineData ("key Escape")]
+	public void GameOverHomeOrEscapeClearsTheRun (string command)
 	{
 		using (Play game = new Play ().Home ()) {
 			PlayerPrefs.SetInt ("Score", 500);
-			game.Do ("load gameOverScene");
-			game.Tap ("Home");
+			PlayerPrefs.SetInt ("Retries", 2);
+			game.Do ("load gameOverScene", "frames 2", command);
 			game.Until (() => game.Scene == "homeScene");
 			Assert.Equal (0, PlayerPrefs.GetInt ("Score"));
-			Assert.Single (EngineHost.log, "Vungle: ad played");
+			Assert.Equal (0, PlayerPrefs.GetInt ("Retries"));
+			if (command == "tap Home") Assert.Single (EngineHost.log, "Vungle: ad played");
 		}
 	}
 }
