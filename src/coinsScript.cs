@@ -333,9 +333,10 @@ public class coinsScript : MonoBehaviour
 		for(lineCounter=10;lineCounter<20;lineCounter++)
 		{
 			posOffset = _pos;
-			posOffset.x = -1.5f + (lineCounter-4) * _width;
+			// The mirror of the first ten, over the same z rows, so the two lines cross.
+			posOffset.x = -1.5f + (lineCounter-10)*0.4f * _width;
 			posOffset.y = 1;
-			posOffset.z += lineCounter - 40 * _height;
+			posOffset.z += (lineCounter-10) * 4 * _height;
 			
 			goldCoinObj[currCoinCounter].transform.position = posOffset;
 			if(goldCoinsEnabled)
@@ -505,14 +506,13 @@ public class coinsScript : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Places a single coin at an absolute position and always activates it, whatever
-	/// goldCoinsEnabled is. The fixed-layout patterns therefore show their coins even when
-	/// placement was requested as hidden.
+	/// Places a single coin at an absolute position, shown as goldCoinsEnabled says, as the loop
+	/// patterns do.
 	/// </summary>
 	private void setGoldCoinByIndex(Vector3 _pos1)
 	{
 		goldCoinObj[currCoinCounter].transform.position = _pos1;
-		goldCoinObj[currCoinCounter].SetActive(true);	
+		goldCoinObj[currCoinCounter].SetActive(goldCoinsEnabled);	
 		incrementCoinCounter ();
 	}
 	
@@ -1395,15 +1395,14 @@ public class coinsScript : MonoBehaviour
             	    distTmp = Vector3.Distance(playerCarPos, tmpPosMove);
             	    if(distTmp <= 1.5f)
             		{
+	            	    // The effect is triggered where the coin was picked up.
+	            	    gameFXRef.GetComponent<gameFXScript>().triggerYellowFX(tmpPosMove);
 	            	    // Parks the collected coin far off to the side at x = 1000, the same spot
 	            	    // resetGoldCoins uses. It stays out of reach until a pattern places it
 	            	    // again.
 	            	    tmpPosMove.x = 1000.0f;
 	            	    goldCoinObj[counter].transform.position = tmpPosMove;
 	            	    goldCoinObj[counter].transform.Rotate(new Vector3 (0,0,0));
-	            	    // The effect is triggered at the parked position because tmpPosMove has
-	            	    // already been moved to x = 1000 at this point.
-	            	    gameFXRef.GetComponent<gameFXScript>().triggerYellowFX(tmpPosMove);
 	            	    goldCoinObj[counter].SetActive(false);
 	            	    // The HUD score and currGoldCoinCount each rise by exactly one per coin,
 	            	    // so they stay in step within a run.

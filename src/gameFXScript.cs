@@ -645,6 +645,7 @@ public class gameFXScript : MonoBehaviour {
 			}
 			else if( frenzyPerc>= 97)
 			{
+				blinkFrenzy = false;
 				blueLightFX.transform.position = newPos;
 			}
 			else

@@ -633,6 +633,9 @@ public class ingameHud : MonoBehaviour {
 				magnetblinkdelaytimer+=Time.deltaTime;
 			}
 		}
+		else{
+			magnetBlinkStatus=false;
+		}
 
 		//shield
 		if(powerupObjRef.GetComponent<powerupsScript>().getShieldPowerupStatus() && powerupObjRef.GetComponent<powerupsScript>().getShieldTimeInPercentile() > 70f){
@@ -644,6 +647,9 @@ public class ingameHud : MonoBehaviour {
 			else{
 				shieldblinkdelaytimer+=Time.deltaTime;
 			}
+		}
+		else{
+			shieldBlinkStatus=false;
 		}
 	}
 	/// <summary>
@@ -1854,8 +1860,8 @@ public class ingameHud : MonoBehaviour {
 					curr_pin_targetScore=0;
 				}
 				else{
-					if((curr_pin_targetScore-getGameScore())>0){
-						curr_pin_targetScore=curr_pin_targetScore-getGameScore();
+					if((pin_score-getGameScore())>0){
+						curr_pin_targetScore=pin_score-getGameScore();
 					}
 				}
 

@@ -391,9 +391,10 @@ public class powerupsScript : MonoBehaviour {
 
 			shieldPowerUpCollected = true;
 
-			// Restarting the timer means a second shield picked up mid-effect gives a full fresh
-			// duration.
+			// Restarting the timer (and the end blink) means a second shield picked up mid-effect
+			// gives a full fresh duration.
 			shieldEffectDelta = 0;
+			blinkFrenzy = false;
 			
 			shieldPos.x = -1000;
 			shieldObj.transform.position = shieldPos;

@@ -307,4 +307,34 @@ public class RaceTests
 			Assert.Equal (0, Play.Car.getNearMissCount ());
 		}
 	}
+
+	[Fact]
+	public void TheFifthCoinPatternCrossesTheRoadAheadOfTheCar ()
+	{
+		using (Play game = Started ()) {
+			Play.Car.godMode = true;
+			game.Racing (() => Traffic.getGoldCoinPattern () == 5);
+			// its twenty coins start 65 units ahead, past the pattern's cars
+			float z = Play.Car.getPlayerCarPos ().z + 60;
+			GameObject[] coins = EngineHost.AllObjects ().Where (o => o.name == "goldCoin" && o.activeInHierarchy && o.transform.position.z > z).ToArray ();
+			Assert.Equal (20, coins.Length);
+			Assert.All (coins, c => Assert.InRange (c.transform.position.x, -2.5f, 2.5f));
+		}
+	}
+
+	[Fact]
+	public void TheFrenzyLightBlinksNearTheEndThenSitsAtTheCar ()
+	{
+		using (Play game = Started ()) {
+			Play.Car.godMode = true;
+			Light light = Tagged ("gameparticlefx").GetComponent<gameFXScript> ().blueLightFX;
+			// it blinks from 90 percent of the frenzy
+			game.Racing (() => Play.Car.getFrenzyModeStatus () && Play.Car.getFrenzyPercentile () > 90 && light.transform.position == Vector3.zero);
+			game.Racing (() => Play.Car.getFrenzyPercentile () >= 97);
+			for (int i = 0; i < 15 && Play.Car.getFrenzyModeStatus (); i++) {
+				game.Do ("frames 1");
+				Assert.Equal (Play.Car.getPlayerCarPos ().z - 1.5f, light.transform.position.z, 1);
+			}
+		}
+	}
 }
