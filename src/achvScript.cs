@@ -142,8 +142,9 @@ public class achvScript : MonoBehaviour
             levelNum = 1;
             PlayerPrefs.SetInt("PlayerLevelNum", levelNum);
         }
+        // A saved level past the data's last level shows the last level's goals.
         int tempLevel = PlayerPrefs.GetInt("PlayerLevelNum");
-        displaylevelNum = tempLevel;
+        displaylevelNum = Mathf.Min(tempLevel, totalAchievementCount / 3);
         guiTextStyle.normal.textColor = Color.white;
 
         setupRewardsXP();
@@ -1778,7 +1779,7 @@ public class achvScript : MonoBehaviour
         if (!showLevelUpStatus)
         {
             int tempLvl = PlayerPrefs.GetInt("PlayerLevelNum");
-            displaylevelNum = tempLvl;
+            displaylevelNum = Mathf.Min(tempLvl, totalAchievementCount / 3);
         }
 
         // The level-up banner eases in for 6 s of timer. The timer then runs back down, and the

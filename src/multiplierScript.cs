@@ -60,10 +60,10 @@ public class multiplierScript : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		// Keeps a single persistent instance across scene loads; a later copy removes the existing
-		// one and returns before setting up.
+		// Keeps a single persistent instance across scene loads; a later copy removes itself and
+		// returns before setting up.
 		if(instance){
-			GameObject.DestroyObject(instance);
+			GameObject.DestroyObject(gameObject);
 			return;
 		}
 		instance = this;
@@ -167,7 +167,7 @@ public class multiplierScript : MonoBehaviour {
 		if(currmultiplierxp >= currmultiplierxpLimit) {
 			
 			// move up to next multiplier levels
-			int leftover_levelupxp = currmultiplierxp - multiplierXPLevelValues[currMultiplierLevel];
+			int leftover_levelupxp = currmultiplierxp - currmultiplierxpLimit;
 			int leftover_levelupxp_adjusted = leftover_levelupxp;
 			
 			Debug.Log ("LOOT: levelup condition " + PlayerPrefs.GetInt("Loot"));
@@ -178,8 +178,13 @@ public class multiplierScript : MonoBehaviour {
 			
 			// go to next level
 			currMultiplierLevel += 1;
-			// Reads the table at the new level, so this needs the new level to be at most 19.
-			currmultiplierxpLimit = multiplierXPLevelValues[currMultiplierLevel];
+			// The new level's limit: the table up to 18, the formula from 19 on.
+			if(currMultiplierLevel >= 19) {
+				currmultiplierxpLimit = currMultiplierLevel * currMultiplierLevel * 10;
+			}
+			else {
+				currmultiplierxpLimit = multiplierXPLevelValues[currMultiplierLevel];
+			}
 			loadingScript.profile_user_level = currMultiplierLevel;
 			
 			PlayerPrefs.SetInt("Op_id", -1);
@@ -225,14 +230,17 @@ public class multiplierScript : MonoBehaviour {
 			currmultiplierxp_temp -= lootvalue;
 			
 			// If the loss would take XP to zero or below, XP is clamped to 0 and Loot is rewritten
-			// to what was actually lost: 30 XP losing 50 stores a Loot of 30. A smaller loss
-			// changes neither.
+			// to what was actually lost: 30 XP losing 50 stores a Loot of 30. A smaller loss is
+			// taken from XP and leaves Loot as it is.
 			if(currmultiplierxp_temp <= 0) {
 				sub_xp = lootvalue + currmultiplierxp_temp;
 				currmultiplierxp = 0;
 				
 				PlayerPrefs.SetInt("Loot", sub_xp);
 				Debug.Log("LOOT: refreshxp " + PlayerPrefs.GetInt("Loot"));
+			}
+			else {
+				currmultiplierxp = currmultiplierxp_temp;
 			}
 			Debug.Log("LOOT: refreshxp,   defeat - sub loot "+lootvalue+". Total XP is "+currmultiplierxp);
 		}
@@ -391,9 +399,11 @@ public class multiplierScript : MonoBehaviour {
 		}
 		checkMultiplierValues();
 		
-		// Overwrites the formula limit from checkMultiplierValues with the table entry, so the bar
-		// needs a level of 19 or below.
-		currmultiplierxpLimit = multiplierXPLevelValues[currMultiplierLevel];
+		// Below level 19 the limit is the table entry; from 19 on the formula limit from
+		// checkMultiplierValues stands.
+		if(currMultiplierLevel < 19) {
+			currmultiplierxpLimit = multiplierXPLevelValues[currMultiplierLevel];
+		}
 		
 		
 		// Fill fraction of the bar: 60 of 120 XP fills half of its width.

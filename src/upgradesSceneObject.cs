@@ -431,12 +431,12 @@ public class upgradesSceneObject : MonoBehaviour {
 	
 	/// <summary>
 	/// Swipe state. firstPos is where the press started. swipeDirection is 1 for the next car, -1
-	/// for the previous car and 0 once the swipe has been used. swipeRange is the minimum
-	/// horizontal drag in pixels.
+	/// for the previous car and 0 before any swipe and once the swipe has been used. swipeRange is
+	/// the minimum horizontal drag in pixels.
 	/// </summary>
 	bool mouseDownStatus=false;
 	Vector3 firstPos;
-	int swipeDirection=-1;
+	int swipeDirection=0;
 	int swipeRange=50;
 	Vector3 _newPos;
 	Vector3 _carPos;

@@ -73,4 +73,17 @@ public class GarageTests
 			Assert.Equal (1, PlayerPrefs.GetInt ("Fuel"));
 		}
 	}
+
+	[Fact]
+	public void ATapOnTheCarWithoutASwipeKeepsTheSelectedCar ()
+	{
+		using (Play game = new Play ().Home ()) {
+			PlayerPrefs.SetInt ("CarPurchased1", 1);
+			PlayerPrefs.SetInt ("CarNum", 1);
+			game.Do ("load upgradesScene", "frames 2", "tap 540 960", "frames 2", "tap 540 300", "frames 2");
+			game.Tap ("Race  1");
+			game.Until (() => game.Scene == "ingameScene");
+			Assert.Equal (1, PlayerPrefs.GetInt ("CarNum"));
+		}
+	}
 }

@@ -15,16 +15,19 @@ public class HomeTests
 		}
 	}
 
-	[Fact]
-	public void AProfileWithALevelsWorthOfXPLevelsUpAtHomeAndPostsIt ()
+	// level 19 on has a limit of level squared times 10: 3610 at 19, 4000 at 20
+	[Theory]
+	[InlineData (0, 120, "20/120", 1, 20)]
+	[InlineData (19, 3700, "90/4000", 20, 90)]
+	public void AProfileWithALevelsWorthOfXPLevelsUpAtHomeAndPostsIt (int level, int xp, string bar, int newLevel, int newXp)
 	{
 		using (Play game = new Play ()) {
 			string id = game.Get ("/register?ult=51.5&ulo=-0.12");
-			game.Get ("/updateProfile?uid=" + id + "&level=0&xp=120");
+			game.Get ("/updateProfile?uid=" + id + "&level=" + level + "&xp=" + xp);
 			PlayerPrefs.SetInt ("Id", int.Parse (id));
 			game.Home ();
-			Assert.True (game.Shows ("20/120"));
-			game.Until (() => game.Get ("/profile?uid=" + id).Contains ("\"level\":\"1\",\"xp\":\"20\""));
+			Assert.True (game.Shows (bar));
+			game.Until (() => game.Get ("/profile?uid=" + id).Contains ("\"level\":\"" + newLevel + "\",\"xp\":\"" + newXp + "\""));
 		}
 	}
 

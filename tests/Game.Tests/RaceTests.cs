@@ -337,4 +337,37 @@ public class RaceTests
 			}
 		}
 	}
+
+	[Fact]
+	public void QuittingAChallengeRaceTakesTheLootAtStakeFromTheXP ()
+	{
+		using (Play game = new Play ()) {
+			string rival = game.Get ("/register?ult=51.6&ulo=-0.1");
+			game.Home ();
+			game.Get ("/updateProfile?uid=" + PlayerPrefs.GetInt ("Id") + "&level=1&xp=60");
+			GameObject.FindGameObjectWithTag ("loadingObj").GetComponent<loadingScript> ().getProfileInfo ();
+			game.Until (() => loadingScript.profile_user_xp == 60);
+			PlayerPrefs.SetInt ("Op_id", int.Parse (rival));
+			PlayerPrefs.SetInt ("Loot", 20);
+			PlayerPrefs.SetInt ("Op_Score", 100000);
+			game.Race ();
+			game.Racing (() => Play.Car.getStartGameStatus ());
+			game.Do ("tap pauseButtonStyle", "tap Home", "tap Yes");
+			game.Until (() => game.Scene == "homeScene");
+			Assert.Equal (40, loadingScript.profile_user_xp);
+		}
+	}
+
+	[Fact]
+	public void ASaveBeyondTheLastLevelShowsTheLastLevelsGoals ()
+	{
+		using (Play game = new Play (online: false).Home ()) {
+			// a save from before the level cap
+			PlayerPrefs.SetInt ("achvFirstTime", 1);
+			PlayerPrefs.SetInt ("PlayerLevelNum", 13);
+			game.Race ();
+			ToGameOverPanel (game);
+			Assert.True (game.Shows ("Go frenzy 4 times in a race"));
+		}
+	}
 }
