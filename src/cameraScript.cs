@@ -23,20 +23,20 @@ public class cameraScript : MonoBehaviour
 	GameObject bossRef;
 	
 	public float zoomInFXVal_buildUp = 1.1f;
-	public float zoomInFXVal_frenzy = 1.1f;		// ZoomIn distance effeect of camera - game mode
-	public float zoomInFXVal_gameover = 1.1f;		// ZoomIn distance effeect of camera - game mode
-	public float zoomInFXVal_nearmiss = 1.05f;		// ZoomIn distance effeect of camera - game mode
-	public float zoomInFXVal_touchdown = 0.7f;		// ZoomIn distance effeect of camera - game mode
+	public float zoomInFXVal_frenzy = 1.1f;		// ZoomIn distance effect of camera - game mode
+	public float zoomInFXVal_gameover = 1.1f;		// ZoomIn distance effect of camera - game mode
+	public float zoomInFXVal_nearmiss = 1.05f;		// ZoomIn distance effect of camera - game mode
+	public float zoomInFXVal_touchdown = 0.7f;		// ZoomIn distance effect of camera - game mode
 
 	public float timeTozoomInFXVal_buildUp = 5f;
-	public float timeTozoomInFXVal_frenzy = 5f;		// ZoomIn distance time effeect of camera - game mode
-	public float timeTozoomInFXVal_gameover = 5f;		// ZoomIn distance time effeect of camera - game mode
-	public float timeTozoomInFXVal_nearmiss = 5f;		// ZoomIn distance time effeect of camera - game mode
-	public float timeTozoomInFXVal_touchdown = 5f;		// ZoomIn distance time effeect of camera - game mode
+	public float timeTozoomInFXVal_frenzy = 5f;		// ZoomIn distance time effect of camera - game mode
+	public float timeTozoomInFXVal_gameover = 5f;		// ZoomIn distance time effect of camera - game mode
+	public float timeTozoomInFXVal_nearmiss = 5f;		// ZoomIn distance time effect of camera - game mode
+	public float timeTozoomInFXVal_touchdown = 5f;		// ZoomIn distance time effect of camera - game mode
 
-	float timeToZoolIn = 5f;
+	float timeToZoomIn = 5f;
 	
-	float zoomOutFXVal_touchDown = 15f;		// ZoomIn distance effeect of camera - game mode
+	float zoomOutFXVal_touchDown = 15f;		// ZoomIn distance effect of camera - game mode
 	
 	
 	private Vector3 camPos;

@@ -1303,7 +1303,7 @@ public class ingameHud : MonoBehaviour {
 			if(playerCarObjRef.GetComponent<playerCarScript>().getBuildUpModeStatus()){
 				// The second frenzy tutorial waits until the build-up meter reaches 30 while
 				// build-up mode is active.
-				if(playerCarObjRef.GetComponent<playerCarScript>().getBulidUpToFrenzyMeterVal() >=30){
+				if(playerCarObjRef.GetComponent<playerCarScript>().getBuildUpToFrenzyMeterVal() >=30){
 					showTut_frenzy2=true;
 					tutorialStatus_frenzy2=1;
 					PlayerPrefs.SetInt("tutorialStatus_frenzy2",-1);

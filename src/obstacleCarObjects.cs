@@ -66,7 +66,7 @@ public class obstacleCarObjects : MonoBehaviour
 	private Vector3 bossCarPos;
 	public bool planeShadowStatus;
 	private float moveDelayTimer;
-	private bool decieOnceToMove = false;
+	private bool decideOnceToMove = false;
 	private bool startedtomove;
 	private bool doonceApplySpeed;
 	private float collisionAngle;
@@ -438,7 +438,7 @@ public class obstacleCarObjects : MonoBehaviour
 			setMoveStatus (true);
 			startedtomove = true;
 		}
-		float tmptime = laneChangeSpeed * timeSpeed;
+		float laneChangeStep = laneChangeSpeed * timeSpeed;
 		
 		if (switchLaneStatus && carHasEnteredScreen && !collisionStatus) {
 			float tmpdiffpos = Mathf.Abs (obstacleCarObj.transform.position.x - newPlaceToReach.x);
@@ -463,31 +463,31 @@ public class obstacleCarObjects : MonoBehaviour
 			// on, and the tilt is capped near ±6 degrees.
 			if (switchLaneNumber == 0) {
 				if (obstacleCarObj.transform.position.x <= 0) {
-					move_x_factor = timeSpeed * tmptime;
+					move_x_factor = timeSpeed * laneChangeStep;
 					if (carAngle <= 6) {
-						carAngle += timeSpeed * (tmptime / 10) * rotspeed;
+						carAngle += timeSpeed * (laneChangeStep / 10) * rotspeed;
 					}
 				
 				} else {
-					move_x_factor = -timeSpeed * tmptime;
+					move_x_factor = -timeSpeed * laneChangeStep;
 				
 					if (carAngle >= -6) {
-						carAngle -= timeSpeed * (tmptime / 10) * rotspeed;
+						carAngle -= timeSpeed * (laneChangeStep / 10) * rotspeed;
 					}
 				
 				}
 			}
 			if (switchLaneNumber == -1) {
-				move_x_factor = -timeSpeed * tmptime;
+				move_x_factor = -timeSpeed * laneChangeStep;
 				if (carAngle >= -6) {
-					carAngle -= timeSpeed * (tmptime / 10) * rotspeed;
+					carAngle -= timeSpeed * (laneChangeStep / 10) * rotspeed;
 				}
 				
 			}
 			if (switchLaneNumber == 1) {
-				move_x_factor = timeSpeed * tmptime;
+				move_x_factor = timeSpeed * laneChangeStep;
 				if (carAngle <= 6) {
-					carAngle += timeSpeed * (tmptime / 10) * rotspeed;
+					carAngle += timeSpeed * (laneChangeStep / 10) * rotspeed;
 				}
 				
 			}
@@ -535,18 +535,18 @@ public class obstacleCarObjects : MonoBehaviour
 			if (getBackRot) {
 				if (carAngle > 0) {
 					
-					if (carAngle <= timeSpeed * (tmptime / 10) * 1.0f) {
+					if (carAngle <= timeSpeed * (laneChangeStep / 10) * 1.0f) {
 						getBackRot = false;
 						carAngle = 0f;
 					} else {
-						carAngle -= timeSpeed * (tmptime / 10) * 1.0f;
+						carAngle -= timeSpeed * (laneChangeStep / 10) * 1.0f;
 					}
 				} else if (carAngle < 0) {
-					if (carAngle >= -timeSpeed * (tmptime / 10) * 1.0f) {
+					if (carAngle >= -timeSpeed * (laneChangeStep / 10) * 1.0f) {
 						carAngle = 0;
 						getBackRot = false;
 					} else {
-						carAngle += timeSpeed * (tmptime / 10) * 1.0f;
+						carAngle += timeSpeed * (laneChangeStep / 10) * 1.0f;
 					}
 				}
 			} else {
@@ -795,7 +795,7 @@ public class obstacleCarObjects : MonoBehaviour
 		showRedBackLight = false;
 		
 		move_x_factor = 0f;
-		decieOnceToMove = false;
+		decideOnceToMove = false;
 		moveDelayTimer = 0;
 		whereToMove = -1;
 		moveStatus = _moveStatus;

@@ -61,7 +61,7 @@ public class tracklayoutScript : MonoBehaviour
 	/// Start z of the first track piece; pieces follow every trackLength units.
 	/// </summary>
 	float levelStartZOffset = -1280.00f;
-	int totalEnvCOunt = 6;
+	int totalEnvCount = 6;
 	
 	public int envCount;
 	
@@ -98,7 +98,7 @@ public class tracklayoutScript : MonoBehaviour
 			return;
 		}
 		
-		envRenderOrder = new int[totalEnvCOunt];
+		envRenderOrder = new int[totalEnvCount];
 		envRenderOrder[0] = 0;
 		envRenderOrder[1] = 1;
 		envRenderOrder[2] = 2;
@@ -163,11 +163,11 @@ public class tracklayoutScript : MonoBehaviour
 			rampObj[i].SetActive(false);
 		}
 		
-		float _lpoffset = 0.00f;
+		float pieceOffset = 0.00f;
 		
 		for(int i=0;i <= 4; i++)
 		{
-			_lpoffset = 0.00f;
+			pieceOffset = 0.00f;
 			
 			tempvec.x = 0.00f;
 			tempvec.y = 0.00f;
@@ -183,21 +183,21 @@ public class tracklayoutScript : MonoBehaviour
 			{	
 				trackMeshObj[i] = (GameObject) Instantiate(newTrack2);
 				tempvec.y = -0.20f;
-				_lpoffset = 0.00f;
+				pieceOffset = 0.00f;
 			}
 			
 			if(i == 2)
 			{	
 				trackMeshObj[i] = (GameObject) Instantiate(newTrack3);
 				tempvec.y = -0.21f;
-				_lpoffset = 63.40f;
+				pieceOffset = 63.40f;
 			}
 			
 			if(i == 3)
 			{	
 				trackMeshObj[i] = (GameObject) Instantiate(newTrack4);
 				tempvec.y = -0.06f;
-				_lpoffset = 125.00f;
+				pieceOffset = 125.00f;
 			}
 			
 			if(i == 4)
@@ -205,12 +205,12 @@ public class tracklayoutScript : MonoBehaviour
 				tempvec.x = 0.00f;
 				trackMeshObj[i] = (GameObject) Instantiate(newTrack5);
 				tempvec.y = 5.00f;
-				_lpoffset = 954.00f;
+				pieceOffset = 954.00f;
 			}
 			
 			// Piece i sits at -1280 + i * 1497 plus its own offset, e.g. piece 2 at -1280 + 2994 +
 			// 63.4 = 1777.4.
-			tempvec.z = (levelStartZOffset + ((float)i*trackLength)) + _lpoffset;
+			tempvec.z = (levelStartZOffset + (i*trackLength)) + pieceOffset;
 			trackMeshObj[i].transform.position = tempvec;
 							
 			if(i == 0 || i == 3)
@@ -225,7 +225,7 @@ public class tracklayoutScript : MonoBehaviour
 			{
 				tempvec.x = 0.00f;
 				tempvec.y = 2.70f;
-				tempvec.z = levelStartZOffset + ((float)i*17.50f);
+				tempvec.z = levelStartZOffset + (i*17.50f);
 				envObj[i] = (GameObject) Instantiate(envPrefab1);
 				envObj2[i] = (GameObject) Instantiate(envPrefab1);
 				levelQueue[i] = (GameObject) Instantiate(emptyGObj);
@@ -270,7 +270,7 @@ public class tracklayoutScript : MonoBehaviour
 			yellowtrackMeshObj[i] = (GameObject) Instantiate(yRSignMeshPrefab);
 			tempvec.x = 0.00f;
 			tempvec.y = 1.00f;
-			tempvec.z = levelStartZOffset + ((float)i*5.00f);
+			tempvec.z = levelStartZOffset + (i*5.00f);
 			
 			yellowtrackMeshObj[i].transform.position = tempvec;
 			yellowtrackMeshObj[i].transform.rotation = Quaternion.Euler(new Vector3(0.00f, 270.00f, 0.00f));
@@ -296,11 +296,11 @@ public class tracklayoutScript : MonoBehaviour
 		Vector3 tempvec = new Vector3(0.00f, 0.00f, 0.00f);
 		
 		//reset loc
-		float _lpoffset = 0.00f;
+		float pieceOffset = 0.00f;
 		
 		for(int i=0;i <= 4; i++)
 		{
-			_lpoffset = 0.00f;
+			pieceOffset = 0.00f;
 			Destroy(trackMeshObj[i]);
 			
 			tempvec.x = 0.00f;
@@ -317,21 +317,21 @@ public class tracklayoutScript : MonoBehaviour
 			{	
 				trackMeshObj[i] = (GameObject) Instantiate(newTrack2);
 				tempvec.y = -0.20f;
-				_lpoffset = 0.00f;
+				pieceOffset = 0.00f;
 			}
 			
 			if(i == 2)
 			{	
 				trackMeshObj[i] = (GameObject) Instantiate(newTrack3);
 				tempvec.y = -0.21f;
-				_lpoffset = 63.40f;
+				pieceOffset = 63.40f;
 			}
 			
 			if(i == 3)
 			{	
 				trackMeshObj[i] = (GameObject) Instantiate(newTrack4);
 				tempvec.y = -0.06f;
-				_lpoffset = 125.00f;
+				pieceOffset = 125.00f;
 			}
 			
 			if(i == 4)
@@ -339,10 +339,10 @@ public class tracklayoutScript : MonoBehaviour
 				tempvec.x = 0.00f;
 				trackMeshObj[i] = (GameObject) Instantiate(newTrack5);
 				tempvec.y = 5.00f;
-				_lpoffset = 954.00f;
+				pieceOffset = 954.00f;
 			}
 			
-			tempvec.z = (levelStartZOffset + ((float)i*trackLength)) + _lpoffset;
+			tempvec.z = (levelStartZOffset + (i*trackLength)) + pieceOffset;
 			trackMeshObj[i].transform.position = tempvec;
 							
 			if(i == 0 || i == 3)
@@ -357,7 +357,7 @@ public class tracklayoutScript : MonoBehaviour
 			{
 				tempvec.x = 0.00f;
 				tempvec.y = 2.70f;
-				tempvec.z = levelStartZOffset + ((float)i*17.50f);
+				tempvec.z = levelStartZOffset + (i*17.50f);
 				envObj[i].transform.position = tempvec;
 				
 				env1Obj[i].transform.position = tempvec;
@@ -387,7 +387,7 @@ public class tracklayoutScript : MonoBehaviour
 		{
 			tempvec.x = 0.00f;
 			tempvec.y = 0.00f;
-			tempvec.z = levelStartZOffset + ((float)i*5.00f);
+			tempvec.z = levelStartZOffset + (i*5.00f);
 			yellowtrackMeshObj[i].transform.position = tempvec;
 		}
 	}
@@ -559,7 +559,7 @@ public class tracklayoutScript : MonoBehaviour
 				if(yellowtrackMeshObj[i] != null)
 				{
 					yellowtrackMeshObj[i].GetComponent<MeshRenderer>().enabled = true;
-					float _val = playerCarObjRef.GetComponent<playerCarScript>().getBulidUpToFrenzyMeterVal();
+					float _val = playerCarObjRef.GetComponent<playerCarScript>().getBuildUpToFrenzyMeterVal();
 					
 					// A meter value of 0 gives yellow; 100 gives r 0 and g 0.5, a dark green.
 					// Values over 100 push channels below zero.
