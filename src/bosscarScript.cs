@@ -106,7 +106,7 @@ public class bosscarScript : MonoBehaviour {
 		adjustFontSizes();
 		
 		// fetch blastfx ref
-		gameFXRef = GameObject.FindGameObjectWithTag("gameparticlefx") as GameObject;
+		gameFXRef = GameObject.FindGameObjectWithTag("gameparticlefx");
 	}
 	
 	/// <summary>
@@ -224,25 +224,25 @@ public class bosscarScript : MonoBehaviour {
 			
 			// Both portrait sides scale with screen width, so the 0.8 width to height ratio holds
 			// on any aspect.
-			float hei = Screen.width * 0.2f;
+			float portraitHeight = Screen.width * 0.2f;
 
 			if(bossNum == 0){
-				GUI.DrawTexture(new Rect(Screen.width*0.01f, Screen.height*0.07f, hei * 0.8f, hei), bossTex1);
+				GUI.DrawTexture(new Rect(Screen.width*0.01f, Screen.height*0.07f, portraitHeight * 0.8f, portraitHeight), bossTex1);
 			}
 			if(bossNum == 1){
-				GUI.DrawTexture(new Rect(Screen.width*0.01f, Screen.height*0.07f, hei * 0.8f, hei), bossTex2);
+				GUI.DrawTexture(new Rect(Screen.width*0.01f, Screen.height*0.07f, portraitHeight * 0.8f, portraitHeight), bossTex2);
 			}
 			if(bossNum == 2){
-				GUI.DrawTexture(new Rect(Screen.width*0.01f, Screen.height*0.07f, hei * 0.8f, hei), bossTex3);
+				GUI.DrawTexture(new Rect(Screen.width*0.01f, Screen.height*0.07f, portraitHeight * 0.8f, portraitHeight), bossTex3);
 			}
 			if(bossNum == 3){
-				GUI.DrawTexture(new Rect(Screen.width*0.01f, Screen.height*0.07f, hei * 0.8f, hei), bossTex4);
+				GUI.DrawTexture(new Rect(Screen.width*0.01f, Screen.height*0.07f, portraitHeight * 0.8f, portraitHeight), bossTex4);
 			}
 			if(bossNum == 4){
-				GUI.DrawTexture(new Rect(Screen.width*0.01f, Screen.height*0.07f, hei * 0.8f, hei), bossTex5);
+				GUI.DrawTexture(new Rect(Screen.width*0.01f, Screen.height*0.07f, portraitHeight * 0.8f, portraitHeight), bossTex5);
 			}
 			if(bossNum == 5){
-				GUI.DrawTexture(new Rect(Screen.width*0.01f, Screen.height*0.07f, hei * 0.8f, hei), bossTex6);
+				GUI.DrawTexture(new Rect(Screen.width*0.01f, Screen.height*0.07f, portraitHeight * 0.8f, portraitHeight), bossTex6);
 			}
 
 
@@ -329,7 +329,7 @@ public class bosscarScript : MonoBehaviour {
 	/// _delay is passed on to AudioSource.Play(ulong), which counts it in samples, not seconds. The
 	/// clip is not restarted while anything is already playing.
 	/// </summary>
-	public void playAukaad(ulong _delay)
+	public void playBossDefeatedAudio(ulong _delay)
 	{
 		// play sound only once
 		audio.volume = 1;
@@ -525,10 +525,10 @@ public class bosscarScript : MonoBehaviour {
 	void update3dbars(){
 
 		float percent = healthVal / 100;
-		float hbarsc = 0.13f * percent;
+		float healthBarScale = 0.13f * percent;
 
-		health3dfront.transform.localScale = new Vector3(hbarsc, 0.1f, 0.025f);
-		health3dfront.transform.position = new Vector3 (bossCarObj.transform.position.x-hbarsc, bossCarObj.transform.position.y + 0.6f, bossCarObj.transform.position.z - 2.7f);
+		health3dfront.transform.localScale = new Vector3(healthBarScale, 0.1f, 0.025f);
+		health3dfront.transform.position = new Vector3 (bossCarObj.transform.position.x-healthBarScale, bossCarObj.transform.position.y + 0.6f, bossCarObj.transform.position.z - 2.7f);
 
 	}
 
@@ -691,7 +691,7 @@ public class bosscarScript : MonoBehaviour {
 			healthVal -= healthReduceVal;
 			if(healthVal <= 0){
 				healthVal =0f;
-				gameFXRef = GameObject.FindGameObjectWithTag("gameparticlefx") as GameObject;
+				gameFXRef = GameObject.FindGameObjectWithTag("gameparticlefx");
 				if(gameFXRef != null){
 					blastIndex = gameFXRef.GetComponent<gameFXScript> ().triggerBlastFX(bossCarObj.transform.position);
 				}
@@ -699,14 +699,14 @@ public class bosscarScript : MonoBehaviour {
 				if(_gameMusic != null){
 					_gameMusic.GetComponent<gameMusicScript>().stopBossMusic();
 				}
-				playAukaad(0);
+				playBossDefeatedAudio(0);
 
 			}
 			
 			if(healthVal <= 0f){
 				blowupStatus = true;
 				blowTimer = 0;
-				gameFXRef = GameObject.FindGameObjectWithTag("gameparticlefx") as GameObject;
+				gameFXRef = GameObject.FindGameObjectWithTag("gameparticlefx");
 				if(gameFXRef != null){
 					blastIndex = gameFXRef.GetComponent<gameFXScript> ().triggerBlastFX(bossCarObj.transform.position);
 				}
