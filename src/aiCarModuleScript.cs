@@ -3,7 +3,7 @@ using UnityEngine;
 public class aiCarModuleScript : MonoBehaviour {
 
 	public GameObject aiCar;
-	GameObject aiCarObj1;
+	GameObject aiCarObj;
 
 	private GameObject ingamehudref;
 	private GameObject playerCarObjRef;
@@ -19,8 +19,8 @@ public class aiCarModuleScript : MonoBehaviour {
 	}
 
 	public void init(Vector3 _pos) {
-		aiCarObj1 = (GameObject)Instantiate(aiCar);
-		aiCarObj1.GetComponent<aiCarScript>().init(_pos);
+		aiCarObj = (GameObject)Instantiate(aiCar);
+		aiCarObj.GetComponent<aiCarScript>().init(_pos);
 	}
 	
 	// Update is called once per frame
@@ -33,7 +33,7 @@ public class aiCarModuleScript : MonoBehaviour {
 			if(playerCarObjRef.GetComponent<playerCarScript>().getStartGameStatus() && !startgamestatus) {
 				startgamestatus = true;
 
-				aiCarObj1.GetComponent<aiCarScript>().setActiveStatus(true);
+				aiCarObj.GetComponent<aiCarScript>().setActiveStatus(true);
 			}
 		}
 	

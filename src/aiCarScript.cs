@@ -4,7 +4,7 @@ public class aiCarScript : MonoBehaviour {
 
 	public GameObject carModel;
 	public float carScale1;
-	Vector3 car1Rotation;
+	Vector3 carRotation;
 
 	GameObject carObj;
 	Vector3 carPos;
@@ -38,13 +38,13 @@ public class aiCarScript : MonoBehaviour {
 	public void init(Vector3 _pos) {
 		carObj = (GameObject) Instantiate(carModel);
 
-		car1Rotation.x = 0;
-		car1Rotation.y = 0;
-		car1Rotation.z = 0;
+		carRotation.x = 0;
+		carRotation.y = 0;
+		carRotation.z = 0;
 
 		carPos = _pos;
 		carObj.transform.position = carPos;
-		carObj.transform.rotation = Quaternion.Euler(car1Rotation.x,car1Rotation.y,car1Rotation.z);
+		carObj.transform.rotation = Quaternion.Euler(carRotation.x,carRotation.y,carRotation.z);
 		carObj.transform.localScale = new Vector3(carScale1,carScale1,carScale1);
 		playerCarObjRef = GameObject.FindGameObjectWithTag("Player");
 		playerCarPos = playerCarObjRef.GetComponent<playerCarScript>().getPlayerCarPos();
@@ -80,30 +80,30 @@ public class aiCarScript : MonoBehaviour {
 			float chkCarDistFromCurrPos = 10f;
 
 			// Probe points sit 10 units ahead of the car in each lane at x = -2, 0 and 2.
-			Vector3 chkCenterLane1Pos = new Vector3(0f,0f,carObj.transform.position.z + chkCarDistFromCurrPos);
-			Vector3 chkLeftLane1Pos = new Vector3(-2f,0f,carObj.transform.position.z + chkCarDistFromCurrPos);
-			Vector3 chkRightLane1Pos = new Vector3(2f,0f,carObj.transform.position.z + chkCarDistFromCurrPos);
+			Vector3 chkCenterLanePos = new Vector3(0f,0f,carObj.transform.position.z + chkCarDistFromCurrPos);
+			Vector3 chkLeftLanePos = new Vector3(-2f,0f,carObj.transform.position.z + chkCarDistFromCurrPos);
+			Vector3 chkRightLanePos = new Vector3(2f,0f,carObj.transform.position.z + chkCarDistFromCurrPos);
 
 			playerCarPos = playerCarObjRef.GetComponent<playerCarScript>().getPlayerCarPos();
 
-			bool isCenterLaneHasCarAhead = obstacleCarModObjRef.GetComponent<obstacleCarsModScript>().checkIfCarIsPresentAtPos(chkCenterLane1Pos);
-			bool isLeftLaneHasCarAhead = obstacleCarModObjRef.GetComponent<obstacleCarsModScript>().checkIfCarIsPresentAtPos(chkLeftLane1Pos);
-			bool isRightLaneHasCarAhead = obstacleCarModObjRef.GetComponent<obstacleCarsModScript>().checkIfCarIsPresentAtPos(chkRightLane1Pos);
+			bool isCenterLaneHasCarAhead = obstacleCarModObjRef.GetComponent<obstacleCarsModScript>().checkIfCarIsPresentAtPos(chkCenterLanePos);
+			bool isLeftLaneHasCarAhead = obstacleCarModObjRef.GetComponent<obstacleCarsModScript>().checkIfCarIsPresentAtPos(chkLeftLanePos);
+			bool isRightLaneHasCarAhead = obstacleCarModObjRef.GetComponent<obstacleCarsModScript>().checkIfCarIsPresentAtPos(chkRightLanePos);
 
 
 			// Change lanes 
 			
-			float fsteerX1 = 15f;
+			float steerRate = 15f;
 			carLaneNumber = checkWhichLaneIsTheCar();
 			
 			if(isLeftLaneHasCarAhead) {
 				Debug.Log("do something! car is ahead!! - LEFT");
-				move_x_factor += (Time.deltaTime * fsteerX1);
+				move_x_factor += (Time.deltaTime * steerRate);
 			}
 			
 			if(isRightLaneHasCarAhead) {
 				Debug.Log("do something! car is ahead!! - RIGHT");
-				move_x_factor -= (Time.deltaTime * fsteerX1);
+				move_x_factor -= (Time.deltaTime * steerRate);
 			}
 			
 			if(isCenterLaneHasCarAhead) {
@@ -111,19 +111,19 @@ public class aiCarScript : MonoBehaviour {
 				Debug.Log("do something! car is ahead!! - CENTER");
 				
 				if(isLeftLaneHasCarAhead) {
-					move_x_factor += (Time.deltaTime * fsteerX1);
+					move_x_factor += (Time.deltaTime * steerRate);
 				} else if (isRightLaneHasCarAhead) {
-					move_x_factor -= (Time.deltaTime * fsteerX1);
+					move_x_factor -= (Time.deltaTime * steerRate);
 				} else {
 					// Both side lanes are clear here, so the car steers toward the nearer side:
 					// left of or on center goes right, otherwise left.
 					if(carObj.transform.position.x <= 0f)
 					{
-						move_x_factor += (Time.deltaTime * fsteerX1);
+						move_x_factor += (Time.deltaTime * steerRate);
 					}
 					else 
 					{
-						move_x_factor -= (Time.deltaTime * fsteerX1);
+						move_x_factor -= (Time.deltaTime * steerRate);
 					}
 				}
 				
@@ -138,12 +138,11 @@ public class aiCarScript : MonoBehaviour {
 				
 			}
 		
-			int xDirVal1 = 1; 
 			float totSpeed = playerCarObjRef.GetComponent<playerCarScript>().getPlayerCarTotalSpeed();
 
 			// Fed to Translate each frame, so the sideways step is deltaTime times the accumulated
 			// factor: at 60 fps with factor 0.25, x moves about 0.004.
-			carPos.x = ((xDirVal1) * (Time.deltaTime) * move_x_factor);
+			carPos.x = Time.deltaTime * move_x_factor;
 			// z is set to the player's total speed, not scaled by deltaTime, so the step forward
 			// each frame equals that value.
 			carPos.z = totSpeed;
@@ -157,8 +156,8 @@ public class aiCarScript : MonoBehaviour {
 			
 			carObj.transform.Translate(carPos);
 
-			transform.rotation = Quaternion.Euler(new Vector3(car1Rotation.x,car1Rotation.y + carAngle, car1Rotation.z));
-			carObj.transform.rotation = Quaternion.Euler(new Vector3(car1Rotation.x,car1Rotation.y + carAngle, car1Rotation.z));
+			transform.rotation = Quaternion.Euler(new Vector3(carRotation.x,carRotation.y + carAngle, carRotation.z));
+			carObj.transform.rotation = Quaternion.Euler(new Vector3(carRotation.x,carRotation.y + carAngle, carRotation.z));
 
 		}
 	}
