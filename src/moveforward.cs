@@ -13,15 +13,13 @@ public class moveforward : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		float deltaTime = Time.deltaTime;
-		
 		if(moveStatus) {
 			// Only z is driven by the shared static moveZ, so every moving instance follows the
 			// same z while keeping its own x and y.
 			transform.position = new Vector3(transform.position.x, transform.position.y, moveZ);
 			// moveZ grows by one unit per second and stops advancing once past 1000.
 			if(moveZ <= 1000) {
-				moveZ+= deltaTime;
+				moveZ+= Time.deltaTime;
 			}
 		}
 	}

@@ -67,27 +67,15 @@ public class ob_car_progression_script : MonoBehaviour {
 	/// Every pattern currently returns car type 0.
 	/// </summary>
 	private int getTypeForPattern1() {
-		int type = 0;
-		
-		type = 0;
-		
-		return type;
+		return 0;
 	}
 	
 	private int getTypeForPattern2() {
-		int type = 0;
-		
-		type = 0;
-		
-		return type;
+		return 0;
 	}
 	
 	private int getTypeForPattern3() {
-		int type = 0;
-		
-		type = 0;
-		
-		return type;
+		return 0;
 	}
 	
 

@@ -137,7 +137,7 @@ public class playerCarScript : MonoBehaviour
 	private Vector3 shadowPos;
 	
 	private bool doOnceSideWallCollision;
-	private int sideWallReactionDirec = -1;
+	private int sideWallReactionDirection = -1;
 	
 	private float ambientIntensity = 0.6f;
 	
@@ -227,9 +227,7 @@ public class playerCarScript : MonoBehaviour
 		{
 			ingameHudObj.GetComponent<ingameHud>().setGameScore(0);
 			
-			int curr = 0;
-			
-			PlayerPrefs.SetInt("Score",curr);
+			PlayerPrefs.SetInt("Score",0);
 		}
 		
 		// setupCarProperties runs after the car is spawned and reads the per-car stored values for
@@ -309,9 +307,9 @@ public class playerCarScript : MonoBehaviour
 		// Each point of this stored car value above 40 adds speed in steps of 0.125 per 40 points.
 		// For example, 80 gives 80/40 = 2, so the multiplier is 1 + 0.125 × 2 = 1.25. Values of 40
 		// or less are forced back to 1 just below, so a car never runs slower than the base speed.
-		float temp = ((float)car_1 / 40.0f) * 1f;
+		float temp = car_1 / 40.0f;
 		
-		carprop_speed = 1 + (0.125f * (float)temp );
+		carprop_speed = 1 + (0.125f * temp );
 		
 		if(car_1 <= 40)
 		{
@@ -330,13 +328,13 @@ public class playerCarScript : MonoBehaviour
 		frenzy_prop_time[4] = 40;
 		frenzy_prop_time[5] = 50;
 		
-		int value1 = PlayerPrefs.GetInt("Upgrade1");
-		int value2 = PlayerPrefs.GetInt("Upgrade2");
-		int value3 = PlayerPrefs.GetInt("Upgrade3");
+		int magnetUpgrade = PlayerPrefs.GetInt("Upgrade1");
+		int frenzyTimeUpgrade = PlayerPrefs.GetInt("Upgrade2");
+		int shieldUpgrade = PlayerPrefs.GetInt("Upgrade3");
 		
-		carprop_upgrade_magnet = value1;
-		carprop_upgrade_frenzyTime = frenzy_prop_time[value2];
-		carprop_upgrade_shield = value3;
+		carprop_upgrade_magnet = magnetUpgrade;
+		carprop_upgrade_frenzyTime = frenzy_prop_time[frenzyTimeUpgrade];
+		carprop_upgrade_shield = shieldUpgrade;
 		
 		 // The frenzy duration comes from the loading script's powerup value, not from the upgrade
 		 // table above.
@@ -1878,7 +1876,7 @@ public class playerCarScript : MonoBehaviour
 		
 		// The frenzy light brightens with the combo count. For example, 8 combos add 0.7 to the
 		// target intensity of 0.5.
-		float _inc = ((float) comboCount / 8.0f ) * 0.7f ;
+		float _inc = (comboCount / 8.0f ) * 0.7f ;
 		
 		if(frenzyModeStatus)
 		{
@@ -2925,7 +2923,7 @@ public class playerCarScript : MonoBehaviour
 	public float frenzyFillUpMeterVal = 100f;
 	private float currfrenzyFillUpMeterVal = 50f;
 	
-	public float getBulidUpToFrenzyMeterVal()
+	public float getBuildUpToFrenzyMeterVal()
 	{
 		// Progress is shown as a percentage of the current target. For example, 30 of 75 shows as
 		// 40.
@@ -2947,9 +2945,9 @@ public class playerCarScript : MonoBehaviour
 			ingameHudObj = GameObject.FindGameObjectWithTag("ingamehud");
 		}
 		
-		float val_1 = (currFrenzyMeterVal/currfrenzyFillUpMeterVal)*100;
+		float frenzyBarPercent = (currFrenzyMeterVal/currfrenzyFillUpMeterVal)*100;
 		
-		ingameHudObj.GetComponent<ingameHud>().setValForFrenzyBar(val_1);
+		ingameHudObj.GetComponent<ingameHud>().setValForFrenzyBar(frenzyBarPercent);
 		
 		//currentmeter value
 		if(currfrenzyFillUpMeterVal >= frenzyFillUpMeterVal)
@@ -3042,7 +3040,7 @@ public class playerCarScript : MonoBehaviour
 			
 			Vector3 carPos_1 = transform.position;
 			
-			bool stateIsTrue = false;
+			bool inChosenLane = false;
 			
 			// The meter fills only while the car is on the ground (y ≤ 0.75) inside the chosen
 			// lane. The lanes are the x bands -2.5 to -1.5, -1.25 to 1.25, and 1.5 to 2.5.
@@ -3051,23 +3049,23 @@ public class playerCarScript : MonoBehaviour
 				if(yellowActiveLane==0 &&
 				   carPos_1.x < -1.5f && carPos_1.x > -2.5f )
 				{
-					stateIsTrue = true;
+					inChosenLane = true;
 				}
 				
 				if(yellowActiveLane==1 &&
 				   carPos_1.x < 1.25f && carPos_1.x > -1.25f )
 				{
-					stateIsTrue = true;
+					inChosenLane = true;
 				}
 				
 				if(yellowActiveLane==2 &&
 				   carPos_1.x < 2.5f && carPos_1.x > 1.5f )
 				{
-					stateIsTrue = true;
+					inChosenLane = true;
 				}
 			}
 			
-			if(stateIsTrue){
+			if(inChosenLane){
 				
 				// Each frame in the lane adds 0.6 × speed. At build-up speed, 0.0167 × 25.1 × 1.2
 				// ≈ 0.503, which gives about 0.30 per frame, so a target of 75 takes about 250
@@ -3127,9 +3125,9 @@ public class playerCarScript : MonoBehaviour
 		}
 		
 		// The frenzy bar drains from 100 to 0 over frenzyModeTime seconds.
-		float val_1 = 100 - ((frenzyModeTimeElapsed/frenzyModeTime)*100);
+		float frenzyBarPercent = 100 - ((frenzyModeTimeElapsed/frenzyModeTime)*100);
 		
-		ingameHudObj.GetComponent<ingameHud>().setValForFrenzyBar(val_1);
+		ingameHudObj.GetComponent<ingameHud>().setValForFrenzyBar(frenzyBarPercent);
 		
 		if(frenzyModeTimeElapsed >= frenzyModeTime)
 		{
