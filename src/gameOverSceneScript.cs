@@ -145,10 +145,10 @@ public class gameOverSceneScript : MonoBehaviour {
 			if(loadingScript.isLoggedInFB == true)
 			{
 				Debug.Log("Inside this");
-				string[] readPermissions =  new string[]{ "publish_actions" };
+				string[] publishPermissions =  new string[]{ "publish_actions" };
 				
 				
-				FacebookCombo.reauthorizeWithPublishPermissions(readPermissions,FacebookSessionDefaultAudience.EVERYONE);
+				FacebookCombo.reauthorizeWithPublishPermissions(publishPermissions,FacebookSessionDefaultAudience.EVERYONE);
 
 
 				Dictionary<string, object> wallPost = new Dictionary<string, object> ();
@@ -249,30 +249,29 @@ public class gameOverSceneScript : MonoBehaviour {
 		// that entry is counted as an achievement.
 		dataLines = dataFile.text.Split (new char[] { '\n' });
 		int i = 0;
-		int achvIsFirstTime = 0;
-		int insideWhile = 0;
-		achvIsFirstTime = PlayerPrefs.GetInt("achvFirstTime");
+		int lineCount = 0;
+		int achvIsFirstTime = PlayerPrefs.GetInt("achvFirstTime");
 
 		// On the first run, the achievement keys are written and the flag is set so this happens
 		// only once.
 		if (achvIsFirstTime == 0) {
 			PlayerPrefs.SetInt("achvFirstTime",1);
 			foreach (string line in dataLines) {
-				Debug.Log (dataLines[insideWhile++]);
-				PlayerPrefs.SetInt("achv"+insideWhile,0);
+				Debug.Log (dataLines[lineCount++]);
+				PlayerPrefs.SetInt("achv"+lineCount,0);
 			}
-			totalAchievementCount = insideWhile;
+			totalAchievementCount = lineCount;
 			achvStatus = new int[totalAchievementCount];
 			for(i=0;i<totalAchievementCount;i++)
 			{
 				achvStatus[i] = PlayerPrefs.GetInt("achv"+i);
 			}
 		} else {
-			insideWhile = 0;
+			lineCount = 0;
 			foreach (string line in dataLines) {
-				Debug.Log (dataLines[insideWhile++]);
+				Debug.Log (dataLines[lineCount++]);
 			}
-			totalAchievementCount = insideWhile;
+			totalAchievementCount = lineCount;
 			achvStatus = new int[totalAchievementCount];
 			for(i=0;i<totalAchievementCount;i++)
 			{
