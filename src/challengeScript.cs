@@ -27,7 +27,7 @@ public class challengeScript : MonoBehaviour
 		/// Read in Start but never read after; the card logic always re-reads "totalNeighbours"
 		/// from PlayerPrefs.
 		/// </summary>
-		int totalNeigbours ;
+		int totalNeighbours ;
 		int escapeFrame = -1;
 		/// <summary>
 		/// Zero-based index of the shown neighbour card. PlayerPrefs keys use it plus one, and
@@ -107,7 +107,7 @@ public class challengeScript : MonoBehaviour
 				loadingScript.arrowFlipButtonStyle.active.background=arrow_selected_flip;
 				loadingScript.arrowFlipButtonStyle.hover.background = arrow_flip;
 				loadingScript.arrowFlipButtonStyle.alignment = TextAnchor.MiddleCenter;
-				totalNeigbours = PlayerPrefs.GetInt ("totalNeighbours");
+				totalNeighbours = PlayerPrefs.GetInt ("totalNeighbours");
 				rotAngle = 0;
 				// Forces the first Update to fetch the list.
 				resettingEntries = true;
@@ -376,9 +376,9 @@ public class challengeScript : MonoBehaviour
 									 
 										if (GUI.Button (new Rect (Screen.width / 2f - loadingScript.blockWidth / 1.3f, Screen.height * 0.85f, loadingScript.blockWidth * 1.6f, loadingScript.blockHeight * 1.2f), "Race!", loadingScript.style)) {
 				  
-												GameObject gsObj1 = GameObject.FindGameObjectWithTag ("gamesoundfx");
-												if (gsObj1 != null) {
-														gsObj1.GetComponent<gameSoundFXScript> ().playClickSound ();
+												GameObject gsObj = GameObject.FindGameObjectWithTag ("gamesoundfx");
+												if (gsObj != null) {
+														gsObj.GetComponent<gameSoundFXScript> ().playClickSound ();
 												}
 												loadingScript.setFlurryEvent ("ChallengeSceneRaceButtonClick");
 					
@@ -704,15 +704,15 @@ public class challengeScript : MonoBehaviour
 				// The count is zeroed before the request, so the card shows "none found" if the
 				// reply never fills the list.
 				PlayerPrefs.SetInt ("totalNeighbours", 0);
-				string url1 = loadingScript.serverURL + "/findNearby?";
-				url1 = url1 + "uid=" + PlayerPrefs.GetInt ("Id");
-				url1 = url1 + "&" + loadingScript.locationQuery ();
-				Debug.Log ("@url--> " + url1);
+				string url = loadingScript.serverURL + "/findNearby?";
+				url = url + "uid=" + PlayerPrefs.GetInt ("Id");
+				url = url + "&" + loadingScript.locationQuery ();
+				Debug.Log ("@url--> " + url);
 		
 				// Keeps the spinner in OnGUI going until the reply is handled.
 				loadingScript.loadingWait = 1;
 		
-				WWW tmpRequest = new WWW (url1);
+				WWW tmpRequest = new WWW (url);
 		
 				StartCoroutine (getPlayers (tmpRequest));
 		}
@@ -834,15 +834,15 @@ public class challengeScript : MonoBehaviour
 						return;
 				}
 				loadingScript.bestFriend = 0;
-				string url1 = loadingScript.serverURL + "/findFriends?";
-				url1 = url1 + "uid=" + PlayerPrefs.GetInt ("Id");
-				url1 = url1 + "&" + loadingScript.locationQuery ();
+				string url = loadingScript.serverURL + "/findFriends?";
+				url = url + "uid=" + PlayerPrefs.GetInt ("Id");
+				url = url + "&" + loadingScript.locationQuery ();
 				
-				Debug.Log ("@url--> " + url1);
+				Debug.Log ("@url--> " + url);
 				loadingScript.loadingWait = 1;
 				loadingScript.loadingText = "Loading your friends...";
 				
-				WWW tmpRequest = new WWW (url1);
+				WWW tmpRequest = new WWW (url);
 		
 				StartCoroutine (getFriends (tmpRequest));
 		}

@@ -127,7 +127,7 @@ public class homeSceneScript : MonoBehaviour {
 		if(Input.GetKeyDown (KeyCode.Escape)){
 			
 			if(loadingScript.showLocationNotification){
-				Debug.Log ("Inside location notifiction false");
+				Debug.Log ("Inside location notification false");
 				loadingScript.showLocationNotification = false;
 				loadingScript.title = true;
 			}else if(loadingScript.showFuelPanelStatus){

@@ -487,16 +487,16 @@ public class loadingScript : MonoBehaviour {
 			PlayerPrefs.SetInt ("Id", 0);
 			yield break;
 		}
-		var N = SimpleJSON.JSON.Parse (request.text);
-		profile_name = N ["name"].Value;
-		profile_user_level = int.Parse (N ["level"].Value);
-		profile_user_xp = int.Parse (N ["xp"].Value);
-		profile_top_score = int.Parse (N ["top_score"].Value);
-		profile_challenges_played = int.Parse (N ["played"].Value);
-		profile_challenges_won = int.Parse (N ["won"].Value);
-		profile_letWatchAd = int.Parse (N ["letWatchAd"].Value);
+		var json = SimpleJSON.JSON.Parse (request.text);
+		profile_name = json ["name"].Value;
+		profile_user_level = int.Parse (json ["level"].Value);
+		profile_user_xp = int.Parse (json ["xp"].Value);
+		profile_top_score = int.Parse (json ["top_score"].Value);
+		profile_challenges_played = int.Parse (json ["played"].Value);
+		profile_challenges_won = int.Parse (json ["won"].Value);
+		profile_letWatchAd = int.Parse (json ["letWatchAd"].Value);
 
-		var results = N ["notifications"];
+		var results = json ["notifications"];
 		notifications = results.Count;
 		xp = new int[notifications];
 		opponent_id = new int[notifications];
@@ -514,7 +514,7 @@ public class loadingScript : MonoBehaviour {
 		}
 		PlayerPrefs.SetInt ("notificationsSeen", notifications);
 
-		var rows = N ["leaderboard"];
+		var rows = json ["leaderboard"];
 		leaderBoardData = new string[rows.Count, 3];
 		for (int i = 0; i < rows.Count; i++) {
 			leaderBoardData [i, 0] = rows [i] ["rank"].Value;
@@ -522,7 +522,7 @@ public class loadingScript : MonoBehaviour {
 			leaderBoardData [i, 2] = rows [i] ["score"].Value;
 		}
 		PlayerPrefs.SetInt ("leaderBoardData", rows.Count);
-		PlayerPrefs.SetString ("Rank", N ["rank"].Value);
+		PlayerPrefs.SetString ("Rank", json ["rank"].Value);
 		profile_error = 2;
 	}
 
@@ -534,11 +534,11 @@ public class loadingScript : MonoBehaviour {
 		WWW request = new WWW (serverURL + "/recommendation?uid=" + PlayerPrefs.GetInt ("Id"));
 		yield return request;
 		if (request.error != null || request.text.Trim ().StartsWith ("-1")) yield break;
-		var N = SimpleJSON.JSON.Parse (request.text);
-		WWW image = new WWW (N ["image"].Value);
+		var json = SimpleJSON.JSON.Parse (request.text);
+		WWW image = new WWW (json ["image"].Value);
 		yield return image;
 		if (image.error != null) yield break;
-		PlayerPrefs.SetString ("LastAdURL", N ["url"].Value);
+		PlayerPrefs.SetString ("LastAdURL", json ["url"].Value);
 		recommendationTexture = image.texture;
 		recommendationLoaded = 1;
 		showRecommendation = true;

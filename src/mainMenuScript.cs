@@ -118,8 +118,8 @@ public class mainMenuScript : MonoBehaviour {
 	void OnGUI() {
 		
 		// Ratio calculation for menu background
-		float ratioX = (float) Screen.width / 1080f;
-		float ratioY = (float) Screen.height / 1920f;
+		float ratioX = Screen.width / 1080f;
+		float ratioY = Screen.height / 1920f;
 		
 		
 		

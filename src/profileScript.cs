@@ -64,24 +64,24 @@ public class profileScript : MonoBehaviour {
 		// replaces both.
 		if(Screen.width >= 640){
 			Font fontSmall = (Font)Resources.Load("KOMIKAX_ 45");
-			int bSize = 45;
+			int fontSize = 45;
 			// Widths 640..1079 get size 20, 1080 and up get 30; at 720 or less 20 is used either
 			// way.
 			if(Screen.width < 1080){
-				bSize = 20;
+				fontSize = 20;
 			}else{
-				bSize = 30;
+				fontSize = 30;
 			}
 			if(fontSmall!=null){
 				buttonstyle.font = fontSmall;
 				style.font = fontSmall;
 				if (Screen.width > 720) {
-					buttonstyle.fontSize = bSize;
+					buttonstyle.fontSize = fontSize;
 				} else {
 					buttonstyle.fontSize = 20;
 				}
 				if (Screen.width > 720) {
-					style.fontSize = bSize;
+					style.fontSize = fontSize;
 				} else {
 					style.fontSize = 20;
 				}
@@ -113,9 +113,9 @@ public class profileScript : MonoBehaviour {
 				}
 			}
 			if(GUI.Button(new Rect((Screen.width/8), Screen.height/4*3.35f, Screen.width/4, Screen.width/10), "Share", buttonstyle)){
-				GameObject sfx_script = GameObject.FindGameObjectWithTag("gamesoundfx");
-				if(sfx_script!=null){
-					sfx_script.GetComponent<gameSoundFXScript>().playClickSound();
+				GameObject sfxObj = GameObject.FindGameObjectWithTag("gamesoundfx");
+				if(sfxObj!=null){
+					sfxObj.GetComponent<gameSoundFXScript>().playClickSound();
 				}
 				// When logged in, the publish permission is requested before the share dialog
 				// opens. Otherwise it logs in with read permissions and sets fbShared for later
@@ -141,9 +141,9 @@ public class profileScript : MonoBehaviour {
 			// Escape acts once a frame, however often OnGUI runs.
 			if(Input.GetKeyDown(KeyCode.Escape) && escapeFrame != Time.frameCount){
 				escapeFrame = Time.frameCount;
-				GameObject sfx_script_esc = GameObject.FindGameObjectWithTag("gamesoundfx");
-				if(sfx_script_esc!=null){
-					sfx_script_esc.GetComponent<gameSoundFXScript>().playClickSound();
+				GameObject sfxObj = GameObject.FindGameObjectWithTag("gamesoundfx");
+				if(sfxObj!=null){
+					sfxObj.GetComponent<gameSoundFXScript>().playClickSound();
 				}
 				Debug.Log("before setting invisible");
 				// Unlike the back icon, the Escape path hides the web view and removes the map on
@@ -156,9 +156,9 @@ public class profileScript : MonoBehaviour {
 				Debug.Log ("Back button Clicked");
 			}
 			if(GUI.Button(new Rect(Screen.width-Screen.width/5/2*2.25f, Screen.height/4*3.3f, Screen.width/5/2, Screen.width/5/2), backIcon, style)){
-				GameObject sfx_script_back = GameObject.FindGameObjectWithTag("gamesoundfx");
-				if(sfx_script_back!=null){
-					sfx_script_back.GetComponent<gameSoundFXScript>().playClickSound();
+				GameObject sfxObj = GameObject.FindGameObjectWithTag("gamesoundfx");
+				if(sfxObj!=null){
+					sfxObj.GetComponent<gameSoundFXScript>().playClickSound();
 				}
 				Debug.Log("before setting invisible");
 				if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer){
