@@ -1198,13 +1198,12 @@ public class coinsScript : MonoBehaviour
 	/// </summary>
 	public Vector3 getCoinPos(int _index)
 	{
-		int tempPos = currPatternIndexStart + _index;
-		if(tempPos >= totalGoldCoins)
+		int coinIndex = currPatternIndexStart + _index;
+		if(coinIndex >= totalGoldCoins)
 		{
-			int tmpVal2 = tempPos - totalGoldCoins;
-        	tempPos = tmpVal2;
+        	coinIndex -= totalGoldCoins;
 		}	
-		return goldCoinObj[tempPos].transform.position;	
+		return goldCoinObj[coinIndex].transform.position;	
 	}
 	
 	/// <summary>
@@ -1213,7 +1212,7 @@ public class coinsScript : MonoBehaviour
 	/// branch, only the flag changes: no coin moves, and totalCoinsForPattern and
 	/// currPatternIndexStart keep their previous values.
 	/// </summary>
-	public void setGoldGoinsAtPos(Vector3 _pos, int _count, int _patternNum, bool _showStatus, float _width, float _height)
+	public void setGoldCoinsAtPos(Vector3 _pos, int _count, int _patternNum, bool _showStatus, float _width, float _height)
 	{
 		goldCoinsEnabled = _showStatus;
 		if(_patternNum==1)

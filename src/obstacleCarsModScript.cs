@@ -130,7 +130,7 @@ public class obstacleCarsModScript : MonoBehaviour {
 
 		goldCoinPattern = goldCoinPatternCount % COIN_PATTERNS + 1;
 		goldCoinPatternCount++;
-		coinsRef.GetComponent<coinsScript> ().setGoldGoinsAtPos (new Vector3 (0, 0, playerPos.z + SPAWN_AHEAD + COINS_AHEAD), 10, goldCoinPattern, true, 1, 1);
+		coinsRef.GetComponent<coinsScript> ().setGoldCoinsAtPos (new Vector3 (0, 0, playerPos.z + SPAWN_AHEAD + COINS_AHEAD), 10, goldCoinPattern, true, 1, 1);
 
 		// now and then: a ramp every 5th pattern, a barricade every 7th, a magnet every 6th
 		patternsPlaced++;
