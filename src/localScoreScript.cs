@@ -21,21 +21,21 @@ public class localScoreScript : MonoBehaviour {
 	public void setLocalScorePosition(Vector3 _pos, int _score, string _name) {
 		
 		// update position
-		Vector3 p = new Vector3(_pos.x, _pos.y, _pos.z);
-		textPos = p;
-		p.y = 2.6f;
+		Vector3 labelPos = _pos;
+		textPos = labelPos;
+		labelPos.y = 2.6f;
 		
 		// update name
 		TextMesh mesh_name = text3d_name.GetComponent<TextMesh>();
 		mesh_name.text = _name;
-		text3d_name.transform.position = p;
+		text3d_name.transform.position = labelPos;
 		
 		// update score
-		p.y = 2f;
+		labelPos.y = 2f;
 		TextMesh mesh = text3d_score.GetComponent<TextMesh>();
 		// Concatenating with an empty string turns the int score into text.
 		mesh.text = ""+_score;
-		text3d_score.transform.position = p;
+		text3d_score.transform.position = labelPos;
 	}
 	
 	// Update is called once per frame

@@ -69,7 +69,7 @@ public class progressBarScript : MonoBehaviour {
 		
 		float _dwidth;
 		// Unused here.
-		_dwidth = Screen.width/(float)(697.00f);
+		_dwidth = Screen.width/697.00f;
 		float _sizeratio = 0.25f;
 		
 		currBarDisplay = barDisplay;
@@ -120,10 +120,10 @@ public class progressBarScript : MonoBehaviour {
 			//vertical
 			
 			//calc offset
-			float sizex = 110.00f / (float)Screen.width;
-			float sizey = 466.00f / (float)Screen.height;
-			float offx = 156.00f / (float)Screen.width;
-			float offy = 455.00f / (float)Screen.height;
+			float sizex = 110.00f / Screen.width;
+			float sizey = 466.00f / Screen.height;
+			float offx = 156.00f / Screen.width;
+			float offy = 455.00f / Screen.height;
 			
 			float bgxoffset = Screen.width * 0.12f;
 			float bgyoffset = Screen.height * 0.33f;
