@@ -33,7 +33,7 @@ public class gameFXScript : MonoBehaviour {
 	Vector3 particlePos;
 	Vector3 yellowparticlePos;
 	Vector3 frenzyparticlePos;
-	Vector3 blashParticlePos;
+	Vector3 blastParticlePos;
 	
 	float fireFXTimeDelta;
 	float yellowFXTimeDelta;

@@ -50,7 +50,7 @@ public class gameMusicScript : MonoBehaviour {
 		audio.Play();
 	}
 	
-	public void stopFrenzyBuildUpMusicMusic()
+	public void stopFrenzyBuildUpMusic()
 	{
 		playRaceTrackAgain();
 	}

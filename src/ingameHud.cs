@@ -137,7 +137,7 @@ public class ingameHud : MonoBehaviour {
 	float countdowntimer=0.0f;
 
 		
-	float speedorotVal=0;
+	float speedoRotVal=0;
 
 	bool gameScoreShowStatus=false;
 	bool goldCoinsScoreShowStatus=false;
@@ -544,8 +544,8 @@ public class ingameHud : MonoBehaviour {
 
 		if(_skip){
 			startgametext=string.Empty;
-			Vector2 _testPixelOffset=new Vector2(-1000f,0);
-			label_startgame.pixelOffset=_testPixelOffset;
+			Vector2 offScreenOffset=new Vector2(-1000f,0);
+			label_startgame.pixelOffset=offScreenOffset;
 
 			startgamedelay=0;
 
@@ -583,8 +583,8 @@ public class ingameHud : MonoBehaviour {
 		}
 		else{
 			startgametext=string.Empty;
-			Vector2 _testPixelOffset=new Vector2(-1000f,0);
-			label_startgame.pixelOffset=_testPixelOffset;
+			Vector2 offScreenOffset=new Vector2(-1000f,0);
+			label_startgame.pixelOffset=offScreenOffset;
 
 			startgamedelay=0;
 
@@ -725,7 +725,7 @@ public class ingameHud : MonoBehaviour {
 	void Update () {
 		// The new-high-score check runs only offline, against the locally saved target.
 		if(loadingScript.isOffline){
-			checkForNwHighScore();
+			checkForNewHighScore();
 		}
 
 		updatePins();
@@ -765,9 +765,9 @@ public class ingameHud : MonoBehaviour {
 
 		// The needle angle falls 70 degrees as touchSpeedInc goes from 0 to 1. For example, 0
 		// gives 120 degrees and 0.5 gives 85 degrees.
-		speedorotVal=120-(touchSpeedInc*70);
+		speedoRotVal=120-(touchSpeedInc*70);
 		
-		speedoNeedle.transform.rotation=Quaternion.Euler(new Vector3(0,0,speedorotVal));
+		speedoNeedle.transform.rotation=Quaternion.Euler(new Vector3(0,0,speedoRotVal));
 	}
 
 	//progress bar methods for health and frenzy
@@ -861,7 +861,7 @@ public class ingameHud : MonoBehaviour {
 		playerCarPos=playerCarObjRef.GetComponent<playerCarScript>().getPlayerCarPos();
 		Camera _cam=Camera.main;
 		
-		Vector3 _vec3 = _cam.WorldToScreenPoint(playerCarPos);
+		Vector3 carScreenPos = _cam.WorldToScreenPoint(playerCarPos);
 		
 		healthBar.GetComponent<progressBarScript>().setVerticalFlipStatus(true);
 
@@ -881,7 +881,7 @@ public class ingameHud : MonoBehaviour {
 		playerCarPos=playerCarObjRef.GetComponent<playerCarScript>().getPlayerCarPos();
 		Camera _cam=Camera.main;
 		
-		Vector3 _vec3 = _cam.WorldToScreenPoint(playerCarPos);
+		Vector3 carScreenPos = _cam.WorldToScreenPoint(playerCarPos);
 		
 		frenzyBar.GetComponent<progressBarScript>().setVerticalFlipStatus(true);
 		frenzyBar.GetComponent<progressBarScript>().setPosition(new Vector2(Screen.width*0.8f,Screen.height*0.6f));
@@ -1204,9 +1204,9 @@ public class ingameHud : MonoBehaviour {
 	void drawTopBar(){
 
 		//OPP SCORE
-		int _scoreValVirtual=PlayerPrefs.GetInt("Op_Score");
+		int _oppScore=PlayerPrefs.GetInt("Op_Score");
 		if(loadingScript.isOffline){
-			_scoreValVirtual=PlayerPrefs.GetInt("Offline_TargetScore");
+			_oppScore=PlayerPrefs.GetInt("Offline_TargetScore");
 		}
 
 		float _widthScale=Screen.width/1024f;
@@ -1228,9 +1228,9 @@ public class ingameHud : MonoBehaviour {
 		// Once a new high score is shown, the right-hand number shows the player's own score
 		// instead of the target.
 		if(showNewHighScoreStatus){
-			_scoreValVirtual=gameScore;
+			_oppScore=gameScore;
 		}
-		GUI.Label(new Rect(Screen.width*0.83f,Screen.height*0.021f,Screen.width*0,Screen.height*0),string.Empty+_scoreValVirtual,topBarOppScoreStyle);
+		GUI.Label(new Rect(Screen.width*0.83f,Screen.height*0.021f,Screen.width*0,Screen.height*0),string.Empty+_oppScore,topBarOppScoreStyle);
 	}
 
 
@@ -1721,7 +1721,7 @@ public class ingameHud : MonoBehaviour {
 					playerCarPos=playerCarObjRef.GetComponent<playerCarScript>().getPlayerCarPos();
 					Camera _cam=Camera.main;
 					
-					Vector3 _vec3 = _cam.WorldToScreenPoint(playerCarPos);
+					Vector3 carScreenPos = _cam.WorldToScreenPoint(playerCarPos);
 				}
 
 			}
@@ -1944,11 +1944,11 @@ public class ingameHud : MonoBehaviour {
 		newhighscoretimer=0;
 	}
 
-	void checkForNwHighScore(){
-		float _chk=PlayerPrefs.GetInt("Offline_TargetScore");
+	void checkForNewHighScore(){
+		float _targetScore=PlayerPrefs.GetInt("Offline_TargetScore");
 		// doonceHighScore makes the banner trigger at most once until resetHighScoreSystem clears
 		// it.
-		if((gameScore>_chk) && (!doonceHighScore)){
+		if((gameScore>_targetScore) && (!doonceHighScore)){
 			Debug.Log("New High Score!");
 			triggerNewHighScore();
 			doonceHighScore=true;

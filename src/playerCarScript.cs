@@ -3005,7 +3005,7 @@ public class playerCarScript : MonoBehaviour
 			
 			GameObject bgMusicObj = GameObject.FindGameObjectWithTag("gamemusic");
 			if(bgMusicObj!=null){
-				bgMusicObj.GetComponent<gameMusicScript>().stopFrenzyBuildUpMusicMusic();
+				bgMusicObj.GetComponent<gameMusicScript>().stopFrenzyBuildUpMusic();
 				bgMusicObj.GetComponent<gameMusicScript>().playFrenzyMusic();
 			}
 		}
@@ -3024,7 +3024,7 @@ public class playerCarScript : MonoBehaviour
 			
 			GameObject bgMusicObj = GameObject.FindGameObjectWithTag("gamemusic");
 			if(bgMusicObj!=null){
-				bgMusicObj.GetComponent<gameMusicScript>().stopFrenzyBuildUpMusicMusic();
+				bgMusicObj.GetComponent<gameMusicScript>().stopFrenzyBuildUpMusic();
 				bgMusicObj.GetComponent<gameMusicScript>().setVolume(0.5f);
 			}
 			

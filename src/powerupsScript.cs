@@ -229,9 +229,9 @@ public class powerupsScript : MonoBehaviour {
 		// Pickup radius 1.6 in world units; the same threshold is used for all three pickups.
 		if(distDiff < 1.6f){
 
-			GameObject sfx_script = GameObject.FindGameObjectWithTag("gamesoundfx");
-			if (sfx_script != null) {
-				sfx_script.GetComponent<gameSoundFXScript> ().playPickupSound ();
+			GameObject sfxObj = GameObject.FindGameObjectWithTag("gamesoundfx");
+			if (sfxObj != null) {
+				sfxObj.GetComponent<gameSoundFXScript> ().playPickupSound ();
 			}
 			magnetPowerUpCollected = true;
 
@@ -310,9 +310,9 @@ public class powerupsScript : MonoBehaviour {
 
 		repairObj.transform.rotation = Quaternion.Euler(new Vector3(0,180,0));
 		if(distDiff < 1.6f){
-			GameObject sfx_script = GameObject.FindGameObjectWithTag("gamesoundfx");
-			if (sfx_script != null) {
-				sfx_script.GetComponent<gameSoundFXScript> ().playPickupSound ();
+			GameObject sfxObj = GameObject.FindGameObjectWithTag("gamesoundfx");
+			if (sfxObj != null) {
+				sfxObj.GetComponent<gameSoundFXScript> ().playPickupSound ();
 			}
 
 			// The guard makes health +25 apply once per pickup; the repair timer then only blocks
@@ -382,9 +382,9 @@ public class powerupsScript : MonoBehaviour {
 
 		if(distDiff < 1.6f){
 			
-			GameObject sfx_script = GameObject.FindGameObjectWithTag("gamesoundfx");
-			if (sfx_script != null) {
-				sfx_script.GetComponent<gameSoundFXScript> ().playPickupSound ();
+			GameObject sfxObj = GameObject.FindGameObjectWithTag("gamesoundfx");
+			if (sfxObj != null) {
+				sfxObj.GetComponent<gameSoundFXScript> ().playPickupSound ();
 			}
 
 			gameFXRef.GetComponent<gameFXScript>().triggerBlueFX(playerPosRef);
