@@ -168,12 +168,11 @@ public class multiplierScript : MonoBehaviour {
 			
 			// move up to next multiplier levels
 			int leftover_levelupxp = currmultiplierxp - currmultiplierxpLimit;
-			int leftover_levelupxp_adjusted = leftover_levelupxp;
 			
 			Debug.Log ("LOOT: levelup condition " + PlayerPrefs.GetInt("Loot"));
 			
 			// set XP to the leftover of the level up
-			loadingScript.profile_user_xp = leftover_levelupxp_adjusted;
+			loadingScript.profile_user_xp = leftover_levelupxp;
 			currmultiplierxp = loadingScript.profile_user_xp;
 			
 			// go to next level
@@ -225,22 +224,22 @@ public class multiplierScript : MonoBehaviour {
 			Debug.Log("LOOT: refreshxp,   victory! - add loot "+lootvalue+". Total XP is "+currmultiplierxp);
 		}
 		else {
-			int currmultiplierxp_temp = currmultiplierxp;
-			int sub_xp = 0;
-			currmultiplierxp_temp -= lootvalue;
+			int xpAfterLoss = currmultiplierxp;
+			int lostXP = 0;
+			xpAfterLoss -= lootvalue;
 			
 			// If the loss would take XP to zero or below, XP is clamped to 0 and Loot is rewritten
 			// to what was actually lost: 30 XP losing 50 stores a Loot of 30. A smaller loss is
 			// taken from XP and leaves Loot as it is.
-			if(currmultiplierxp_temp <= 0) {
-				sub_xp = lootvalue + currmultiplierxp_temp;
+			if(xpAfterLoss <= 0) {
+				lostXP = lootvalue + xpAfterLoss;
 				currmultiplierxp = 0;
 				
-				PlayerPrefs.SetInt("Loot", sub_xp);
+				PlayerPrefs.SetInt("Loot", lostXP);
 				Debug.Log("LOOT: refreshxp " + PlayerPrefs.GetInt("Loot"));
 			}
 			else {
-				currmultiplierxp = currmultiplierxp_temp;
+				currmultiplierxp = xpAfterLoss;
 			}
 			Debug.Log("LOOT: refreshxp,   defeat - sub loot "+lootvalue+". Total XP is "+currmultiplierxp);
 		}
@@ -407,12 +406,12 @@ public class multiplierScript : MonoBehaviour {
 		
 		
 		// Fill fraction of the bar: 60 of 120 XP fills half of its width.
-		ratio = (float)currmultiplierxp/(float)currmultiplierxpLimit;
+		ratio = (float)currmultiplierxp/currmultiplierxpLimit;
 		ratioWidth = Mathf.RoundToInt(width * ratio);
 		
 		// 0,0 position
-		float panelWidth = (387f / Screen.width) * Screen.width * (((float) Screen.width * 0.5f)/399f);
-		float panelHeight = (97f / Screen.height) * Screen.height * (((float) Screen.height * 0.5f) / 638f);
+		float panelWidth = (387f / Screen.width) * Screen.width * ((Screen.width * 0.5f)/399f);
+		float panelHeight = (97f / Screen.height) * Screen.height * ((Screen.height * 0.5f) / 638f);
 		
 		
 		// background
