@@ -431,7 +431,7 @@ public class achvScript : MonoBehaviour
 
         int i = 0;
         int firstTimeFlag = 0;
-        int tempcount = 0;
+        int lineCount = 0;
 
         // A zero flag means this is the first launch on this device. The level is set to 1 and
         // every achievement key is written as 0 before anything reads them.
@@ -444,14 +444,14 @@ public class achvScript : MonoBehaviour
             PlayerPrefs.SetInt("achvFirstTime", 1);
 
             //Update number of lines to be achievement count
-            foreach (string line in dataLines) { tempcount++;PlayerPrefs.SetInt("achv" + tempcount, 0); }
+            foreach (string line in dataLines) { lineCount++;PlayerPrefs.SetInt("achv" + lineCount, 0); }
             // The loop above writes keys "achv1" through "achvN", so key "achv0" is written
             // separately here to cover index 0.
             PlayerPrefs.SetInt("achv" + 0, 0);
 
             // The total is the number of split pieces, not the number of non-empty lines. Every
             // loop and bounds check in this class relies on this value.
-            totalAchievementCount = tempcount;
+            totalAchievementCount = lineCount;
             achvStatus = new int[totalAchievementCount];
             for (i = 0; i < totalAchievementCount; i++)
             {
@@ -461,9 +461,9 @@ public class achvScript : MonoBehaviour
         else
         {
             //Find line count
-            tempcount = 0;
-            foreach (string line in dataLines) { tempcount++;}
-            totalAchievementCount = tempcount;
+            lineCount = 0;
+            foreach (string line in dataLines) { lineCount++;}
+            totalAchievementCount = lineCount;
 
             achvStatus = new int[totalAchievementCount];
             for (i = 0; i < totalAchievementCount; i++)
@@ -535,12 +535,12 @@ public class achvScript : MonoBehaviour
         // The retry price grows with the number of saved retries and is multiplied by the score
         // multiplier. A multiplier of 0 or less counts as 1. Example: multiplier 3 and Retries 2
         // give 500 × 3 = 1500.
-        int tempscoremulti = PlayerPrefs.GetInt("PlayerScoreMultiplier");
-        if (tempscoremulti <= 0) { tempscoremulti = 1; }
-        if (PlayerPrefs.GetInt("Retries") == 0) { priceOfRetryItem = 100 * tempscoremulti; }
-        if (PlayerPrefs.GetInt("Retries") == 1) { priceOfRetryItem = 300 * tempscoremulti; }
-        if (PlayerPrefs.GetInt("Retries") == 2) { priceOfRetryItem = 500 * tempscoremulti; }
-        if (PlayerPrefs.GetInt("Retries") >= 3) { priceOfRetryItem = 1000 * tempscoremulti; }
+        int playerScoreMultiplier = PlayerPrefs.GetInt("PlayerScoreMultiplier");
+        if (playerScoreMultiplier <= 0) { playerScoreMultiplier = 1; }
+        if (PlayerPrefs.GetInt("Retries") == 0) { priceOfRetryItem = 100 * playerScoreMultiplier; }
+        if (PlayerPrefs.GetInt("Retries") == 1) { priceOfRetryItem = 300 * playerScoreMultiplier; }
+        if (PlayerPrefs.GetInt("Retries") == 2) { priceOfRetryItem = 500 * playerScoreMultiplier; }
+        if (PlayerPrefs.GetInt("Retries") >= 3) { priceOfRetryItem = 1000 * playerScoreMultiplier; }
 
         Debug.Log("price of retry: " + priceOfRetryItem);
 
@@ -711,10 +711,10 @@ public class achvScript : MonoBehaviour
     private void checkForLevelCompleteStatus()
     {
         int curLvlAchStatus;
-        int _temp = (currLevelNum - 1) * 3;
-        curLvlAchStatus = checkAchievementComplete(_temp);
-        curLvlAchStatus = curLvlAchStatus * checkAchievementComplete(_temp + 1);
-        curLvlAchStatus = curLvlAchStatus * checkAchievementComplete(_temp + 2);
+        int _firstGoalIndex = (currLevelNum - 1) * 3;
+        curLvlAchStatus = checkAchievementComplete(_firstGoalIndex);
+        curLvlAchStatus = curLvlAchStatus * checkAchievementComplete(_firstGoalIndex + 1);
+        curLvlAchStatus = curLvlAchStatus * checkAchievementComplete(_firstGoalIndex + 2);
         // achievementsForLevelComplete stops a single game over from leveling up more than once,
         // even though the skip buttons call this method again.
         if (curLvlAchStatus == 1 && achievementsForLevelComplete == false)
@@ -797,7 +797,7 @@ public class achvScript : MonoBehaviour
 
         // Narrow screens (width/height of 0.6 or less) use the second layout. Android always uses
         // the second layout, whatever the ratio.
-        float tempRatio = (float)Screen.width / (float)Screen.height;
+        float tempRatio = (float)Screen.width / Screen.height;
         int tempPanelSize = 0;
         if (tempRatio > 0.6f)
         {
@@ -1032,9 +1032,9 @@ public class achvScript : MonoBehaviour
             }
 
             GameObject scoreHUD = GameObject.FindGameObjectWithTag("ingamehud");
-            int _tempscore = scoreHUD.GetComponent<ingameHud>().getGameScore();
+            int _score = scoreHUD.GetComponent<ingameHud>().getGameScore();
 
-            int _cointemp = scoreHUD.GetComponent<ingameHud>().getGoldCoinsCount();
+            int _coinCount = scoreHUD.GetComponent<ingameHud>().getGoldCoinsCount();
 
             int _respawnBarXpos = Mathf.RoundToInt(Screen.width*0.10f);
             int _respawnBarYpos = Mathf.RoundToInt(Screen.height * 0.80f - (Screen.width*0.03f));            
@@ -1100,11 +1100,11 @@ public class achvScript : MonoBehaviour
 
             scoreMultiplier = loadingScript.profile_user_level;
             GUI.Button(new Rect(achvScorePos_X, Screen.height * 0.255f - Screen.width * 0.03f, Screen.width * 0.35f, 
-                Screen.height * 0.15f), string.Empty + _tempscore, guiTextScoreStyle);
+                Screen.height * 0.15f), string.Empty + _score, guiTextScoreStyle);
             
 
             GUI.Button(new Rect(achvGoldCounScorePos_X, Screen.height*0.388f - Screen.width*0.03f, Screen.width * 0.35f, 
-                Screen.height * 0.055f), string.Empty + _cointemp, guiTextScoreStyle);
+                Screen.height * 0.055f), string.Empty + _coinCount, guiTextScoreStyle);
 
             float panelPosY = Screen.height * 0.456f - Screen.width*0.00f;
             float panelPosIncrementY = Screen.height * 0.05f;
@@ -1118,7 +1118,7 @@ public class achvScript : MonoBehaviour
             float paramOffsetY = Screen.width * 0.035f;
 
 
-            float tempRatio = (float)Screen.width / (float)Screen.height;
+            float tempRatio = (float)Screen.width / Screen.height;
             int tempPanelSize = 0;
             if (tempRatio > 0.6f)
             {
@@ -1182,17 +1182,17 @@ public class achvScript : MonoBehaviour
                         loadingScript.setFlurryEvent("GameOverAchievementSkipButtonClick");
                         int _mode = 0;
                         int _price = 500;
-                        int _tempcheckVal = 0;
+                        int _balance = 0;
                         if (_mode == 0)
                         {
-                            _tempcheckVal = loadingScript.getTotalGoldCoins();
+                            _balance = loadingScript.getTotalGoldCoins();
                         }
                         else
                         {
-                            _tempcheckVal = loadingScript.getTotalGems();
+                            _balance = loadingScript.getTotalGems();
                         }
 
-                        if (_price <= _tempcheckVal)
+                        if (_price <= _balance)
                         {
                             if (_mode == 0)
                             {
@@ -1265,17 +1265,17 @@ public class achvScript : MonoBehaviour
                         loadingScript.setFlurryEvent("GameOverAchievementSkipButtonClick");
                         int _mode = 0;
                         int _price = 500;
-                        int _tempcheckVal = 0;
+                        int _balance = 0;
                         if (_mode == 0)
                         {
-                            _tempcheckVal = loadingScript.getTotalGoldCoins();
+                            _balance = loadingScript.getTotalGoldCoins();
                         }
                         else
                         {
-                            _tempcheckVal = loadingScript.getTotalGems();
+                            _balance = loadingScript.getTotalGems();
                         }
 
-                        if (_price <= _tempcheckVal)
+                        if (_price <= _balance)
                         {
                             if (_mode == 0)
                             {
@@ -1343,17 +1343,17 @@ public class achvScript : MonoBehaviour
                         loadingScript.setFlurryEvent("GameOverAchievementSkipButtonClick");
                         int _mode = 0;
                         int _price = 500;
-                        int _tempcheckVal = 0;
+                        int _balance = 0;
                         if (_mode == 0)
                         {
-                            _tempcheckVal = loadingScript.getTotalGoldCoins();
+                            _balance = loadingScript.getTotalGoldCoins();
                         }
                         else
                         {
-                            _tempcheckVal = loadingScript.getTotalGems();
+                            _balance = loadingScript.getTotalGems();
                         }
 
-                        if (_price <= _tempcheckVal)
+                        if (_price <= _balance)
                         {
                             if (_mode == 0)
                             {
@@ -1426,17 +1426,17 @@ public class achvScript : MonoBehaviour
                         loadingScript.setFlurryEvent("GameOverAchievementSkipButtonClick");
                         int _mode = 0;
                         int _price = 500;
-                        int _tempcheckVal = 0;
+                        int _balance = 0;
                         if (_mode == 0)
                         {
-                            _tempcheckVal = loadingScript.getTotalGoldCoins();
+                            _balance = loadingScript.getTotalGoldCoins();
                         }
                         else
                         {
-                            _tempcheckVal = loadingScript.getTotalGems();
+                            _balance = loadingScript.getTotalGems();
                         }
 
-                        if (_price <= _tempcheckVal)
+                        if (_price <= _balance)
                         {
                             if (_mode == 0)
                             {
@@ -1503,17 +1503,17 @@ public class achvScript : MonoBehaviour
                         loadingScript.setFlurryEvent("GameOverAchievementSkipButtonClick");
                         int _mode = 0;
                         int _price = 500;
-                        int _tempcheckVal = 0;
+                        int _balance = 0;
                         if (_mode == 0)
                         {
-                            _tempcheckVal = loadingScript.getTotalGoldCoins();
+                            _balance = loadingScript.getTotalGoldCoins();
                         }
                         else
                         {
-                            _tempcheckVal = loadingScript.getTotalGems();
+                            _balance = loadingScript.getTotalGems();
                         }
 
-                        if (_price <= _tempcheckVal)
+                        if (_price <= _balance)
                         {
                             if (_mode == 0)
                             {
@@ -1583,17 +1583,17 @@ public class achvScript : MonoBehaviour
                         loadingScript.setFlurryEvent("GameOverAchievementSkipButtonClick");
                         int _mode = 0;
                         int _price = 500;
-                        int _tempcheckVal = 0;
+                        int _balance = 0;
                         if (_mode == 0)
                         {
-                            _tempcheckVal = loadingScript.getTotalGoldCoins();
+                            _balance = loadingScript.getTotalGoldCoins();
                         }
                         else
                         {
-                            _tempcheckVal = loadingScript.getTotalGems();
+                            _balance = loadingScript.getTotalGems();
                         }
 
-                        if (_price <= _tempcheckVal)
+                        if (_price <= _balance)
                         {
                             if (_mode == 0)
                             {
@@ -1693,10 +1693,10 @@ public class achvScript : MonoBehaviour
                     GameObject gSndRef = GameObject.FindGameObjectWithTag("gamesoundfx");
                     if (gSndRef != null) { gSndRef.GetComponent<gameSoundFXScript>().playClickSound(); }
                     loadingScript.setFlurryEvent("GameOverRespawnButtonClick");
-                    int temptotalGoldCoins = loadingScript.getTotalGoldCoins();
+                    int totalGold = loadingScript.getTotalGoldCoins();
 
                     GameObject ingameHUD = GameObject.FindGameObjectWithTag("ingamehud");
-                    if (priceOfRetryItem <= temptotalGoldCoins)
+                    if (priceOfRetryItem <= totalGold)
                     {
                         loadingScript.setFlurryEvent("GameOverRespawnSuccess");
                         Debug.Log("deduct for retry: " + priceOfRetryItem);
@@ -1778,8 +1778,7 @@ public class achvScript : MonoBehaviour
         // completed.
         if (!showLevelUpStatus)
         {
-            int tempLvl = PlayerPrefs.GetInt("PlayerLevelNum");
-            displaylevelNum = Mathf.Min(tempLvl, totalAchievementCount / 3);
+            displaylevelNum = Mathf.Min(PlayerPrefs.GetInt("PlayerLevelNum"), totalAchievementCount / 3);
         }
 
         // The level-up banner eases in for 6 s of timer. The timer then runs back down, and the
@@ -1882,9 +1881,7 @@ public class achvScript : MonoBehaviour
     private void updateLevelUpStats()
     {
         //after score update, increment level            
-        int _tempLevel = PlayerPrefs.GetInt("PlayerLevelNum");
-        _tempLevel++;
-        levelNum = _tempLevel;
+        levelNum = PlayerPrefs.GetInt("PlayerLevelNum") + 1;
         if (levelNum >= 12)
         {
             levelNum = 12;
@@ -2035,8 +2032,8 @@ public class achvScript : MonoBehaviour
         // shows the last one found.
         if (achvStatus[_level] == 0)
         {
-            int _index1 = checkAchievementComplete(_level);
-            if (_index1 == 1)
+            int _firstDone = checkAchievementComplete(_level);
+            if (_firstDone == 1)
             {
                 triggerAchvStatus = true;
                 triggerAchvIndex = _level;
@@ -2045,8 +2042,8 @@ public class achvScript : MonoBehaviour
 
         if (achvStatus[_level + 1] == 0)
         {
-            int _index2 = checkAchievementComplete(_level + 1);
-            if (_index2 == 1)
+            int _secondDone = checkAchievementComplete(_level + 1);
+            if (_secondDone == 1)
             {
                 triggerAchvStatus = true;
                 triggerAchvIndex = _level + 1;
@@ -2055,8 +2052,8 @@ public class achvScript : MonoBehaviour
 
         if (achvStatus[_level + 2] == 0)
         {
-            int _index3 = checkAchievementComplete(_level + 2);
-            if (_index3 == 1)
+            int _thirdDone = checkAchievementComplete(_level + 2);
+            if (_thirdDone == 1)
             {
                 triggerAchvStatus = true;
                 triggerAchvIndex = _level + 2;
@@ -2332,8 +2329,8 @@ public class achvScript : MonoBehaviour
 
         if (_achvNum == 27)
         {
-            int _tempNUmCars = PlayerPrefs.GetInt("CarPurchased");
-            if (_tempNUmCars > 0)
+            int _numCarsPurchased = PlayerPrefs.GetInt("CarPurchased");
+            if (_numCarsPurchased > 0)
             {
                 achvStatus[_achvNum] = 1;
             }
