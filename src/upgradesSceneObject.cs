@@ -574,9 +574,9 @@ void Start () {
 		
 		setupCostValues();
 		
-		GameObject _gamemushi = GameObject.FindGameObjectWithTag ("gamemusic");
-		if (_gamemushi != null) {
-			_gamemushi.audio.volume = 1;				
+		GameObject _gameMusic = GameObject.FindGameObjectWithTag ("gamemusic");
+		if (_gameMusic != null) {
+			_gameMusic.audio.volume = 1;				
 		}
 		
 		loadingScript.menuCam.enabled=true;
@@ -834,16 +834,16 @@ void Update () {
 					int _totalCost =	cost_magnet[magnet_prop[selectedCar]+(selectedCar*5)];
 					
 					
-					int _valueToWorkWith = 0;
+					int _balance = 0;
 					if(_type==0){
-						_valueToWorkWith = loadingScript.getTotalGoldCoins();
+						_balance = loadingScript.getTotalGoldCoins();
 					}else{
-						_valueToWorkWith = loadingScript.getTotalGems();
+						_balance = loadingScript.getTotalGems();
 					}
 					
 					// The charge is made only when the balance covers the full cost. Otherwise the
 					// insufficient-funds popup is raised and nothing is saved.
-					if(_totalCost <=_valueToWorkWith){
+					if(_totalCost <=_balance){
 						if(_type==0){
 							loadingScript.deductFromTotalGoldCoins(_totalCost);
 						}else{
@@ -900,14 +900,14 @@ void Update () {
 					int _type = cost_multiplier_type[frenzytime_prop[selectedCar]+(selectedCar*5)];
 					int _totalCost =	cost_multiplier[frenzytime_prop[selectedCar]+(selectedCar*5)];
 					
-					int _valueToWorkWith = 0;
+					int _balance = 0;
 					if(_type==0){
-						_valueToWorkWith = loadingScript.getTotalGoldCoins();
+						_balance = loadingScript.getTotalGoldCoins();
 					}else{
-						_valueToWorkWith = loadingScript.getTotalGems();
+						_balance = loadingScript.getTotalGems();
 					}
 					
-					if(_totalCost <=_valueToWorkWith){
+					if(_totalCost <=_balance){
 						if(_type==0){
 							loadingScript.deductFromTotalGoldCoins(_totalCost);
 						}else{
@@ -957,14 +957,14 @@ void Update () {
 					int _type = cost_shield_type[shield_prop[selectedCar]+(selectedCar*5)];
 					int _totalCost =	cost_shield[shield_prop[selectedCar]+(selectedCar*5)];
 					
-					int _valueToWorkWith = 0;
+					int _balance = 0;
 					if(_type==0){
-						_valueToWorkWith = loadingScript.getTotalGoldCoins();
+						_balance = loadingScript.getTotalGoldCoins();
 					}else{
-						_valueToWorkWith = loadingScript.getTotalGems();
+						_balance = loadingScript.getTotalGems();
 					}
 					
-					if(_totalCost <=_valueToWorkWith){
+					if(_totalCost <=_balance){
 						if(_type==0){
 							loadingScript.deductFromTotalGoldCoins(_totalCost);
 						}else{
@@ -994,29 +994,29 @@ void Update () {
 			}
 			
 //----------------------------------------------------------//		
-			float _xx = 0;
-			float _hh = Screen.width*0.04f;
-			float _ww = Screen.width*0.10f;
+			float _iconOffsetX = 0;
+			float _coinIconSize = Screen.width*0.04f;
+			float _gemIconSize = Screen.width*0.10f;
 			if(magnet_prop[selectedCar]!=5){
 				if(cost_magnet_type[magnet_prop[selectedCar]+(selectedCar*5)] == 0){
-					GUI.DrawTexture(new Rect(_xx+Screen.width/2f*1.68f, Screen.height/2f*1.01f, _hh, _hh),goldCoin);
+					GUI.DrawTexture(new Rect(_iconOffsetX+Screen.width/2f*1.68f, Screen.height/2f*1.01f, _coinIconSize, _coinIconSize),goldCoin);
 				}else{
-					GUI.DrawTexture(new Rect(_xx+Screen.width/2f*1.59f, Screen.height/2f*1.01f, _ww, _ww),gemIcon);
+					GUI.DrawTexture(new Rect(_iconOffsetX+Screen.width/2f*1.59f, Screen.height/2f*1.01f, _gemIconSize, _gemIconSize),gemIcon);
 					
 				}
 			}
 			if(frenzytime_prop[selectedCar]!=5){
 				if(cost_multiplier_type[frenzytime_prop[selectedCar]+(selectedCar*5)] == 0){
-					GUI.DrawTexture(new Rect(_xx+Screen.width/2f*1.68f, Screen.height/2f*1.31f, _hh, _hh),goldCoin);
+					GUI.DrawTexture(new Rect(_iconOffsetX+Screen.width/2f*1.68f, Screen.height/2f*1.31f, _coinIconSize, _coinIconSize),goldCoin);
 				}else{
-					GUI.DrawTexture(new Rect(_xx+Screen.width/2f*1.59f, Screen.height/2f*1.27f, _ww, _ww),gemIcon);
+					GUI.DrawTexture(new Rect(_iconOffsetX+Screen.width/2f*1.59f, Screen.height/2f*1.27f, _gemIconSize, _gemIconSize),gemIcon);
 				}
 			}
 			if(shield_prop[selectedCar]!=5){
 				if(cost_shield_type[shield_prop[selectedCar]+(selectedCar*5)] == 0){
-					GUI.DrawTexture(new Rect(_xx+Screen.width/2f*1.68f, Screen.height/2f*1.6f, _hh, _hh),goldCoin);
+					GUI.DrawTexture(new Rect(_iconOffsetX+Screen.width/2f*1.68f, Screen.height/2f*1.6f, _coinIconSize, _coinIconSize),goldCoin);
 				}else{
-					GUI.DrawTexture(new Rect(_xx+Screen.width/2f*1.59f, Screen.height/2f*1.6f, _ww, _ww),gemIcon);
+					GUI.DrawTexture(new Rect(_iconOffsetX+Screen.width/2f*1.59f, Screen.height/2f*1.6f, _gemIconSize, _gemIconSize),gemIcon);
 				}
 			}
 		}
@@ -1093,15 +1093,15 @@ void Update () {
 				int _type = _typeToPay;
 				int _totalCost =	_costToPay;
 				
-				int _valueToWorkWith = 0;
+				int _balance = 0;
 				if(_type==0){
-					_valueToWorkWith = loadingScript.getTotalGoldCoins();
+					_balance = loadingScript.getTotalGoldCoins();
 				}else{
-					_valueToWorkWith = loadingScript.getTotalGems();
+					_balance = loadingScript.getTotalGems();
 				}
 				
 				
-				if(_totalCost <=_valueToWorkWith){
+				if(_totalCost <=_balance){
 					if(_type==0){
 						loadingScript.deductFromTotalGoldCoins(_totalCost);
 					}else{
@@ -1206,13 +1206,13 @@ void Update () {
 		float _winX = 0;
 		float _winZ = 0;
 		
-		float _dotw = loadingScript.blockWidth/24f;
-		float _wxposY = loadingScript.centeredHeight*0.75f;
+		float _dotSize = loadingScript.blockWidth/24f;
+		float _dotsY = loadingScript.centeredHeight*0.75f;
 		
 		float _dotsX_center = Screen.width/2.25f;
 		
 		if(selectedCar==0){
-			GUI.DrawTexture(new Rect(_dotsX_center*0.9f, _wxposY, _dotw, _dotw),selTexture);
+			GUI.DrawTexture(new Rect(_dotsX_center*0.9f, _dotsY, _dotSize, _dotSize),selTexture);
 			car1 = defaultCar[0,0];
 			car2 = defaultCar[0,1];
 			car3 = defaultCar[0,2];
@@ -1221,12 +1221,12 @@ void Update () {
 			_lookatpos = new Vector3(playerCar1.transform.position.x,-5+_winX,playerCar1.transform.position.z+7);
 			
 		}else{
-			GUI.DrawTexture(new Rect(_dotsX_center*0.9f, _wxposY, _dotw, _dotw),unselTexture);
+			GUI.DrawTexture(new Rect(_dotsX_center*0.9f, _dotsY, _dotSize, _dotSize),unselTexture);
 		}
 		
 		
 		if(selectedCar==1){
-			GUI.DrawTexture(new Rect(_dotsX_center*1.0f, _wxposY, _dotw, _dotw),selTexture);
+			GUI.DrawTexture(new Rect(_dotsX_center*1.0f, _dotsY, _dotSize, _dotSize),selTexture);
 			car1 = defaultCar[1,0];
 			car2 = defaultCar[1,1];
 			car3 = defaultCar[1,2];
@@ -1234,11 +1234,11 @@ void Update () {
 			_carPos = new Vector3(playerCar2.transform.position.x,1.5f+_diffPos,playerCar2.transform.position.z-6+_winZ);
 			_lookatpos = new Vector3(playerCar2.transform.position.x,-5+_winX,playerCar2.transform.position.z+7);
 		}else{
-			GUI.DrawTexture(new Rect(_dotsX_center*1.0f, _wxposY, _dotw, _dotw),unselTexture);
+			GUI.DrawTexture(new Rect(_dotsX_center*1.0f, _dotsY, _dotSize, _dotSize),unselTexture);
 		}
 		
 		if(selectedCar==2){
-			GUI.DrawTexture(new Rect(_dotsX_center*1.1f, _wxposY, _dotw, _dotw),selTexture);
+			GUI.DrawTexture(new Rect(_dotsX_center*1.1f, _dotsY, _dotSize, _dotSize),selTexture);
 			car1 = defaultCar[2,0];
 			car2 = defaultCar[2,1];
 			car3 = defaultCar[2,2];
@@ -1246,11 +1246,11 @@ void Update () {
 			_carPos = new Vector3(playerCar3.transform.position.x,1.5f+_diffPos,playerCar3.transform.position.z-6+_winZ);
 			_lookatpos = new Vector3(playerCar3.transform.position.x,-5+_winX,playerCar3.transform.position.z+7);
 		}else{
-			GUI.DrawTexture(new Rect(_dotsX_center*1.1f, _wxposY, _dotw, _dotw),unselTexture);
+			GUI.DrawTexture(new Rect(_dotsX_center*1.1f, _dotsY, _dotSize, _dotSize),unselTexture);
 		}
 		
 		if(selectedCar==3){
-			GUI.DrawTexture(new Rect(_dotsX_center*1.2f, _wxposY, _dotw, _dotw),selTexture);
+			GUI.DrawTexture(new Rect(_dotsX_center*1.2f, _dotsY, _dotSize, _dotSize),selTexture);
 			car1 = defaultCar[3,0];
 			car2 = defaultCar[3,1];
 			car3 = defaultCar[3,2];
@@ -1258,11 +1258,11 @@ void Update () {
 			_carPos = new Vector3(playerCar4.transform.position.x,1.5f+_diffPos,playerCar4.transform.position.z-6+_winZ);
 			_lookatpos = new Vector3(playerCar4.transform.position.x,-5+_winX,playerCar4.transform.position.z+7);
 		}else{
-			GUI.DrawTexture(new Rect(_dotsX_center*1.2f, _wxposY, _dotw, _dotw),unselTexture);
+			GUI.DrawTexture(new Rect(_dotsX_center*1.2f, _dotsY, _dotSize, _dotSize),unselTexture);
 		}
 		
 		if(selectedCar==4){
-			GUI.DrawTexture(new Rect(_dotsX_center*1.3f, _wxposY, _dotw, _dotw),selTexture);
+			GUI.DrawTexture(new Rect(_dotsX_center*1.3f, _dotsY, _dotSize, _dotSize),selTexture);
 			car1 = defaultCar[4,0];
 			car2 = defaultCar[4,1];
 			car3 = defaultCar[4,2];
@@ -1270,11 +1270,11 @@ void Update () {
 			_carPos = new Vector3(playerCar5.transform.position.x,1.5f+_diffPos,playerCar5.transform.position.z-6+_winZ);
 			_lookatpos = new Vector3(playerCar5.transform.position.x,-5+_winX,playerCar5.transform.position.z+7);
 		}else{
-			GUI.DrawTexture(new Rect(_dotsX_center*1.3f, _wxposY, _dotw, _dotw),unselTexture);
+			GUI.DrawTexture(new Rect(_dotsX_center*1.3f, _dotsY, _dotSize, _dotSize),unselTexture);
 		}
 		
 		if(selectedCar==5){
-			GUI.DrawTexture(new Rect(_dotsX_center*1.4f, _wxposY, _dotw, _dotw),selTexture);
+			GUI.DrawTexture(new Rect(_dotsX_center*1.4f, _dotsY, _dotSize, _dotSize),selTexture);
 			car1 = defaultCar[5,0];
 			car2 = defaultCar[5,1];
 			car3 = defaultCar[5,2];
@@ -1282,7 +1282,7 @@ void Update () {
 			_carPos = new Vector3(playerCar6.transform.position.x,1.5f+_diffPos,playerCar6.transform.position.z-6+_winZ);
 			_lookatpos = new Vector3(playerCar6.transform.position.x,-5+_winX,playerCar6.transform.position.z+7);
 		}else{
-			GUI.DrawTexture(new Rect(_dotsX_center*1.4f, _wxposY, _dotw, _dotw),unselTexture);
+			GUI.DrawTexture(new Rect(_dotsX_center*1.4f, _dotsY, _dotSize, _dotSize),unselTexture);
 		}
 		
 		// Each pass moves the camera a fraction of the remaining distance, scaled by the frame
