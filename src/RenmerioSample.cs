@@ -80,14 +80,14 @@ public class RenmerioSample : MonoBehaviour {
 		RenmerioBridge.Init();
 
         RenmerioBridge.SetVerbose(true);
-		setOSIndependantKeys();
+		setOSIndependentKeys();
 	}
 
 	/// <summary>
 	/// Always loads the Android keys and full-video popup type, whatever the platform; the text
 	/// fields start from these values.
 	/// </summary>
-	void setOSIndependantKeys(){
+	void setOSIndependentKeys(){
 		
 		// Android
 		osIndependentAppId = ANDROID_APP_ID;
