@@ -759,9 +759,6 @@ public class ingameHud : MonoBehaviour {
 		speedoNeedle.transform.localScale=new Vector3(0.23f*_defaultmultScaleVal,1.0f*_defaultmultScaleVal,1.0f*_defaultmultScaleVal);
 
 		float _maxTouchSpeedSupported=playerCarObjRef.GetComponent<playerCarScript>().getmaxTouchSpeedInc();
-		float _normalMaxSpeed=220;
-
-		_normalMaxSpeed=200;
 
 		// The needle angle falls 70 degrees as touchSpeedInc goes from 0 to 1. For example, 0
 		// gives 120 degrees and 0.5 gives 85 degrees.

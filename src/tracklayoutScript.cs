@@ -428,9 +428,7 @@ public class tracklayoutScript : MonoBehaviour
 		yellowLane = _lane;
 		
 		//change loc
-		Vector3 temploc = new Vector3(0.00f, 1.00f, 0.00f);
-		
-		temploc = yellowtrackMeshObj[0].transform.position;
+		Vector3 temploc = yellowtrackMeshObj[0].transform.position;
 		temploc.y = 0.30f;
 		
 		if(yellowLane == 0)

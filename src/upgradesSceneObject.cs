@@ -489,13 +489,13 @@ void Start () {
 			
 			// The full width of a progress bar is 1.7 times loadingScript.centeredWidth. For
 			// example, a centeredWidth of 540 gives 918 pixels. Every car uses the same width.
-			_progressX[_index]=Mathf.RoundToInt((float)loadingScript.centeredWidth*1.7f);
+			_progressX[_index]=Mathf.RoundToInt(loadingScript.centeredWidth*1.7f);
 		}
 		
 		_progressY = new int[6];
 		for(int _index=0;_index<6;_index++){	
 			
-			_progressY[_index]=Mathf.RoundToInt((float)loadingScript.centeredHeight*0.1f);
+			_progressY[_index]=Mathf.RoundToInt(loadingScript.centeredHeight*0.1f);
 		}
 		
 		
@@ -791,7 +791,7 @@ void Update () {
 	/// blockHeight. The fill values come from upgrade1..upgrade3 for the selected car.
 	/// </summary>
 	void drawProgressBars(){
-		int _upgradeMeterX = loadingScript.centeredWidth - Mathf.RoundToInt((float)loadingScript.centeredWidth*0.67f);
+		int _upgradeMeterX = loadingScript.centeredWidth - Mathf.RoundToInt(loadingScript.centeredWidth*0.67f);
 		loadingScript.drawProgressBar(_upgradeMeterX,(loadingScript.centeredHeight-loadingScript.blockHeight)+Mathf.RoundToInt(loadingScript.blockHeight*1.38f),_progressX[selectedCar],_progressY[selectedCar],_progressX[selectedCar],upgrade1[selectedCar],5,2,2);
 		loadingScript.drawProgressBar(_upgradeMeterX,(loadingScript.centeredHeight+loadingScript.blockHeight)+Mathf.RoundToInt(loadingScript.blockHeight*1.21f),_progressX[selectedCar],_progressY[selectedCar],_progressX[selectedCar],upgrade2[selectedCar],5,2,2);
 		loadingScript.drawProgressBar(_upgradeMeterX,(loadingScript.centeredHeight+loadingScript.blockHeight)+Mathf.RoundToInt(loadingScript.blockHeight*2.90f),_progressX[selectedCar],_progressY[selectedCar],_progressX[selectedCar],upgrade3[selectedCar],5,2,2);
