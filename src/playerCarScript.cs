@@ -1311,21 +1311,21 @@ public class playerCarScript : MonoBehaviour
 		// During build-up and frenzy, the difficulty factor is capped at 1.2. Those phases
 		// therefore speed up relative to a fixed base instead of stacking on top of late-run
 		// difficulty.
-		float tempBound = diffCarSpeedIncrease;
-		if(tempBound >= 1.2f)
+		float cappedDifficulty = diffCarSpeedIncrease;
+		if(cappedDifficulty >= 1.2f)
 		{
-			tempBound = 1.2f;
+			cappedDifficulty = 1.2f;
 		}
 		
 		if(frenzyModeStatus)
 		{
 			// Example frenzy speed with no touch boost, car bonus or ramp: 0.0167 × 25.1 × 1.3 ×
 			// 1.2 ≈ 0.654 units per frame. A normal-phase start gives 0.0167 × 25.1 ≈ 0.419.
-			totalCarSpeed = delta * xCarSpeed * frenzyCarSpeed * tempBound * touchSpeedInc * carprop_speed * rampCarSpeed;
+			totalCarSpeed = delta * xCarSpeed * frenzyCarSpeed * cappedDifficulty * touchSpeedInc * carprop_speed * rampCarSpeed;
 		}
 		else if(buildUpFrenzyStatus)
 		{
-			totalCarSpeed = delta * xCarSpeed * buildUpCarSpeed * tempBound * touchSpeedInc * carprop_speed * rampCarSpeed;
+			totalCarSpeed = delta * xCarSpeed * buildUpCarSpeed * cappedDifficulty * touchSpeedInc * carprop_speed * rampCarSpeed;
 		}
 		else
 		{
